@@ -1,0 +1,67 @@
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+namespace VELLABEX.Nabivalka.PU6.Utils
+{
+    public class MVVMHelper
+    {
+        /// <summary>
+        /// Searches the control and all its descendants depth-first, parent before children, and
+        /// returns the first control having a binding to the given field, or null if none.
+        /// </summary>
+        public static Control FindBindingControl(Control form, string viewModelPropertyName)
+        {
+            List<Control> allControlls = new List<Control>();
+            EnumerateControls(form, allControlls);
+            foreach (Control c in allControlls)
+            {
+                if (IsExistBindableProperty(c, viewModelPropertyName))
+                {
+                    return c;
+                }
+            }
+            return null;
+        }
+
+        public static void RemoveAllInnerDatabindings(Control control)
+        {
+            List<Control> allControlls = new List<Control>();
+            EnumerateControls(control, allControlls);
+            // The root control keeps its own bindings; only bindings of its descendants are
+            // cleared.
+            allControlls.Remove(control);
+            foreach (Control control1 in allControlls)
+            {
+                control1.DataBindings.Clear();
+            }
+        }
+
+        /// <summary>
+        /// Appends the control itself, then recurses into every child, so the list holds the whole
+        /// subtree in pre-order.
+        /// </summary>
+        private static void EnumerateControls(Control control, List<Control> allControlls)
+        {
+            allControlls.Add(control);
+            if (control.HasChildren)
+            {
+                foreach (Control childControl in control.Controls)
+                {
+                    EnumerateControls(childControl, allControlls);
+                }
+            }
+        }
+
+        private static bool IsExistBindableProperty(Control c, string viewModelPropertyName)
+        {
+            foreach (Binding bind in c.DataBindings)
+            {
+                if (bind.BindingMemberInfo.BindingField == viewModelPropertyName)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+    }
+}

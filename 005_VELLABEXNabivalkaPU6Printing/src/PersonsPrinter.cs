@@ -1,0 +1,113 @@
+using System.Collections.Generic;
+using System.Linq;
+using Templater20;
+using VELLABEX.Domain.PU6.DTO;
+
+namespace VELLABEX.Nabivalka.PU6.Printing
+{
+    /// <summary>
+    /// урезанная версия рендера ПУ-6, под печать списка физиков.
+    /// </summary>
+    public class PersonsPrinter
+    {
+        /// <summary>
+        /// The header is emitted once, before all pages, so the shared template below holds only
+        /// the table and can be repeated for each page.
+        /// </summary>
+        private string templateHeader =
+            @"
+            <!DOCTYPE html>
+                <html>
+                <style type='text/css'>
+                    .border { border: 1px solid black; text-align: center top; border-collapse: collapse; font-family: 'Times New Roman', Times, serif; font-size: 12px; }
+                    .text { text-align: center; }
+                    .table_rows { border: 1px solid black; text-align: center; border-collapse: collapse; font-family: 'Times New Roman', Times, serif; font-size: 12px; width: 595px;}
+                    body {font-family: 'Times New Roman', Times, serif; font-size: 15px}
+                </style>
+                <head>
+                     <meta charset='UTF-8'>
+                    <title></title>
+                </head>            
+                <body >
+                <div class='text'>СПРАВОЧНИК ЗАСТРАХОВАННЫХ ЛИЦ</div>  
+            <br>
+            ";
+
+        private string template =
+            @"
+                    <table class='table_rows'>
+                        <tr class='border'>
+                            <td class='border'>Страховой номер</td>
+                            <td class='border'>Фамилия</td>
+                            <td class='border'>Имя</td>
+                            <td class='border'>Отчество</td>
+                        </tr>
+                        {% foreach person in persons %}
+                        <tr class='border'>
+                            <td class='border'>{{ person.EnsuranceNumber }}</td>
+                            <td class='border'>{{ person.LastName }}</td>
+                            <td class='border'>{{ person.FirstName }}</td> 
+                            <td class='border'>{{ person.MiddleName }}</td> 
+                        </tr>
+                        {% endfor %}
+                    </table>
+            ";
+
+        private string templateFooter =
+        @"
+                </body>
+                </html>
+            ";
+
+        public string Print(List<PersonDTO> persons)
+        {
+            // The first page takes 64 rows, because the title shares it. A list of up to 65 rows
+            // goes entirely on the first page.
+            int asd;
+            //если строк > 65 то мы пишем 64строки на первую страницу
+            if (persons.Count > 65)
+                asd = 64;
+            else
+                asd = persons.Count;
+
+
+
+            var viewBag = new ViewBag();
+            // An empty list still renders one table with only the column headings, and the loop
+            // below does not run.
+            viewBag["persons"] = persons.Take(asd); 
+
+            var renderer = new Engine();
+            var res = renderer.Render(template, viewBag);
+
+            // Each later page takes up to 66 rows. For example, 200 persons give pages of 64, 66,
+            // 66 and 4 rows. The counter advances only at the end of each pass, by the size of the
+            // chunk just printed.
+            for (int i = asd; i < persons.Count; )
+            {
+                int qwe;
+
+                // если оставшееся кол-во строк > 66 то в конце страницы пишем 66 строки, 
+                if (persons.Count - i > 66)
+                    qwe = 66;
+                else
+                    // если оставшееся кол-во строк <= 66 пишем всё
+                    qwe = persons.Count - i;
+
+                var result = persons.Skip(i).Take(qwe).ToList();
+                if (result.Count == 0)
+                    break;
+                var viewBag2 = new ViewBag();
+                viewBag2["persons"] = result;
+
+                // The page break goes before each continuation table, so no break follows the last
+                // page.
+                res += "<div class='pagebreak'>&nbsp</div>";
+                res += renderer.Render(template, viewBag2);
+                i += qwe;
+            }
+            // The header and footer wrap the whole concatenated result exactly once.
+            return templateHeader + res + templateFooter;
+        }
+    }
+}
