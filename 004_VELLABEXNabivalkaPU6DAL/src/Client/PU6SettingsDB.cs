@@ -42,7 +42,7 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
 					// instead of converting a placeholder string.
 					if (pu6ParamsDTO.DefaultPU6Type != PU6Type.Undefined)
 					{
-						command.Parameters.Add(CreateInputParameter("@DefaultPU6Type", DbType.String, PU6TypeConverter.ToStr(pu6ParamsDTO.DefaultPU6Type)));
+						command.Parameters.Add(CreateInputParameter("@DefaultPU6Type", DbType.String, PU6TypeConverter.ToClientStr(pu6ParamsDTO.DefaultPU6Type)));
 					}
 					else
 					{

@@ -366,10 +366,10 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
                 cmd.Parameters.Add(CreateInputParameter("@PU6PACKID", DbType.Int64, pack.PU6PackId.IsNullValue() ? DBNull.Value : (object)pack.PU6PackId));
                 cmd.Parameters.Add(CreateInputParameter("@PACKNUM", DbType.Int64, pack.PackNum.IsNullValue() ? DBNull.Value : (object)pack.PackNum));
                 cmd.Parameters.Add(CreateInputParameter("@PAYERID", DbType.Int32, pack.PayerId.IsNullValue() ? DBNull.Value : (object)pack.PayerId));
-                cmd.Parameters.Add(CreateInputParameter("@UNN", DbType.String, !pack.UNN.IsNullValue() ? pack.UNN : DBNull.Value));
-                cmd.Parameters.Add(CreateInputParameter("@PAYERNAME", DbType.String, !pack.PayerName.IsNullValue() ? pack.PayerName : DBNull.Value));
-                // NotSet is written as NULL, and ParseReader maps NULL back to NotSet.
-                cmd.Parameters.Add(CreateInputParameter("@PU6TYPE", DbType.String, pack.PU6Type != PU6Type.NotSet ? PU6TypeConverter.ToStr(pack.PU6Type) : DBNull.Value));
+                cmd.Parameters.Add(CreateInputParameter("@UNN", DbType.String, !pack.UNN.IsNullValue() ? (object)pack.UNN : DBNull.Value));
+                cmd.Parameters.Add(CreateInputParameter("@PAYERNAME", DbType.String, !pack.PayerName.IsNullValue() ? (object)pack.PayerName : DBNull.Value));
+                // Undefined is written as NULL, and ParseReader maps NULL back to Undefined.
+                cmd.Parameters.Add(CreateInputParameter("@PU6TYPE", DbType.String, pack.PU6Type != PU6Type.Undefined ? (object)PU6TypeConverter.ToStr(pack.PU6Type) : DBNull.Value));
                 cmd.Parameters.Add(CreateInputParameter("@YEAR", DbType.Int32, pack.Year.IsNullValue() ? DBNull.Value : (object)pack.Year));
                 cmd.Parameters.Add(CreateInputParameter("@QUARTER", DbType.Int32, pack.Quarter.IsNullValue() ? DBNull.Value : (object)pack.Quarter));
                 cmd.Parameters.Add(CreateInputParameter("@PAYMENTSUM", DbType.Decimal, pack.PaymentSum.IsNullValue() ? DBNull.Value : (object)pack.PaymentSum));
@@ -396,9 +396,9 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
                 cmd.Parameters.Add(CreateInputParameter("@PU6PACKID", DbType.Int64, pack.PU6PackId.IsNullValue() ? DBNull.Value : (object)pack.PU6PackId));
                 cmd.Parameters.Add(CreateInputParameter("@PACKNUM", DbType.Int64, pack.PackNum.IsNullValue() ? DBNull.Value : (object)pack.PackNum));
                 cmd.Parameters.Add(CreateInputParameter("@PAYERID", DbType.Int32, pack.PayerId.IsNullValue() ? DBNull.Value : (object)pack.PayerId));
-                cmd.Parameters.Add(CreateInputParameter("@UNN", DbType.String, !pack.UNN.IsNullValue() ? pack.UNN : DBNull.Value));
-                cmd.Parameters.Add(CreateInputParameter("@PAYERNAME", DbType.String, !pack.PayerName.IsNullValue() ? pack.PayerName : DBNull.Value));
-                cmd.Parameters.Add(CreateInputParameter("@PU6TYPE", DbType.String, pack.PU6Type != PU6Type.NotSet ? PU6TypeConverter.ToStr(pack.PU6Type) : DBNull.Value));
+                cmd.Parameters.Add(CreateInputParameter("@UNN", DbType.String, !pack.UNN.IsNullValue() ? (object)pack.UNN : DBNull.Value));
+                cmd.Parameters.Add(CreateInputParameter("@PAYERNAME", DbType.String, !pack.PayerName.IsNullValue() ? (object)pack.PayerName : DBNull.Value));
+                cmd.Parameters.Add(CreateInputParameter("@PU6TYPE", DbType.String, pack.PU6Type != PU6Type.Undefined ? (object)PU6TypeConverter.ToStr(pack.PU6Type) : DBNull.Value));
                 cmd.Parameters.Add(CreateInputParameter("@YEAR", DbType.Int32, pack.Year.IsNullValue() ? DBNull.Value : (object)pack.Year));
                 cmd.Parameters.Add(CreateInputParameter("@QUARTER", DbType.Int32, pack.Quarter.IsNullValue() ? DBNull.Value : (object)pack.Quarter));
                 cmd.Parameters.Add(CreateInputParameter("@PAYMENTSUM", DbType.Decimal, pack.PaymentSum.IsNullValue() ? DBNull.Value : (object)pack.PaymentSum));
@@ -427,7 +427,7 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
             pus6Pack.PayerId = reader.IsDBNull(2) ? pus6Pack.PayerId.GetNullValue() : reader.GetInt32(2);
             pus6Pack.UNN = reader.IsDBNull(3) ? pus6Pack.UNN.GetNullValue() : reader.GetString(3);
             pus6Pack.PayerName = reader.IsDBNull(4) ? pus6Pack.PayerName.GetNullValue() : reader.GetString(4);
-            pus6Pack.PU6Type = reader.IsDBNull(5) ? PU6Type.NotSet : PU6TypeConverter.ToPU6Type(reader.GetString(5));
+            pus6Pack.PU6Type = reader.IsDBNull(5) ? PU6Type.Undefined : PU6TypeConverter.ToPU6Type(reader.GetString(5));
             // Year and quarter are read as Int16, so values stored in these columns must fit in a
             // short.
             pus6Pack.Year = reader.IsDBNull(6) ? pus6Pack.Year.GetNullValue() : reader.GetInt16(6);
@@ -450,9 +450,9 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
             // change to one is seen through all of them.
             pack.Payer = new PayerDB().GetPayer(Int32.MinValue);
 
-            // Paid-period data is filled only for packs of type PU6; other types keep whatever was
+            // Paid-period data is filled only for packs of type Initial; other types keep whatever was
             // stored.
-            if (pack.PU6Type == PU6Type.PU6)
+            if (pack.PU6Type == PU6Type.Initial)
             {
                 FillAsurPaidData(pack);
             }

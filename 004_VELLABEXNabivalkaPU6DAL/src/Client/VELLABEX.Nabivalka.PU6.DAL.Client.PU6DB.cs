@@ -263,9 +263,9 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
                 cmd.Parameters.Add(CreateInputParameter("@PU6ID", DbType.Int64, BaseDTO.IsNullValue(pu6.PU6Id) ? DBNull.Value : (object)pu6.PU6Id));
                 cmd.Parameters.Add(CreateInputParameter("@PU6PACKID", DbType.Int64, BaseDTO.IsNullValue(pu6.PU6PackId) ? DBNull.Value : (object)pu6.PU6PackId));
                 cmd.Parameters.Add(CreateInputParameter("@PUPID", DbType.Int64, BaseDTO.IsNullValue(pu6.PUPId) ? DBNull.Value : (object)pu6.PUPId));
-                // The type is stored in its client string form; PU6Type.NULL is the only value
+                // The type is stored in its client string form; PU6Type.Undefined is the only value
                 // written as SQL NULL.
-                cmd.Parameters.Add(CreateInputParameter("@PU6TYPE", DbType.String, (pu6.PU6Type != PU6Type.NULL) ? (object)PU6TypeConverter.ToClientStr(pu6.PU6Type) : DBNull.Value));
+                cmd.Parameters.Add(CreateInputParameter("@PU6TYPE", DbType.String, (pu6.PU6Type != PU6Type.Undefined) ? (object)PU6TypeConverter.ToClientStr(pu6.PU6Type) : DBNull.Value));
                 cmd.Parameters.Add(CreateInputParameter("@PAYERID", DbType.Int32, BaseDTO.IsNullValue(pu6.PayerId) ? DBNull.Value : (object)pu6.PayerId));
                 cmd.Parameters.Add(CreateInputParameter("@ENSURANCENUM", DbType.String, (!BaseDTO.IsNullValue(pu6.EnsuranceNum)) ? (object)pu6.EnsuranceNum : DBNull.Value));
                 cmd.Parameters.Add(CreateInputParameter("@LNAME", DbType.String, (!BaseDTO.IsNullValue(pu6.LName)) ? (object)pu6.LName : DBNull.Value));
@@ -313,7 +313,7 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
                 cmd.Parameters.Add(CreateInputParameter("@PU6ID", DbType.Int64, BaseDTO.IsNullValue(pu6.PU6Id) ? DBNull.Value : (object)pu6.PU6Id));
                 cmd.Parameters.Add(CreateInputParameter("@PU6PACKID", DbType.Int64, BaseDTO.IsNullValue(pu6.PU6PackId) ? DBNull.Value : (object)pu6.PU6PackId));
                 cmd.Parameters.Add(CreateInputParameter("@PUPID", DbType.Int64, BaseDTO.IsNullValue(pu6.PUPId) ? DBNull.Value : (object)pu6.PUPId));
-                cmd.Parameters.Add(CreateInputParameter("@PU6TYPE", DbType.String, (pu6.PU6Type != PU6Type.NULL) ? (object)PU6TypeConverter.ToClientStr(pu6.PU6Type) : DBNull.Value));
+                cmd.Parameters.Add(CreateInputParameter("@PU6TYPE", DbType.String, (pu6.PU6Type != PU6Type.Undefined) ? (object)PU6TypeConverter.ToClientStr(pu6.PU6Type) : DBNull.Value));
                 cmd.Parameters.Add(CreateInputParameter("@PAYERID", DbType.Int32, BaseDTO.IsNullValue(pu6.PayerId) ? DBNull.Value : (object)pu6.PayerId));
                 cmd.Parameters.Add(CreateInputParameter("@ENSURANCENUM", DbType.String, (!BaseDTO.IsNullValue(pu6.EnsuranceNum)) ? (object)pu6.EnsuranceNum : DBNull.Value));
                 cmd.Parameters.Add(CreateInputParameter("@LNAME", DbType.String, (!BaseDTO.IsNullValue(pu6.LName)) ? (object)pu6.LName : DBNull.Value));
@@ -357,7 +357,7 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
             pu6.PU6Id = reader.IsDBNull(0) ? BaseDTO.GetNullValue(pu6.PU6Id) : reader.GetInt64(0);
             pu6.PU6PackId = reader.IsDBNull(1) ? BaseDTO.GetNullValue(pu6.PU6PackId) : reader.GetInt64(1);
             pu6.PUPId = reader.IsDBNull(2) ? BaseDTO.GetNullValue(pu6.PUPId) : reader.GetInt64(2);
-            pu6.PU6Type = reader.IsDBNull(3) ? PU6Type.NULL : PU6TypeConverter.ToPU6Type(reader.GetString(3));
+            pu6.PU6Type = reader.IsDBNull(3) ? PU6Type.Undefined : PU6TypeConverter.ToPU6Type(reader.GetString(3));
             pu6.PayerId = reader.IsDBNull(4) ? BaseDTO.GetNullValue(pu6.PayerId) : reader.GetInt32(4);
             pu6.EnsuranceNum = reader.IsDBNull(5) ? BaseDTO.GetNullValue(pu6.EnsuranceNum) : reader.GetString(5);
             pu6.LName = reader.IsDBNull(6) ? BaseDTO.GetNullValue(pu6.LName) : reader.GetString(6);
@@ -677,9 +677,9 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
                 // the way the stored value is compared.
                 query.Append(" and (ifnull(Tariff, -1) = ifnull(CAST(@Tariff as decimal), -1)) ");
             }
-            // Only types ordered after PU6Type.NULL add a filter. The pattern uses ToStr, while
+            // Only types ordered after PU6Type.Undefined add a filter. The pattern uses ToStr, while
             // saves store ToClientStr.
-            if (pu6Type > PU6Type.NULL)
+            if (pu6Type > PU6Type.Undefined)
             {
                 query.Append(" and (PU6Type LIKE @PU6Type || '%') ");
             }
@@ -698,7 +698,7 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
                 }
                 cmd.Parameters.Add(CreateInputParameter("@ActivityTypeCode", DbType.String, activityTypeCode));                
                 cmd.Parameters.Add(CreateInputParameter("@Tariff", DbType.Decimal, tariff));
-                if (pu6Type > PU6Type.NULL)
+                if (pu6Type > PU6Type.Undefined)
                 {
                     cmd.Parameters.Add(CreateInputParameter("@PU6Type", DbType.String, PU6TypeConverter.ToStr(pu6Type)));                    
                 }
@@ -974,7 +974,7 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
                     {
                         PackDTO pack = new PackDTO();
                         pack.PU6Count = reader.IsDBNull(0) ? BaseDTO.GetNullValue(pack.PU6Count) : reader.GetInt32(0);
-                        pack.PU6Type = reader.IsDBNull(1) ? PU6Type.NULL :  PU6TypeConverter.ToPU6Type(reader.GetString(1));
+                        pack.PU6Type = reader.IsDBNull(1) ? PU6Type.Undefined :  PU6TypeConverter.ToPU6Type(reader.GetString(1));
                         pack.Year = reader.IsDBNull(2) ? BaseDTO.GetNullValue(pack.Year) : reader.GetInt16(2);
                         pack.Quarter = reader.IsDBNull(3) ? BaseDTO.GetNullValue(pack.Quarter) : reader.GetInt16(3);
                         packs.Add(pack);
