@@ -123,15 +123,15 @@ namespace VELLABEX.Nabivalka.PU6.FormationPU6
             if (viewModel.Quarter > 0 && viewModel.Year > 0 && viewModel.PU6Type > 0)
             {
                 List<PU6ProfessionModel> list;
-                // Correction and cancellation types load a profession list that does not depend on
+                // Cancelling and debt types load a profession list that does not depend on
                 // the quarter. Every other type is limited to professions in force between the
                 // quarter's start and end dates.
                 switch (viewModel.PU6Type)
                 {
-                    case PU6Type.Correct:
+                    case PU6Type.CorrectDebitor:
                     case PU6Type.Cancel:
-                    case PU6Type.CancelWithoutSubmitting:
-                    case PU6Type.YetAnotherCancel:
+                    case PU6Type.InitialDebitor:
+                    case PU6Type.AppointmentDebitor:
                         list = pu6ProfessionDB.GetActualProfessionForRejectionForm();
                         break;
                     default:
@@ -177,15 +177,15 @@ namespace VELLABEX.Nabivalka.PU6.FormationPU6
                 List<PU6ProfessionModel> list = null;
                 switch (viewModel.PU6Type)
                 {
-                    case PU6Type.Correct:
+                    case PU6Type.CorrectDebitor:
                     case PU6Type.Cancel:
-                    case PU6Type.CancelWithoutSubmitting:
-                    case PU6Type.YetAnotherCancel:
+                    case PU6Type.InitialDebitor:
+                    case PU6Type.AppointmentDebitor:
                         list = pu6ProfessionDB.GetActualProfessionForRejectionForm();
                         break;
-                    case PU6Type.Original:
-                    case PU6Type.SupplementaryWithoutOriginal:
-                    case PU6Type.SupplementaryWithOriginal:
+                    case PU6Type.Initial:
+                    case PU6Type.Correct:
+                    case PU6Type.Appointment:
                         list = pu6ProfessionDB.GetActualProfession(viewModel.StartQuarterDateTime, viewModel.EndQuarterDateTime);
                         break;
                 }
@@ -215,15 +215,15 @@ namespace VELLABEX.Nabivalka.PU6.FormationPU6
                 List<PU6SpecialMarkModel> specialMarks = null;
                 switch (viewModel.PU6Type)
                 {
-                    case PU6Type.Original:
-                    case PU6Type.SupplementaryWithoutOriginal:
-                    case PU6Type.SupplementaryWithOriginal:
+                    case PU6Type.Initial:
+                    case PU6Type.Correct:
+                    case PU6Type.Appointment:
                         specialMarks = pu6SpecialMarkDB.GetActualSpecialMark(viewModel.StartQuarterDateTime, viewModel.EndQuarterDateTime, viewModel.Profession);
                         break;
-                    case PU6Type.Correct:
+                    case PU6Type.CorrectDebitor:
                     case PU6Type.Cancel:
-                    case PU6Type.CancelWithoutSubmitting:
-                    case PU6Type.YetAnotherCancel:
+                    case PU6Type.InitialDebitor:
+                    case PU6Type.AppointmentDebitor:
                         specialMarks = pu6SpecialMarkDB.GetActualSpecialMarkForRejectionForm(viewModel.Profession);
                         break;
                 }
@@ -285,16 +285,16 @@ namespace VELLABEX.Nabivalka.PU6.FormationPU6
                 List<ActivityTypeCode_Tariff> activityTypeCodes = null;
                 switch (viewModel.PU6Type)
                 {
-                    case PU6Type.Original:
-                    case PU6Type.SupplementaryWithoutOriginal:
-                    case PU6Type.SupplementaryWithOriginal:
+                    case PU6Type.Initial:
+                    case PU6Type.Correct:
+                    case PU6Type.Appointment:
                         activityTypeCodes = pu6ActivityTypeDB.GetActivityTypeCodes(viewModel.StartQuarterDateTime, viewModel.EndQuarterDateTime, viewModel.Profession,
                             viewModel.SpecialMark);
                         break;
-                    case PU6Type.Correct:
+                    case PU6Type.CorrectDebitor:
                     case PU6Type.Cancel:
-                    case PU6Type.CancelWithoutSubmitting:
-                    case PU6Type.YetAnotherCancel:
+                    case PU6Type.InitialDebitor:
+                    case PU6Type.AppointmentDebitor:
                         activityTypeCodes = pu6ActivityTypeDB.GetActivityTypeCodesForRejectionForm(viewModel.Profession,
                             viewModel.SpecialMark);
                         break;

@@ -65,7 +65,7 @@ namespace VELLABEX.Nabivalka.PU6.FormationPU6
                     viewModel.FillDate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
                     
                     // Settings values fill in the defaults only when they are set. Zero or
-                    // PU6Type.None leaves the view model's own value in place.
+                    // PU6Type.Undefined leaves the view model's own value in place.
                     if (settings != null)
                     {
                         if (settings.DefaultYear > 0)
@@ -74,7 +74,7 @@ namespace VELLABEX.Nabivalka.PU6.FormationPU6
                         if (settings.DefaultQuarter > 0)
                             viewModel.Quarter = settings.DefaultQuarter;
 
-                        if (settings.DefaultPU6Type > PU6Type.None)
+                        if (settings.DefaultPU6Type > PU6Type.Undefined)
                             viewModel.PU6Type = settings.DefaultPU6Type;
                     }                    
                     break;

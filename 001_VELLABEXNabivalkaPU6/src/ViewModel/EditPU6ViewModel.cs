@@ -378,16 +378,16 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
             switch (this.PU6Type)
             {
                 case PU6Type.Initial:
-                case PU6Type.Correction:
-                case PU6Type.Pension:
+                case PU6Type.Correct:
+                case PU6Type.Appointment:
                     currentProfessionModels = this.ProfessionCodeDB.GetActualProfession(StartQuarterDateTime, EndQuarterDateTime);
                     currentSpecialMarkModels = SpecialMarkDB.GetActualSpecialMark(this.StartQuarterDateTime, this.EndQuarterDateTime, Profession);
                     currentActivityType_Tariffs = ActivityTypeCodeDB.GetActivityTypeCodes(StartQuarterDateTime, EndQuarterDateTime, Profession, SpecialMark);
                     break;
-                case PU6Type.Rejection:
-                case PU6Type.DeceasedRejection:
-                case PU6Type.DeceasedRejectionCorrection:
-                case PU6Type.RejectionCorrection:
+                case PU6Type.Cancel:
+                case PU6Type.InitialDebitor:
+                case PU6Type.AppointmentDebitor:
+                case PU6Type.CorrectDebitor:
                     currentProfessionModels = this.ProfessionCodeDB.GetActualProfessionForRejectionForm();
                     currentSpecialMarkModels = SpecialMarkDB.GetActualSpecialMarkForRejectionForm(Profession);
                     currentActivityType_Tariffs = ActivityTypeCodeDB.GetActivityTypeCodesForRejectionForm(Profession, SpecialMark);
@@ -574,10 +574,10 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
             // zeros. Rejection-type forms leave Extra1 and Extra2 untouched.
             if (listActivityTypeCodeWithFillExtraToZero.Contains(ActivityTypeCode)
                 // если отмена,то ничего не делаем с EXTRA1 и EXTRA2
-                && (this.PU6Type != Domain.PU6.DTO.PU6Type.Rejection && 
-                this.PU6Type != Domain.PU6.DTO.PU6Type.DeceasedRejection && 
-                this.PU6Type != Domain.PU6.DTO.PU6Type.DeceasedRejectionCorrection && 
-                this.PU6Type != Domain.PU6.DTO.PU6Type.RejectionCorrection))
+                && (this.PU6Type != Domain.PU6.DTO.PU6Type.Cancel && 
+                this.PU6Type != Domain.PU6.DTO.PU6Type.InitialDebitor && 
+                this.PU6Type != Domain.PU6.DTO.PU6Type.AppointmentDebitor && 
+                this.PU6Type != Domain.PU6.DTO.PU6Type.CorrectDebitor))
             {
                 lastActivityPeriod.Extra1 = 0;
                 lastActivityPeriod.Extra2 = 0;
@@ -633,7 +633,7 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
             // month to its end month. For example, a period from the 10th of February to the 5th
             // of March sets mask[1] and mask[2]. Rejection forms leave every month off.
             byte[] mask = new byte[13];
-            if (this.PU6Type != PU6Type.Rejection)
+            if (this.PU6Type != PU6Type.Cancel)
             {
                 foreach (ActivityPeriodViewModel ac in ActivityPeriods)
                 {
@@ -796,7 +796,7 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
                 // Switching to a rejection-type form removes all periods and the total. Other
                 // types revalidate only when a code is chosen.
                 case "PU6Type":
-                    if (this.PU6Type == PU6Type.Rejection || this.PU6Type == PU6Type.DeceasedRejection || this.PU6Type == PU6Type.DeceasedRejectionCorrection || this.PU6Type == PU6Type.RejectionCorrection)
+                    if (this.PU6Type == PU6Type.Cancel || this.PU6Type == PU6Type.InitialDebitor || this.PU6Type == PU6Type.AppointmentDebitor || this.PU6Type == PU6Type.CorrectDebitor)
                     {
                         this.DeleteActivityPeriods();
                         this.Contribution = default(decimal?);
@@ -1023,7 +1023,7 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
             {
                 // Rejection forms force Contribution to empty and lock the field. The other listed
                 // types require a value.
-                case PU6Type.Rejection:
+                case PU6Type.Cancel:
                     this.Contribution = null;
                     this.ContributionAccess = false;
                     if (this.Contribution != null)
@@ -1038,11 +1038,11 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
                     }
                     break;
                 case PU6Type.Initial:
-                case PU6Type.Correction:
-                case PU6Type.Pension:
-                case PU6Type.DeceasedRejection:
-                case PU6Type.DeceasedRejectionCorrection:
-                case PU6Type.RejectionCorrection:
+                case PU6Type.Correct:
+                case PU6Type.Appointment:
+                case PU6Type.InitialDebitor:
+                case PU6Type.AppointmentDebitor:
+                case PU6Type.CorrectDebitor:
                     this.ContributionAccess = true;
                     if (this.Contribution == null)
                     {
@@ -1066,7 +1066,7 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
         /// </summary>
         private void UpdateStateModel()
         {
-            if (this.Year == 0 || this.Quarter == 0 || this.PU6Type == PU6Type.Nothing || string.IsNullOrEmpty(this.FillDate.ToString(CultureInfo.InvariantCulture)) || !this.IsRightPerson)
+            if (this.Year == 0 || this.Quarter == 0 || this.PU6Type == PU6Type.Undefined || string.IsNullOrEmpty(this.FillDate.ToString(CultureInfo.InvariantCulture)) || !this.IsRightPerson)
             {
                 this.ProfessionCodeAccess = false;
                 this.SpecialMarkAccess = false;
@@ -1239,7 +1239,7 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
             {
                 // Rejection forms always close both indicators. Extra2TypeForm is still updated so
                 // totals and validation use the current code's type.
-                if (PU6Type == PU6Type.Rejection)
+                if (PU6Type == PU6Type.Cancel)
                 {
                     Extra21Access = false;
                     Extra22Access = false;
@@ -1251,7 +1251,7 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
                     // The rule table stores the type as a byte, which is cast to Extra2Type.
                     Extra2Type t = (Extra2Type)dictionaryRuleForExtra2[atc];
                     Extra2TypeForm = t;
-                    if (PU6Type != PU6Type.Rejection)
+                    if (PU6Type != PU6Type.Cancel)
                     {
 
                    
@@ -1266,8 +1266,8 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
                         case Extra2Type.FullTime:
                             {
                                 // Full-time and simple indicators are closed for the three
-                                // deceased and rejection correction types, and open otherwise.
-                                if (PU6Type != PU6Type.RejectionCorrection && PU6Type != PU6Type.DeceasedRejectionCorrection && PU6Type != PU6Type.DeceasedRejection)
+                                // debt types, and open otherwise.
+                                if (PU6Type != PU6Type.CorrectDebitor && PU6Type != PU6Type.AppointmentDebitor && PU6Type != PU6Type.InitialDebitor)
                                 {
                                     Extra21Access = Extra22Access = true;
                                 }
@@ -1287,7 +1287,7 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
                             }
                         case Extra2Type.Simple:
                             {
-                                if (PU6Type != PU6Type.RejectionCorrection && PU6Type != PU6Type.DeceasedRejectionCorrection && PU6Type != PU6Type.DeceasedRejection)
+                                if (PU6Type != PU6Type.CorrectDebitor && PU6Type != PU6Type.AppointmentDebitor && PU6Type != PU6Type.InitialDebitor)
                                 {
                                     Extra21Access = true;
                                     Extra22Access = false;
@@ -1378,11 +1378,11 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
                 // Initial, correction and pension forms accept any number of periods, including
                 // none. Every other type needs exactly one.
                 case PU6Type.Initial:
-                case PU6Type.Correction:
-                case PU6Type.Pension:
+                case PU6Type.Correct:
+                case PU6Type.Appointment:
                     valid = true;
                     break;
-                case PU6Type.Rejection:
+                case PU6Type.Cancel:
                     if (ActivityPeriods.Count == 1)
                     {
                         valid = true;
@@ -1397,9 +1397,9 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
                         }
                     }
                     break;
-                case PU6Type.DeceasedRejection:
-                case PU6Type.DeceasedRejectionCorrection:
-                case PU6Type.RejectionCorrection:
+                case PU6Type.InitialDebitor:
+                case PU6Type.AppointmentDebitor:
+                case PU6Type.CorrectDebitor:
                     if (ActivityPeriods.Count == 1)
                     {
                         valid = true;
@@ -1422,16 +1422,16 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
             switch (this.PU6Type)
             {
                 case PU6Type.Initial:
-                case PU6Type.Pension:
+                case PU6Type.Appointment:
                     isValid = AreValidActivityPeriodDatesInInitialOrPensionPU6Form(activityPeriod);
                     break;
-                case PU6Type.Correction:
+                case PU6Type.Correct:
                     isValid = AreValidActivityPeriodDatesInCorrectionPU6Form(activityPeriod);
                     break;
-                case PU6Type.Rejection:
-                case PU6Type.DeceasedRejection:
-                case PU6Type.DeceasedRejectionCorrection:
-                case PU6Type.RejectionCorrection:
+                case PU6Type.Cancel:
+                case PU6Type.InitialDebitor:
+                case PU6Type.AppointmentDebitor:
+                case PU6Type.CorrectDebitor:
                     isValid = AreValidActivityPeriodDatesInRejectionPU6Form(activityPeriod);
                     break;
             }
@@ -1446,7 +1446,7 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
             //поле окончание периода работыДАТАТЕ(От;ДАТАТЕ) должны быть пустыми
             if (currentActivityPeriod.DateFrom != null)
             {
-                if (this.PU6Type == PU6Type.Rejection)
+                if (this.PU6Type == PU6Type.Cancel)
                 {
                     this.AddErrorInActivityPeriodsDictionary(currentActivityPeriod, "DateFrom", "Для типа формы отменяющая дата начала не заполняется.");
 
@@ -1459,7 +1459,7 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
             }
             if (currentActivityPeriod.DateTo != null)
             {
-                if (this.PU6Type == PU6Type.Rejection)
+                if (this.PU6Type == PU6Type.Cancel)
                 {
                     this.AddErrorInActivityPeriodsDictionary(currentActivityPeriod, "DateTo", "Для типа формы отменяющая дата окончания не заполняется.");
                 }
@@ -1691,11 +1691,11 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
             switch (PU6Type)
             {
                 case PU6Type.Initial:
-                case PU6Type.Correction:
-                case PU6Type.Pension:
-                case PU6Type.DeceasedRejection:
-                case PU6Type.DeceasedRejectionCorrection:
-                case PU6Type.RejectionCorrection:
+                case PU6Type.Correct:
+                case PU6Type.Appointment:
+                case PU6Type.InitialDebitor:
+                case PU6Type.AppointmentDebitor:
+                case PU6Type.CorrectDebitor:
                     foreach (ActivityPeriodViewModel activityPeriodPerson in ActivityPeriods)
                     {
                         switch (Extra2TypeForm)
@@ -1705,7 +1705,7 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
                                 // Within the outer cases, this condition lets Simple and FullTime
                                 // be required only on initial, correction and pension forms.
                                 // Passenger codes are checked on every listed type.
-                                if (PU6Type != PU6Type.Rejection && PU6Type != PU6Type.DeceasedRejection && PU6Type != PU6Type.DeceasedRejectionCorrection && PU6Type != PU6Type.RejectionCorrection)
+                                if (PU6Type != PU6Type.Cancel && PU6Type != PU6Type.InitialDebitor && PU6Type != PU6Type.AppointmentDebitor && PU6Type != PU6Type.CorrectDebitor)
                                 {
 
 
@@ -1720,7 +1720,7 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
                                 break;
 
                             case Extra2Type.FullTime:
-                                if (PU6Type != PU6Type.Rejection && PU6Type != PU6Type.DeceasedRejection && PU6Type != PU6Type.DeceasedRejectionCorrection && PU6Type != PU6Type.RejectionCorrection)
+                                if (PU6Type != PU6Type.Cancel && PU6Type != PU6Type.InitialDebitor && PU6Type != PU6Type.AppointmentDebitor && PU6Type != PU6Type.CorrectDebitor)
                                 {
 
 

@@ -75,9 +75,9 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
         /// Список типов ПУ-6 для фильтра на форме операторского режима.
         /// </summary>
         private List<PU6Type> pu6Types
-            = new List<PU6Type>() { PU6Type.ALL, PU6Type.I, PU6Type.P, PU6Type.M, PU6Type.O };
+            = new List<PU6Type>() { PU6Type.Undefined, PU6Type.Initial, PU6Type.Appointment, PU6Type.Correct, PU6Type.Cancel };
 
-        private PU6Type filterPU6Type = PU6Type.ALL; //выбранный тип формы ПУ-6
+        private PU6Type filterPU6Type = PU6Type.Undefined; //выбранный тип формы ПУ-6
         public BindingList<PU6TypeViewModel> PU6TypeDataSource { get; set; }
 
         /// <summary>
@@ -905,7 +905,7 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
             // only for values that actually change.
             FilterEnsuranceNumber = FilterLastName = null;
             FilterQuarter = FilterYear = 0;
-            FilterPU6Type = PU6Type.ALL;
+            FilterPU6Type = PU6Type.Undefined;
             FilterTariff = FilterActivityTypeCode = null;
             FilterFillDate = DateTime.MinValue;
         }

@@ -27,7 +27,7 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
 
 		private PU6Type pu6Type;
 		private readonly List<PU6Type> pu6Types = new List<PU6Type>
-		                                          	{ PU6Type.Primary, PU6Type.SecondInQurater, PU6Type.Third, PU6Type.Fourth, PU6Type.Fifth, PU6Type.Sixth, PU6Type.Additional };
+		                                          	{ PU6Type.Initial, PU6Type.Correct, PU6Type.Cancel, PU6Type.Appointment, PU6Type.InitialDebitor, PU6Type.AppointmentDebitor, PU6Type.CorrectDebitor };
                                                               
 		private DateTime fillDate;
 		private string ensuranceNumber;
@@ -705,7 +705,7 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
 			Extra2Type extra2Type = EditPU6ViewModel.GetExtra2Type(ActivityTypeCode);
 			switch (extra2Type)
 			{
-				case Extra2Type.Hours:
+				case Extra2Type.FullTime:
 					int h = 0, min=0;
 					
 					foreach (var period in ActivityPeriods)
@@ -719,7 +719,7 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
 					Extra22Sum = min;
 					break;
 				// In this mode only the first extra is summed; the second total is left as it was.
-				case Extra2Type.HoursWithoutOne:
+				case Extra2Type.Simple:
 					int d = 0;
 					foreach (var period in ActivityPeriods)
 					{
@@ -729,7 +729,7 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
 					break;
 				// These types leave both totals unchanged.
 				case Extra2Type.None:
-				case Extra2Type.Days:
+				case Extra2Type.Passenger:
 					break;
 			}
 

@@ -50,31 +50,6 @@ namespace VELLABEX.Domain.Base
             return value == String_NullValue;
         }
 
-        public static bool IsNullValue(int? value)
-        {
-            return !value.HasValue || IsNullValue(value.Value);
-        }
-
-        public static bool IsNullValue(long? value)
-        {
-            return !value.HasValue || IsNullValue(value.Value);
-        }
-
-        public static bool IsNullValue(short? value)
-        {
-            return !value.HasValue || IsNullValue(value.Value);
-        }
-
-        public static bool IsNullValue(decimal? value)
-        {
-            return !value.HasValue || IsNullValue(value.Value);
-        }
-
-        public static bool IsNullValue(DateTime? value)
-        {
-            return !value.HasValue || IsNullValue(value.Value);
-        }
-
         // The argument only chooses the type of the null marker returned.
         public static int GetNullValue(int value)
         {
@@ -111,24 +86,10 @@ namespace VELLABEX.Domain.Base
             return Int_NullValue;
         }
 
-        public static long GetNullValue(long? value)
-        {
-            return Long_NullValue;
-        }
-
-        public static short GetNullValue(short? value)
-        {
-            return Short_NullValue;
-        }
-
         public static decimal GetNullValue(decimal? value)
         {
             return Decimal_NullValue;
         }
 
-        public static DateTime GetNullValue(DateTime? value)
-        {
-            return DateTime_NullValue;
-        }
     }
 }

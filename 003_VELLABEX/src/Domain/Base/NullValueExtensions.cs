@@ -17,11 +17,6 @@ namespace VELLABEX.Domain.Base
             return BaseDTO.IsNullValue(value);
         }
 
-        public static bool IsNullValue(this short value)
-        {
-            return BaseDTO.IsNullValue(value);
-        }
-
         public static bool IsNullValue(this decimal value)
         {
             return BaseDTO.IsNullValue(value);
@@ -45,11 +40,6 @@ namespace VELLABEX.Domain.Base
         public static long GetNullValue(this long value)
         {
             return BaseDTO.Long_NullValue;
-        }
-
-        public static short GetNullValue(this short value)
-        {
-            return BaseDTO.Short_NullValue;
         }
 
         public static decimal GetNullValue(this decimal value)

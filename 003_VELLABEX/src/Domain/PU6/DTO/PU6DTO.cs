@@ -85,5 +85,25 @@ namespace VELLABEX.Domain.PU6.DTO
         public PersonDTO Person { get; set; }
         public ProfessionDTO ProfessionDTO { get; set; }
         public VELLABEXPayerDTO Payer { get; set; }
+
+        /// <summary>
+        /// Приводит тип формы к типам, которые знает сервер (1-4): форма с задолженностью получает
+        /// свой основной тип.
+        /// </summary>
+        public void ChangePU6TypeAccordingServer()
+        {
+            switch (PU6Type)
+            {
+                case PU6Type.InitialDebitor:
+                    PU6Type = PU6Type.Initial;
+                    break;
+                case PU6Type.AppointmentDebitor:
+                    PU6Type = PU6Type.Appointment;
+                    break;
+                case PU6Type.CorrectDebitor:
+                    PU6Type = PU6Type.Correct;
+                    break;
+            }
+        }
     }
 }

@@ -42,5 +42,13 @@ namespace VELLABEX.Domain.PU6.DTO
         /// </summary>
         public DateTime LiqSolutionDate { get; set; }
         public int PayerStateCode { get; set; }
+
+        /// <summary>
+        /// Проверять ли даты регистрации и ликвидации (не отключено флагом DoNotCheckRegAndLiqDates = 1).
+        /// </summary>
+        public bool IsCheckRegAndLiqDates
+        {
+            get { return DoNotCheckRegAndLiqDates != 1; }
+        }
     }
 }
