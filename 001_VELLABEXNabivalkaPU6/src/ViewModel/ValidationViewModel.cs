@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using VELLABEX.Domain.PU6.BLL;
+using ValidationRule = VELLABEX.Domain.PU6.BLL.ValidationRule;
+using ValidationRuleSet = VELLABEX.Domain.PU6.BLL.ValidationRuleSet;
 using VELLABEX.Nabivalka.PU6.DAL.Client;
 using VELLABEX.Domain.PU6.DTO;
 using VELLABEX.Nabivalka.PU6.Printing;
