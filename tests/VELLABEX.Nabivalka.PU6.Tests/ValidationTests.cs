@@ -50,7 +50,7 @@ namespace VELLABEX.Nabivalka.PU6.Tests
       if (IsRejectionType(type))
       {
         pu6.ActivityPeriods.Add(Period(pu6, null, null));
-        if (type == PU6Type.Rejection)
+        if (type == PU6Type.Cancel)
           pu6.Contribution = BaseDTO.Decimal_NullValue;
       }
       else
@@ -63,8 +63,8 @@ namespace VELLABEX.Nabivalka.PU6.Tests
 
     private static bool IsRejectionType(PU6Type type)
     {
-      return type == PU6Type.Rejection || type == PU6Type.DeceasedRejection
-             || type == PU6Type.DeceasedRejectionCorrection || type == PU6Type.RejectionCorrection;
+      return type == PU6Type.Cancel || type == PU6Type.InitialDebitor
+             || type == PU6Type.AppointmentDebitor || type == PU6Type.CorrectDebitor;
     }
 
     private static ActivityPeriodDTO Period(PU6DTO pu6, DateTime? from, DateTime? to, string code = Code)
@@ -94,10 +94,10 @@ namespace VELLABEX.Nabivalka.PU6.Tests
 
     [Theory]
     [InlineData(PU6Type.Initial)]
-    [InlineData(PU6Type.Correction)]
-    [InlineData(PU6Type.Pension)]
-    [InlineData(PU6Type.Rejection)]
-    [InlineData(PU6Type.DeceasedRejection)]
+    [InlineData(PU6Type.Correct)]
+    [InlineData(PU6Type.Appointment)]
+    [InlineData(PU6Type.Cancel)]
+    [InlineData(PU6Type.InitialDebitor)]
     public void ValidFormsPass(PU6Type type)
     {
       Assert.Empty(Validate(ValidForm(type)));
@@ -172,9 +172,9 @@ namespace VELLABEX.Nabivalka.PU6.Tests
 
     [Theory]
     [InlineData(PU6Type.Initial, "2020-04-01", "2030-01-01", true)]
-    [InlineData(PU6Type.Pension, "2000-01-01", "2019-12-31", true)]
+    [InlineData(PU6Type.Appointment, "2000-01-01", "2019-12-31", true)]
     [InlineData(PU6Type.Initial, "2020-03-31", "2030-01-01", false)]
-    [InlineData(PU6Type.Rejection, "2020-04-01", "2030-01-01", false)]
+    [InlineData(PU6Type.Cancel, "2020-04-01", "2030-01-01", false)]
     public void ProfessionMustBeInForceInReportPeriod(PU6Type type, string begin, string expire, bool error)
     {
       db.Profession.BeginDate = DateTime.Parse(begin);
@@ -256,16 +256,16 @@ namespace VELLABEX.Nabivalka.PU6.Tests
     [InlineData(5, 2009)]
     public void TariffMustBelongToCodeInFormYear(int tariff, int year)
     {
-      PU6DTO pu6 = ValidForm(PU6Type.Rejection);
+      PU6DTO pu6 = ValidForm(PU6Type.Cancel);
       pu6.Tariff = tariff;
       pu6.Year = year;
       Assert.Equal(new[] { string.Format("Тариф {0} не соответствует коду вида деятельности {1} в {2} году.", tariff, Code, year) }, Validate(pu6));
     }
 
     [Theory]
-    [InlineData(PU6Type.Rejection, 2, "В отменяющей форме может быть только одна запись о стаже.")]
-    [InlineData(PU6Type.DeceasedRejection, 0, "В данном типе формы может быть только одна запись о стаже.")]
-    [InlineData(PU6Type.RejectionCorrection, 2, "В данном типе формы может быть только одна запись о стаже.")]
+    [InlineData(PU6Type.Cancel, 2, "В отменяющей форме может быть только одна запись о стаже.")]
+    [InlineData(PU6Type.InitialDebitor, 0, "В данном типе формы может быть только одна запись о стаже.")]
+    [InlineData(PU6Type.CorrectDebitor, 2, "В данном типе формы может быть только одна запись о стаже.")]
     public void RejectionFormsHaveOnePeriod(PU6Type type, int count, string message)
     {
       PU6DTO pu6 = ValidForm(type);
@@ -276,8 +276,8 @@ namespace VELLABEX.Nabivalka.PU6.Tests
     }
 
     [Theory]
-    [InlineData(PU6Type.Rejection, "Для типа формы отменяющая дата начала не заполняется.", "Для типа формы отменяющая дата окончания не заполняется.")]
-    [InlineData(PU6Type.DeceasedRejectionCorrection, "Данное поле должно быть пустым.", "Данное поле должно быть пустым.")]
+    [InlineData(PU6Type.Cancel, "Для типа формы отменяющая дата начала не заполняется.", "Для типа формы отменяющая дата окончания не заполняется.")]
+    [InlineData(PU6Type.AppointmentDebitor, "Данное поле должно быть пустым.", "Данное поле должно быть пустым.")]
     public void RejectionFormsHaveNoDates(PU6Type type, string fromMessage, string toMessage)
     {
       PU6DTO pu6 = ValidForm(type);
@@ -287,10 +287,10 @@ namespace VELLABEX.Nabivalka.PU6.Tests
 
     [Theory]
     [InlineData(PU6Type.Initial, false, false, 1, true, true)]
-    [InlineData(PU6Type.Pension, true, false, 1, false, true)]
-    [InlineData(PU6Type.Correction, false, false, 1, false, false)]
-    [InlineData(PU6Type.Correction, false, true, 1, true, false)]
-    [InlineData(PU6Type.Correction, false, false, 2, true, true)]
+    [InlineData(PU6Type.Appointment, true, false, 1, false, true)]
+    [InlineData(PU6Type.Correct, false, false, 1, false, false)]
+    [InlineData(PU6Type.Correct, false, true, 1, true, false)]
+    [InlineData(PU6Type.Correct, false, false, 2, true, true)]
     public void DatesMustBeFilled(PU6Type type, bool hasFrom, bool hasTo, int count, bool fromError, bool toError)
     {
       PU6DTO pu6 = ValidForm(type);
@@ -353,7 +353,7 @@ namespace VELLABEX.Nabivalka.PU6.Tests
 
       db.ActualPeriods.Clear();
       Assert.Equal(new[] { Prefix + "Данный период не соответствует актуальному периоду профессии по перечню. Актуальный период профессии по перечню равен." },
-                   Validate(ValidForm(PU6Type.Correction)));
+                   Validate(ValidForm(PU6Type.Correct)));
     }
 
     [Fact]
@@ -384,19 +384,19 @@ namespace VELLABEX.Nabivalka.PU6.Tests
     }
 
     [Fact]
-    public void FullTimeExtrasAreNotRequiredInDeceasedForms()
+    public void FullTimeExtrasAreNotRequiredInDebtForms()
     {
       db.ActivityTypeCodes["ВОДОЛАЗ"] = db.ActivityTypeCodes[Code];
-      PU6DTO pu6 = ValidForm(PU6Type.DeceasedRejection);
+      PU6DTO pu6 = ValidForm(PU6Type.InitialDebitor);
       pu6.ActivityTypeCode = "ВОДОЛАЗ";
       pu6.ActivityPeriods[0].ActivityTypeCode = "ВОДОЛАЗ";
       Assert.Empty(Validate(pu6));
     }
 
     [Theory]
-    [InlineData(PU6Type.Rejection, 100, "Итого уплачено должно быть пустым.")]
+    [InlineData(PU6Type.Cancel, 100, "Итого уплачено должно быть пустым.")]
     [InlineData(PU6Type.Initial, null, "Итого уплачено должно быть заполнено.")]
-    [InlineData(PU6Type.RejectionCorrection, null, "Итого уплачено должно быть заполнено.")]
+    [InlineData(PU6Type.CorrectDebitor, null, "Итого уплачено должно быть заполнено.")]
     public void Contribution(PU6Type type, int? contribution, string message)
     {
       PU6DTO pu6 = ValidForm(type);

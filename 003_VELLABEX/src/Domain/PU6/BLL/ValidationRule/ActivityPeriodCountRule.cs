@@ -4,7 +4,7 @@ using VELLABEX.Domain.PU6.DTO;
 namespace VELLABEX.Domain.PU6.BLL.ValidationRule
 {
     /// <summary>
-    /// В отменяющей форме и в формах по умершим ровно одна запись о стаже; в остальных типах -
+    /// В отменяющей форме и в формах с задолженностью ровно одна запись о стаже; в остальных типах -
     /// любое количество.
     /// </summary>
     public class ActivityPeriodCountRule : PU6Rule
@@ -19,7 +19,7 @@ namespace VELLABEX.Domain.PU6.BLL.ValidationRule
                 return;
             }
 
-            messages.Add(new RuleMessage(pu6, pu6.PU6Type == PU6Type.Rejection
+            messages.Add(new RuleMessage(pu6, pu6.PU6Type == PU6Type.Cancel
                 ? ActivityPeriodCountInRejectionError
                 : ActivityPeriodCountInDebtError));
         }

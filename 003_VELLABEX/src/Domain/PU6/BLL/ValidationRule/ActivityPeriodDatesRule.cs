@@ -7,7 +7,7 @@ namespace VELLABEX.Domain.PU6.BLL.ValidationRule
     /// <summary>
     /// Даты записей о стаже, как их проверяет редактор формы:
     /// в исходной и на назначение пенсии обе даты обязательны; в корректирующей одна запись может
-    /// быть без обеих дат; в отменяющей и формах по умершим даты не заполняются. Заполненные даты
+    /// быть без обеих дат; в отменяющей и формах с задолженностью даты не заполняются. Заполненные даты
     /// лежат между 1 января года и концом квартала, начало не позже конца, периоды не пересекаются.
     /// </summary>
     public class ActivityPeriodDatesRule : PU6Rule
@@ -33,11 +33,11 @@ namespace VELLABEX.Domain.PU6.BLL.ValidationRule
                 {
                     if (!RuleUtils.IsEmpty(period.DateFrom))
                     {
-                        messages.Add(new RuleMessage(pu6, prefix + (pu6.PU6Type == PU6Type.Rejection ? EmptyStartDateInRejectionError : DateMustBeEmpty)));
+                        messages.Add(new RuleMessage(pu6, prefix + (pu6.PU6Type == PU6Type.Cancel ? EmptyStartDateInRejectionError : DateMustBeEmpty)));
                     }
                     if (!RuleUtils.IsEmpty(period.DateTo))
                     {
-                        messages.Add(new RuleMessage(pu6, prefix + (pu6.PU6Type == PU6Type.Rejection ? EmptyEndDateInRejectionError : DateMustBeEmpty)));
+                        messages.Add(new RuleMessage(pu6, prefix + (pu6.PU6Type == PU6Type.Cancel ? EmptyEndDateInRejectionError : DateMustBeEmpty)));
                     }
                     continue;
                 }
@@ -51,7 +51,7 @@ namespace VELLABEX.Domain.PU6.BLL.ValidationRule
                 bool hasTo = !RuleUtils.IsEmpty(period.DateTo);
 
                 // Корректирующая форма может содержать одну запись с обеими пустыми датами.
-                bool bothRequired = pu6.PU6Type != PU6Type.Correction || periods.Count > 1;
+                bool bothRequired = pu6.PU6Type != PU6Type.Correct || periods.Count > 1;
                 if (!hasFrom && (bothRequired || hasTo))
                 {
                     messages.Add(new RuleMessage(pu6, prefix + FillStartDateError));

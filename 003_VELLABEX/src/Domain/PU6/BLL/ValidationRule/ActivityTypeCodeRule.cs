@@ -37,9 +37,10 @@ namespace VELLABEX.Domain.PU6.BLL.ValidationRule
                 return;
             }
 
-            // Тариф действует в году, если год формы лежит между годами начала и окончания тарифа.
-            if (!activityTypeCodes.Exists(code => code.Tariff == pu6.Tariff
-                                                  && code.BeginDate.Year <= pu6.Year && code.RecExpireDate.Year >= pu6.Year))
+            // Тариф действует в году, если год формы лежит между годами начала и окончания тарифа;
+            // тариф без даты окончания действует бессрочно.
+            if (!activityTypeCodes.Exists(code => code.Tariff == pu6.Tariff && code.BeginDate.Year <= pu6.Year
+                                                  && (RuleUtils.IsEmpty(code.RecExpireDate) || code.RecExpireDate.Year >= pu6.Year)))
             {
                 messages.Add(new RuleMessage(pu6, string.Format(InvalidTariffError,
                     pu6.Tariff.ToString(CultureInfo.InvariantCulture), pu6.ActivityTypeCode, pu6.Year)));

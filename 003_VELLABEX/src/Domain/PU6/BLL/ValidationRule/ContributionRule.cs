@@ -16,18 +16,18 @@ namespace VELLABEX.Domain.PU6.BLL.ValidationRule
         {
             switch (pu6.PU6Type)
             {
-                case PU6Type.Rejection:
+                case PU6Type.Cancel:
                     if (!BaseDTO.IsNullValue(pu6.Contribution))
                     {
                         messages.Add(new RuleMessage(pu6, ContributionEmptyError));
                     }
                     break;
                 case PU6Type.Initial:
-                case PU6Type.Correction:
-                case PU6Type.Pension:
-                case PU6Type.DeceasedRejection:
-                case PU6Type.DeceasedRejectionCorrection:
-                case PU6Type.RejectionCorrection:
+                case PU6Type.Correct:
+                case PU6Type.Appointment:
+                case PU6Type.InitialDebitor:
+                case PU6Type.AppointmentDebitor:
+                case PU6Type.CorrectDebitor:
                     if (BaseDTO.IsNullValue(pu6.Contribution))
                     {
                         messages.Add(new RuleMessage(pu6, ContributionFillError));

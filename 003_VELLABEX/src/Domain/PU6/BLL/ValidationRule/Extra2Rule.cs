@@ -25,7 +25,7 @@ namespace VELLABEX.Domain.PU6.BLL.ValidationRule
 
         public override void Check(PU6DTO pu6, PU6ValidationContext context, List<RuleMessage> messages)
         {
-            if (pu6.PU6Type == PU6Type.Rejection || RuleUtils.IsEmpty(pu6.ActivityTypeCode))
+            if (pu6.PU6Type == PU6Type.Cancel || RuleUtils.IsEmpty(pu6.ActivityTypeCode))
             {
                 return;
             }

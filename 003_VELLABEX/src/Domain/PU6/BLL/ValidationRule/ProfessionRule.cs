@@ -36,7 +36,7 @@ namespace VELLABEX.Domain.PU6.BLL.ValidationRule
             {
                 DateTime start = RuleUtils.GetReportStartDate(pu6);
                 DateTime end = RuleUtils.GetReportEndDate(pu6);
-                if (profession.BeginDate > end || profession.RecExpireDate < start)
+                if (profession.BeginDate > end || (!RuleUtils.IsEmpty(profession.RecExpireDate) && profession.RecExpireDate < start))
                 {
                     messages.Add(new RuleMessage(pu6, string.Format(ProfessionNotActualError, GetProfessionCodeString(pu6))));
                 }

@@ -29,16 +29,16 @@ namespace VELLABEX.Domain.PU6.BLL.ValidationRule
         /// </summary>
         public static bool IsQuarterType(PU6Type pu6Type)
         {
-            return pu6Type == PU6Type.Initial || pu6Type == PU6Type.Correction || pu6Type == PU6Type.Pension;
+            return pu6Type == PU6Type.Initial || pu6Type == PU6Type.Correct || pu6Type == PU6Type.Appointment;
         }
 
         /// <summary>
-        /// Отменяющая и формы по умершим: одна запись о стаже без дат.
+        /// Отменяющая и формы с задолженностью: одна запись о стаже без дат.
         /// </summary>
         public static bool IsRejectionType(PU6Type pu6Type)
         {
-            return pu6Type == PU6Type.Rejection || pu6Type == PU6Type.DeceasedRejection
-                   || pu6Type == PU6Type.DeceasedRejectionCorrection || pu6Type == PU6Type.RejectionCorrection;
+            return pu6Type == PU6Type.Cancel || pu6Type == PU6Type.InitialDebitor
+                   || pu6Type == PU6Type.AppointmentDebitor || pu6Type == PU6Type.CorrectDebitor;
         }
 
         /// <summary>
