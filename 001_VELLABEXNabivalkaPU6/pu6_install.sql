@@ -3,7 +3,7 @@
 -- Код обращается к одним и тем же данным под двумя написаниями: PPS и VELLABEX.
 -- * Справочники пишутся обновлением под именами TBLPPS* (колонки ppsX), читаются под именами
 --   tblVELLABEX*: это представления, которые показывают каждую колонку ppsX ещё и как vellabexX.
--- * Перечень, ответы на него и форма ПУ-6 пишутся и читаются под обоими написаниями колонок:
+-- * Перечень, ответы на него и формы ПУ-6 пишутся и читаются под обоими написаниями колонок:
 --   таблица держит обе колонки (ppsX и vellabexX), триггер после вставки заполняет пустую из
 --   парной. Имена TBLPPS* для них - представления "SELECT *" с триггером на удаление (их очищает
 --   перенос данных при обновлении).
@@ -349,14 +349,14 @@ CREATE TABLE tblPPSActivityTypeCode_Tariff (
 
 -- Профессии (должности) для целей ППС
 CREATE TABLE tblPPSProfession (
-    professionId          INTEGER PRIMARY KEY,
-    okrbCode              INTEGER,
-    subCode               INTEGER,
-    okrbName              TEXT,
-    ppsName               TEXT,
+    professionId           INTEGER PRIMARY KEY,
+    okrbCode               INTEGER,
+    subCode                INTEGER,
+    okrbName               TEXT,
+    ppsName                TEXT,
     activityTypeCode_byUse INTEGER,
-    beginDate             DATETIME,
-    recExpireDate         DATETIME
+    beginDate              DATETIME,
+    recExpireDate          DATETIME
 );
 
 -- Профессии (должности) по ОКРБ 006-2009
