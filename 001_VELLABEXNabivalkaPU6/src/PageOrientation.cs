@@ -1,0 +1,8 @@
+namespace VELLABEX.Nabivalka.PU6
+{
+  public enum PageOrientation
+  {
+    Portrait,
+    Landscape
+  }
+}
