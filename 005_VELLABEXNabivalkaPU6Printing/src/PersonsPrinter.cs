@@ -23,6 +23,7 @@ namespace VELLABEX.Nabivalka.PU6.Printing
                     .text { text-align: center; }
                     .table_rows { border: 1px solid black; text-align: center; border-collapse: collapse; font-family: 'Times New Roman', Times, serif; font-size: 12px; width: 595px;}
                     body {font-family: 'Times New Roman', Times, serif; font-size: 15px}
+                    .pagebreak { page-break-after: always; }
                 </style>
                 <head>
                      <meta charset='UTF-8'>
