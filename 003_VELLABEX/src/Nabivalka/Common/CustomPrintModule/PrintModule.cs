@@ -7,12 +7,14 @@ namespace VELLABEX.Nabivalka.Common.CustomPrintModule
     public class PrintModule
     {
         /// <summary>
-        /// Связывает диалог печати и предпросмотр с одним документом.
+        /// Связывает диалог печати и предпросмотр с одним документом. Диалогу печати отдаются
+        /// настройки принтера документа, а не сам документ: под Mono подтверждённый диалог ставит
+        /// документу свой PrintController, и предпросмотр после него остаётся пустым.
         /// </summary>
         public void InstallPrintProperties(PrintPreviewDialog printPreviewDialog, PrintDialog printDialog, PrintDocument printDocument)
         {
             printPreviewDialog.Document = printDocument;
-            printDialog.Document = printDocument;
+            printDialog.PrinterSettings = printDocument.PrinterSettings;
             printPreviewDialog.UseAntiAlias = true;
             printPreviewDialog.WindowState = FormWindowState.Maximized;
         }

@@ -265,8 +265,6 @@ namespace VELLABEX.Nabivalka.Common.Printing.DataGridViewPrint.DotNet2.Tools
             using (StringFormat format = new StringFormat())
             {
                 format.LineAlignment = StringAlignment.Center;
-                format.Trimming = StringTrimming.Word;
-
                 format.Alignment = StringAlignment.Center;
                 string[] headers = new string[page.Partition.Columns.Count];
                 for (int c = 0; c < headers.Length; c++)
