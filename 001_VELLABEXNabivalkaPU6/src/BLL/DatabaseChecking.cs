@@ -6,7 +6,6 @@ using VELLABEX.Nabivalka.PU6.DAL.DictionaryRefresher;
 using VELLABEX.Nabivalka.PU6.DAL.Client;
 using log4net;
 using VELLABEX.Nabivalka.Common.VELLABEXDictionary;
-using VELLABEX.Nabivalka.PU6.BIZDictionary;
 
 namespace VELLABEX.Nabivalka.PU6.BLL
 {

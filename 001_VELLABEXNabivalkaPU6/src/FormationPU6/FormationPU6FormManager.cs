@@ -8,9 +8,7 @@ using VELLABEX.Nabivalka.PU6.ViewModel;
 using VELLABEX.Nabivalka.PU6.DAL;
 using VELLABEX.Nabivalka.PU6.DAL.Client;
 using VELLABEX.Domain.PU6.DTO;
-using VELLABEX.Nabivalka.PU6.DAL.Common.DictionaryDAL;
 using VELLABEX.Domain.PU6.DAL;
-using VELLABEX.Domain.Protobuf.PU6;
 using VELLABEX.Domain.PU6.BLL.ValidationRuleSet;
 
 namespace VELLABEX.Nabivalka.PU6.FormationPU6

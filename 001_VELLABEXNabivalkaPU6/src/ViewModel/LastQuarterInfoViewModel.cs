@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using VELLABEX.Domain.PU6.BLL;
 using VELLABEX.Domain.PU6.DAL;
-using VELLABEX.Domain.PU6.DAL.Client.Producer;
 using VELLABEX.Domain.PU6.DTO;
 using VELLABEX.Nabivalka.PU6.BLL;
 using VELLABEX.Nabivalka.PU6.DAL;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
-using VELLABEX.Domain.PU6.Data;
 using VELLABEX.Domain.PU6.DTO;
 using VELLABEX.Nabivalka.PU6.DAL.Client;
 using VELLABEX.Nabivalka.PU6.DAL;

@@ -6,8 +6,6 @@ using VELLABEX.Nabivalka.PU6.DAL;
 using System.ComponentModel;
 using VELLABEX.Nabivalka.PU6.Model;
 using VELLABEX.Domain.Base;
-using VELLABEX.Nabivalka.PU6.Validation;
-using VELLABEX.Nabivalka.PU6.Print.Model;
 
 
 namespace VELLABEX.Nabivalka.PU6.ViewModel

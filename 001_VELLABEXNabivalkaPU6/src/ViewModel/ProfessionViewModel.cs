@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Text;
 using VELLABEX.Nabivalka.PU6.Model;
-using VELLABEX.Nabivalka.PU6.BLL.Client;
 using VELLABEX.Domain.Base;
 using System.Globalization;
 

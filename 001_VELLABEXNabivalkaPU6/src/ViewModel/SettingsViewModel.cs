@@ -5,7 +5,6 @@ using VELLABEX.Domain.PU6.DTO;
 using VELLABEX.Nabivalka.PU6.Model;
 using VELLABEX.Domain.PU6.BLL;
 using VELLABEX.Domain.Base;
-using VELLABEX.Domain.PU6.DAO;
 using VELLABEX.Nabivalka.PU6.DAL.Client;
 using VELLABEX.Nabivalka.Common;
 using System.Text.RegularExpressions;
