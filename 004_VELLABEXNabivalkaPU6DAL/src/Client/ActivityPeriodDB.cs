@@ -36,20 +36,20 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
             ACTIVITYTYPECODE, PROFESSIONCODETEXT, PROFESSIONCODE, PROFESSIONSUBCODE, PROFESSIONDETAILCODE, COMPLEXDOCTORCODE, 
             ISOKRB, SPECIALMARK1, SPECIALMARK2, EXTRA1, EXTRA2, 
             PPSPROFESSIONID, PROFESSIONID, PROFESSIONDETAILID) 
-            values(@PU6AID, @PU6ID, @PUPID, @PAYERID, @DETEFROM, @DATETO, 
-            @ACTIVITYTYPECODE, @PROFESSIONCODETEXT, @PROFESSIONCODE, @PROFESSIONSUBCODE, @PROFESSIONDETAILCODE, @COMPLEXDOCTORCODE, 
-            @ISOKRB, @SPECIALMARK1, @SPECIALMARK2, @EXTRA1, @EXTRA2, 
-            @PPSPROFESSIONID, @PROFESSIONID, @PROFESSIONDETAILID)
+            values(@pu6AId, @pu6Id, @pupId, @payerId, @deteFrom, @dateTo, 
+            @activityTypeCode, @professionCodeText, @professionCode, @professionSubCode, @professionDetailCode, @complexDoctorCode, 
+            @IsOKRB, @specialMark1, @specialMark2, @extra1, @extra2, 
+            @vellabexProfessionId, @professionId, @professionDetailId)
             ";
 
-        public static string updateActivityPeriod = @"UPDATE tblPU6ActivityPeriod set PU6ID=@PU6Id, 
-            PUPID = @PUPId, PAYERID = @PayerId, DETEFROM = @DeteFrom, DATETO = @DateTo, 
-            ACTIVITYTYPECODE = @ActivityTypeCode, PROFESSIONCODETEXT = @PROFESSIONCODETEXT, 
-            PROFESSIONCODE = @ProfessionCode, PROFESSIONSUBCODE = @ProfessionSubCode, 
-            PROFESSIONDETAILCODE = @ProfessionDetailCode, COMPLEXDOCTORCODE = @ComplexDoctorCode, 
-            IsOKRB = @IsOKRB, SPECIALMARK1 = @SpecialMark1, SPECIALMARK2 = @SpecialMark2, 
-            EXTRA1 = @Extra1, EXTRA2 = @Extra2, PPSPROFESSIONID = @VELLABEXProfessionId, 
-            PROFESSIONID = @ProfessionId, PROFESSIONDETAILID = @ProfessionDetailId 
+        public static string updateActivityPeriod = @"UPDATE tblPU6ActivityPeriod set PU6ID=@pu6Id, 
+            PUPID = @pupId, PAYERID = @payerId, DETEFROM = @deteFrom, DATETO = @dateTo, 
+            ACTIVITYTYPECODE = @activityTypeCode, PROFESSIONCODETEXT = @professionCodeText, 
+            PROFESSIONCODE = @professionCode, PROFESSIONSUBCODE = @professionSubCode, 
+            PROFESSIONDETAILCODE = @professionDetailCode, COMPLEXDOCTORCODE = @complexDoctorCode, 
+            IsOKRB = @IsOKRB, SPECIALMARK1 = @specialMark1, SPECIALMARK2 = @specialMark2, 
+            EXTRA1 = @extra1, EXTRA2 = @extra2, PPSPROFESSIONID = @vellabexProfessionId, 
+            PROFESSIONID = @professionId, PROFESSIONDETAILID = @professionDetailId 
             where pu6AID= @pu6AId";
 
         public static string deleteActivityPeriod = "DELETE FROM tblPU6ActivityPeriod where pu6AID = @pu6AId";

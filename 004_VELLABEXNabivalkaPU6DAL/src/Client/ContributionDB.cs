@@ -22,10 +22,10 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
             PAYMENTSUM, CONTRIBUTIONSUM, TARIFF) 
             values (@PU6CID, @PU6ID, @PUPID, @PAYERID, @YEAR, @MONTH,  
             @PAYMENTSUM, @CONTRIBUTIONSUM, @TARIFF);";
-        public static string updateCommand = @"update tblPU6Contribution set PU6ID = @PU6Id, 
-            PUPID = @PUPId, PAYERID = @PayerId, YEAR = @Year, MONTH = @Month, 
-            PAYMENTSUM = @PaymentSum, CONTRIBUTIONSUM = @ContributionSum, TARIFF = @Tariff 
-            where PU6CID = @PU6CId;";
+        public static string updateCommand = @"update tblPU6Contribution set PU6ID = @PU6ID, 
+            PUPID = @PUPID, PAYERID = @PAYERID, YEAR = @YEAR, MONTH = @MONTH, 
+            PAYMENTSUM = @PAYMENTSUM, CONTRIBUTIONSUM = @CONTRIBUTIONSUM, TARIFF = @TARIFF 
+            where PU6CID = @PU6CID;";
         public static string deleteCommand = @"delete from tblPU6Contribution where PU6CID = @PU6CId;";
         public static string isExitsContribution = @"select count(*) from tblPU6Contribution where PU6CId = @PU6CId";
         public static string getMaxPU6CIdCommand = @"select max(PU6CId) from tblPU6Contribution;";
@@ -42,7 +42,7 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
 
             using (SQLiteCommand cmd = new SQLiteCommand(selectCommandByPU6Id, GetConnection()))
             {
-                cmd.Parameters.Add(CreateInputParameter("@pu6Id", System.Data.DbType.Int64, pu6Id));
+                cmd.Parameters.Add(CreateInputParameter("@PU6Id", System.Data.DbType.Int64, pu6Id));
                 using (SQLiteDataReader reader = cmd.ExecuteReader())
                 {
                     while (reader.Read())

@@ -171,7 +171,7 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
 
             using (SQLiteCommand cmd = new SQLiteCommand(deleteCommand, conn, tx))
             {
-                cmd.Parameters.Add(CreateInputParameter("@PU6PACKID", DbType.Int64, packId));
+                cmd.Parameters.Add(CreateInputParameter("@PU6PackId", DbType.Int64, packId));
                 cmd.ExecuteNonQuery();
             }
         }
@@ -334,10 +334,10 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
             "@CONTRIBUTIONSUM, @CONTRIBUTION, @PU6COUNT, @CREATIONDATE, @PAYEDYEAR, @ASURPAIDMONTH1, @ASURPAIDMONTH2, @ASURPAIDMONTH3);";
 
         public static string updateCommand = "update tblPU6Pack set PACKNUM = @PACKNUM, PAYERID = @PAYERID, UNN = @UNN, PAYERNAME = @PAYERNAME," +
-            "PU6TYPE = @PU6TYPE, YEAR = @Year, QUARTER = @Quarter, PAYMENTSUM = @PaymentSum, " +
-            "CONTRIBUTIONSUM = @ContributionSum, CONTRIBUTION = @Contribution, " +
-            "PU6COUNT = @PU6Count,  CREATIONDATE = @CREATIONDATE, PAYEDYEAR = @PAYEDYEAR, ASURPAIDMONTH1 = @ASURPAIDMONTH1," +
-            "ASURPAIDMONTH2 = @ASURPAIDMONTH2, ASURPAIDMONTH3 = @ASURPAIDMONTH3 where PU6PackId = @PU6PackId;";
+            "PU6TYPE = @PU6TYPE, YEAR = @YEAR, QUARTER = @QUARTER, PAYMENTSUM = @PAYMENTSUM, " +
+            "CONTRIBUTIONSUM = @CONTRIBUTIONSUM, CONTRIBUTION = @CONTRIBUTION, " +
+            "PU6COUNT = @PU6COUNT,  CREATIONDATE = @CREATIONDATE, PAYEDYEAR = @PAYEDYEAR, ASURPAIDMONTH1 = @ASURPAIDMONTH1," +
+            "ASURPAIDMONTH2 = @ASURPAIDMONTH2, ASURPAIDMONTH3 = @ASURPAIDMONTH3 where PU6PackId = @PU6PACKID;";
 
         public static string getIncrementPU6PackId = "select max(PU6PackId) from tblPU6Pack;";
 
@@ -385,10 +385,6 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
             }
         }
 
-        /// <summary>
-        /// The parameters are bound under upper-case names while the SQL uses mixed case. SQLite
-        /// matches parameter names without regard to case, so they bind the same way.
-        /// </summary>
         static void Update(PackDTO pack, SQLiteConnection conn, SQLiteTransaction tx)
         {
             using (SQLiteCommand cmd = new SQLiteCommand(updateCommand, conn, tx))

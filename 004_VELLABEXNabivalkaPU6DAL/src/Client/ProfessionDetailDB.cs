@@ -129,10 +129,7 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
                 + Sort, GetConnection()))
             {
                 cmd.Parameters.Add(CreateInputParameter("@ProfessionDetailTypeCode",DbType.Int32,professionDetailTypeCode));
-                // The name differs in case from the "@ProfessionDetailCode" placeholder in the
-                // query; the two must still refer to the same parameter for the code filter to
-                // bind.
-                cmd.Parameters.Add(CreateInputParameter("@professionDetailCode",DbType.Int32,professionDetailCode));
+                cmd.Parameters.Add(CreateInputParameter("@ProfessionDetailCode",DbType.Int32,professionDetailCode));
                 list =  GetProfessionDetails(cmd);
             }
             if (list.Count <= 0)

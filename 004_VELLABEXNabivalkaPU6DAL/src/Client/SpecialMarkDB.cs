@@ -124,7 +124,7 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
             Period res = null;
             using (SQLiteCommand cmd = new SQLiteCommand(sql, GetConnection()))
             {
-                cmd.Parameters.Add(CreateInputParameter("@specialMarkid", DbType.Int32, specialMarkId));
+                cmd.Parameters.Add(CreateInputParameter("@specialMarkId", DbType.Int32, specialMarkId));
                 cmd.Parameters.Add(CreateInputParameter("@professionId", DbType.Int32, professionId));
 
                 using (SQLiteDataReader reader = cmd.ExecuteReader())

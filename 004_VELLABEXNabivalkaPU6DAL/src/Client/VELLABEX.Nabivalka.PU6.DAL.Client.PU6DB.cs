@@ -97,7 +97,7 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
         /// <summary>
         /// запрос на удаление формы пу6 по идентфиикатору
         /// </summary>
-        public static string deleteCommand = @"delete from tblPU6 where pu6Id = @pu6Id;";
+        public static string deleteCommand = @"delete from tblPU6 where pu6Id = @PU6ID;";
 
         /// <summary>
         /// запрос на на наличие формы ПУ6 в БД по идентификатору
@@ -124,7 +124,7 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
         /// <summary>
         /// запрос на установку принадлежности формы ПУ6 к определенному пакету
         /// </summary>
-        public static string updateSetPackCommand = @"update tblPU6 set PU6PackId = @PU6PackId where PU6Id = @PU6Id";
+        public static string updateSetPackCommand = @"update tblPU6 set PU6PackId = @PU6PACKID where PU6Id = @PU6ID";
 
         /// <summary>
         /// запрос на установку принадлежности формы ПУ6 к определенному плательщику
@@ -168,7 +168,7 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
             {
                 using (SQLiteCommand cmdIsExistPU6 = new SQLiteCommand(isExistPU6Command, connect, transaction))
                 {
-                    cmdIsExistPU6.Parameters.Add(CreateInputParameter("@PU6Id", DbType.Int64, pu6.PU6Id));
+                    cmdIsExistPU6.Parameters.Add(CreateInputParameter("@pu6Id", DbType.Int64, pu6.PU6Id));
                     using (SQLiteDataReader reader = cmdIsExistPU6.ExecuteReader())
                     {
                         while (reader.Read())
@@ -310,7 +310,7 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
             // the form id, so the id itself is never changed by an update.
             using (SQLiteCommand cmd = new SQLiteCommand(updateCommand, con, transaction))
             {
-                cmd.Parameters.Add(CreateInputParameter("@PU6ID", DbType.Int64, BaseDTO.IsNullValue(pu6.PU6Id) ? DBNull.Value : (object)pu6.PU6Id));
+                cmd.Parameters.Add(CreateInputParameter("@pu6Id", DbType.Int64, BaseDTO.IsNullValue(pu6.PU6Id) ? DBNull.Value : (object)pu6.PU6Id));
                 cmd.Parameters.Add(CreateInputParameter("@PU6PACKID", DbType.Int64, BaseDTO.IsNullValue(pu6.PU6PackId) ? DBNull.Value : (object)pu6.PU6PackId));
                 cmd.Parameters.Add(CreateInputParameter("@PUPID", DbType.Int64, BaseDTO.IsNullValue(pu6.PUPId) ? DBNull.Value : (object)pu6.PUPId));
                 cmd.Parameters.Add(CreateInputParameter("@PU6TYPE", DbType.String, (pu6.PU6Type != PU6Type.Undefined) ? (object)PU6TypeConverter.ToClientStr(pu6.PU6Type) : DBNull.Value));
@@ -427,7 +427,7 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
             PU6DTO pu6 = null;            
             using (SQLiteCommand cmd = new SQLiteCommand(selectCommandByPU6Id, BaseDB.GetConnection()))
             {
-                cmd.Parameters.Add(CreateInputParameter("@PU6Id", DbType.Int64, pu6Id));
+                cmd.Parameters.Add(CreateInputParameter("@pu6Id", DbType.Int64, pu6Id));
                 using (SQLiteDataReader reader = cmd.ExecuteReader())
                 {
                     // PU6Id is the key used for lookup, so at most one row is expected; if more
@@ -528,7 +528,7 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
             {
                 using (SQLiteCommand cmd = new SQLiteCommand(updateFillDateCommand, GetConnection()))
                 {
-                    cmd.Parameters.Add(CreateInputParameter("@PU6ID", DbType.Int64, BaseDTO.IsNullValue(pu6Id) ? DBNull.Value : (object)pu6Id));
+                    cmd.Parameters.Add(CreateInputParameter("@PU6Id", DbType.Int64, BaseDTO.IsNullValue(pu6Id) ? DBNull.Value : (object)pu6Id));
                     cmd.Parameters.Add(CreateInputParameter("@FillDate", DbType.DateTime, BaseDTO.IsNullValue(fillDate) ? DBNull.Value : (object)fillDate));
                     cmd.ExecuteNonQuery();
                 }
@@ -920,7 +920,7 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
             int resultCount = -1;
             using (SQLiteCommand cmd = new SQLiteCommand(updateSetPayerCommand, conn, tx))
             {
-                cmd.Parameters.Add(CreateInputParameter("@PU6ID", DbType.Int64, BaseDTO.IsNullValue(pu6Id) ? DBNull.Value : (object)pu6Id));
+                cmd.Parameters.Add(CreateInputParameter("@PU6Id", DbType.Int64, BaseDTO.IsNullValue(pu6Id) ? DBNull.Value : (object)pu6Id));
                 cmd.Parameters.Add(CreateInputParameter("@payerId", DbType.Int32, BaseDTO.IsNullValue(payerId) ? DBNull.Value : (object)payerId));
 
                 resultCount = cmd.ExecuteNonQuery();
