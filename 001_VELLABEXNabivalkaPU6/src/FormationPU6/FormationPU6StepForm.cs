@@ -45,6 +45,30 @@ namespace VELLABEX.Nabivalka.PU6.FormationPU6
         public virtual void Bind(PU6ViewModel viewModel)
         {
             this.viewModel = viewModel;
+            viewModel.PropertyChanged += viewModel_PropertyChanged;
+        }
+
+        /// <summary>
+        /// Mono's bindings do not follow INotifyPropertyChanged, so the fields bound to a changed property
+        /// are read again. The text being typed in the focused field is left as it is.
+        /// </summary>
+        private void viewModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            ReadBindings(mainPanel, e.PropertyName);
+        }
+
+        private void ReadBindings(Control parent, string propertyName)
+        {
+            foreach (Control control in parent.Controls)
+            {
+                foreach (Binding binding in control.DataBindings)
+                {
+                    if (binding.DataSource == viewModel && binding.BindingMemberInfo.BindingField == propertyName
+                        && !(binding.PropertyName == "Text" && control.Focused))
+                        binding.ReadValue();
+                }
+                ReadBindings(control, propertyName);
+            }
         }
 
         /// <summary>
@@ -84,9 +108,22 @@ namespace VELLABEX.Nabivalka.PU6.FormationPU6
 
         private void btnNext_Click(object sender, EventArgs e)
         {
-            // Ends any cell or text edit so its value reaches the view model before the step check.
-            ValidateChildren();
+            EndEdit(mainPanel);
             RaiseStepEvent(NextStep);
+        }
+
+        /// <summary>
+        /// Ends the edit of any grid cell so its value reaches the view model before the step check.
+        /// </summary>
+        private static void EndEdit(Control parent)
+        {
+            foreach (Control control in parent.Controls)
+            {
+                var grid = control as DataGridView;
+                if (grid != null)
+                    grid.EndEdit();
+                EndEdit(control);
+            }
         }
 
         private void btnBack_Click(object sender, EventArgs e)
@@ -111,6 +148,35 @@ namespace VELLABEX.Nabivalka.PU6.FormationPU6
             finally
             {
                 isStepEventRunning = false;
+            }
+        }
+
+        protected override void OnShown(EventArgs e)
+        {
+            base.OnShown(e);
+            // Mono raises Activated only under a window manager that reports the active window, so a
+            // shown step is prepared as activated in any case.
+            OnActivated(EventArgs.Empty);
+        }
+
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            // The view model outlives the step, so a closed step stops following it.
+            if (viewModel != null)
+                viewModel.PropertyChanged -= viewModel_PropertyChanged;
+            ClearBindings(mainPanel);
+            base.OnFormClosed(e);
+        }
+
+        private static void ClearBindings(Control parent)
+        {
+            foreach (Control control in parent.Controls)
+            {
+                control.DataBindings.Clear();
+                var grid = control as DataGridView;
+                if (grid != null)
+                    grid.DataSource = null;
+                ClearBindings(control);
             }
         }
 
