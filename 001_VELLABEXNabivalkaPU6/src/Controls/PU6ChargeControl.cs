@@ -55,7 +55,8 @@ namespace VELLABEX.Nabivalka.PU6.Controls
             dgvAccruals.DataSource = viewModel.Charges;
             tbContribution.DataBindings.Add("Value", viewModel, "Contribution", true, DataSourceUpdateMode.OnPropertyChanged);
             tbContribution.DataBindings.Add("Text", viewModel, "Contribution", true, DataSourceUpdateMode.OnPropertyChanged);
-            tbContribution.DataBindings.Add("Enabled", viewModel, "ContributionAccess", true, DataSourceUpdateMode.OnPropertyChanged);
+            if (viewModel is EditPU6ViewModel)
+                tbContribution.DataBindings.Add("Enabled", viewModel, "ContributionAccess", true, DataSourceUpdateMode.OnPropertyChanged);
             // Only the edit view model allows changes; any other one shows the data read-only.
             if (!(viewModel is EditPU6ViewModel))
             {

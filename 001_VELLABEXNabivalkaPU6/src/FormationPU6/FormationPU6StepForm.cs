@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
+using VELLABEX.Nabivalka.PU6.Utils;
 using VELLABEX.Nabivalka.PU6.ViewModel;
 
 namespace VELLABEX.Nabivalka.PU6.FormationPU6
@@ -54,21 +55,7 @@ namespace VELLABEX.Nabivalka.PU6.FormationPU6
         /// </summary>
         private void viewModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            ReadBindings(mainPanel, e.PropertyName);
-        }
-
-        private void ReadBindings(Control parent, string propertyName)
-        {
-            foreach (Control control in parent.Controls)
-            {
-                foreach (Binding binding in control.DataBindings)
-                {
-                    if (binding.DataSource == viewModel && binding.BindingMemberInfo.BindingField == propertyName
-                        && !(binding.PropertyName == "Text" && control.Focused))
-                        binding.ReadValue();
-                }
-                ReadBindings(control, propertyName);
-            }
+            MVVMHelper.ReadBindings(mainPanel, viewModel, e.PropertyName);
         }
 
         /// <summary>

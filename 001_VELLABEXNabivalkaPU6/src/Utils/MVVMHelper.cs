@@ -37,6 +37,24 @@ namespace VELLABEX.Nabivalka.PU6.Utils
         }
 
         /// <summary>
+        /// Mono's bindings do not follow INotifyPropertyChanged, so the fields of the parent's controls bound to
+        /// a changed property of the data source are read again. The text being typed in the focused field is left as it is.
+        /// </summary>
+        public static void ReadBindings(Control parent, object dataSource, string propertyName)
+        {
+            foreach (Control control in parent.Controls)
+            {
+                foreach (Binding binding in control.DataBindings)
+                {
+                    if (binding.DataSource == dataSource && binding.BindingMemberInfo.BindingField == propertyName
+                        && !(binding.PropertyName == "Text" && control.Focused))
+                        binding.ReadValue();
+                }
+                ReadBindings(control, dataSource, propertyName);
+            }
+        }
+
+        /// <summary>
         /// Appends the control itself, then recurses into every child, so the list holds the whole
         /// subtree in pre-order.
         /// </summary>
