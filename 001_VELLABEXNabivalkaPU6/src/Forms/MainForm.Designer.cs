@@ -538,6 +538,7 @@ namespace VELLABEX.Nabivalka.PU6.Forms
             this.dgvPU6Forms.Size = new System.Drawing.Size(1074, 240);
             this.dgvPU6Forms.TabIndex = 0;
             this.dgvPU6Forms.CellFormatting += new System.Windows.Forms.DataGridViewCellFormattingEventHandler(this.dgvPU6Forms_CellFormatting);
+            this.dgvPU6Forms.CellContentClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvPU6Forms_CellContentClick);
             this.dgvPU6Forms.CurrentCellDirtyStateChanged += new System.EventHandler(this.dgvPU6Forms_CurrentCellDirtyStateChanged);
             this.dgvPU6Forms.SelectionChanged += new System.EventHandler(this.dgvPU6Forms_SelectionChanged);
             this.dgvPU6Forms.ColumnWidthChanged += new System.Windows.Forms.DataGridViewColumnEventHandler(this.dgvPU6Forms_ColumnWidthChanged);

@@ -217,11 +217,22 @@ namespace VELLABEX.Nabivalka.PU6.Forms
         }
 
         /// <summary>
-        /// Флажок строки передаётся в модель сразу, а не по уходу из ячейки.
+        /// Флажок строки передаётся в модель сразу, а не по уходу из строки.
         /// </summary>
         private void dgvPU6Forms_CurrentCellDirtyStateChanged(object sender, EventArgs e)
         {
             if (dgvPU6Forms.IsCurrentCellDirty && dgvPU6Forms.CurrentCell.ColumnIndex == isCheckColumn.Index)
+            {
+                dgvPU6Forms.CommitEdit(DataGridViewDataErrorContexts.Commit);
+            }
+        }
+
+        /// <summary>
+        /// Mono не сообщает о правке флажка, поэтому щелчок по нему фиксируется сразу.
+        /// </summary>
+        private void dgvPU6Forms_CellContentClick(object sender, DataGridViewCellEventArgs e)
+        {
+            if (e.ColumnIndex == isCheckColumn.Index && e.RowIndex >= 0)
             {
                 dgvPU6Forms.CommitEdit(DataGridViewDataErrorContexts.Commit);
             }
