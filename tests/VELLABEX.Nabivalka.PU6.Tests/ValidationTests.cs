@@ -2,12 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using VELLABEX.Domain.Base;
 using VELLABEX.Domain.PU6.BLL;
 using VELLABEX.Domain.PU6.BLL.ValidationRule;
 using VELLABEX.Domain.PU6.BLL.ValidationRuleSet;
 using VELLABEX.Domain.PU6.DAL;
 using VELLABEX.Domain.PU6.DTO;
+using VELLABEX.Nabivalka.PU6.DAL.Client;
+using VELLABEX.Nabivalka.PU6.ViewModel;
 using Xunit;
 
 namespace VELLABEX.Nabivalka.PU6.Tests
@@ -555,6 +558,75 @@ namespace VELLABEX.Nabivalka.PU6.Tests
       Assert.Equal("Форма ПУ-6 3010185A001PB3 ИВАНОВ ИВАН ИВАНОВИЧ:" + Environment.NewLine
                    + "  - Неверный формат номера телефона." + Environment.NewLine,
                    ValidationLogFormatter.GetErrorTextForOnePU6(validator));
+    }
+
+    /// <summary>
+    /// The check job on the seeded database: a form on report row 1 passes, the same form with a
+    /// wrong insurance number and a period past the quarter fails.
+    /// </summary>
+    [Fact]
+    public void ViewModelChecksFormsOfDatabase()
+    {
+      BaseDB.CloseConnection();
+      TestDatabase.Create();
+      var pu6DB = new PU6DB();
+      long validId = pu6DB.Save(SeededRowForm("3150885A001PB1", new DateTime(2025, 3, 31))).PU6Id;
+      long invalidId = pu6DB.Save(SeededRowForm("3150885A001PB7", new DateTime(2025, 4, 2))).PU6Id;
+      var viewModel = new ValidationViewModel(new List<PU6DTO> { pu6DB.GetPU6Form(validId), pu6DB.GetPU6Form(invalidId) });
+      var finished = new ManualResetEvent(false);
+      viewModel.PropertyChanged += (sender, e) =>
+      {
+        if (e.PropertyName == "PrintEnabled" && viewModel.PrintEnabled)
+          finished.Set();
+      };
+
+      viewModel.Start();
+
+      Assert.True(finished.WaitOne(30000));
+      Assert.Equal(2, viewModel.Done);
+      Assert.Equal(1, viewModel.Errors);
+      Assert.Equal(100, viewModel.Progress);
+      Assert.All(viewModel.ErrorMessages, m => Assert.Equal(invalidId, m.PU6.PU6Id));
+      Assert.Equal(new[]
+      {
+        "Неверный формат страхового номера.",
+        "Страховой номер и ФИО в журнале ЗЛ не найден. Добавьте сначала его в журнал ЗЛ.",
+        Prefix + "Период деятельности выходит за границы текущего квартала."
+      }, viewModel.ErrorMessages.Select(m => m.Text));
+      Assert.StartsWith("Форма ПУ-6 3150885A001PB7 КОВАЛЁВ", viewModel.ErrorsText);
+    }
+
+    private static PU6DTO SeededRowForm(string ensuranceNum, DateTime periodEnd)
+    {
+      var pu6 = new PU6DTO
+      {
+        PU6Type = PU6Type.Initial,
+        Year = 2025,
+        Quarter = 1,
+        EnsuranceNum = ensuranceNum,
+        LName = "КОВАЛЁВ",
+        FName = "ДМИТРИЙ",
+        MName = "СЕРГЕЕВИЧ",
+        Phone = "8 (017) 222-33-44",
+        ActivityTypeCode = "СПИСОК2",
+        Tariff = 6.0m,
+        VELLABEXProfessionId = 101,
+        ProfessionCode = 19756,
+        ProfessionSubCode = 1,
+        SpecialMark1 = "С2/1/10/-/1/-/-",
+        Contribution = 270m
+      };
+      pu6.ActivityPeriods.Add(new ActivityPeriodDTO(pu6)
+      {
+        DateFrom = new DateTime(2025, 1, 1),
+        DateTo = periodEnd,
+        ActivityTypeCode = pu6.ActivityTypeCode,
+        SpecialMark1 = pu6.SpecialMark1,
+        VELLABEXProfessionId = 101,
+        ProfessionCode = 19756,
+        ProfessionSubCode = 1
+      });
+      return pu6;
     }
 
     /// <summary>
