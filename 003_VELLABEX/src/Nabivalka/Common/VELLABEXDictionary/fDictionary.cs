@@ -432,9 +432,7 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
 
             string filter = string.Format("PPSORGSTATUSID='{0}'", new PayerStatusForDictHelpers(_connStr).ActualStatus().VELLABEXOrgStatusID);
 
-            // The table is stored as "tblVELLABEXOrgStatus". This lookup still finds it because DataSet
-            // table names match case-insensitively when no case-exact name exists. Distinct name
-            // and number pairs become the combo items.
+            // Distinct name and number pairs become the combo items.
             DataTable Kinds = _dataSet.Tables["TBLPPSORGSTATUS"].DefaultView.ToTable(true, new string[] { "PPSORGKINDNAME", "PPSORGKINDNUM" });
 
             int selectedIndex = Convert.ToInt32(_dataSet.Tables["TBLPPSORGSTATUS"].Select(filter)[0]["PPSORGKINDNUM"]);
@@ -685,6 +683,12 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
                 daDataAdapter.SelectCommand = cmCommand;
 
                 daDataAdapter.Fill(_dataSet, tableName);
+                // SQLite names the columns as the schema declares them; the grid addresses them as the query writes them
+                foreach (DataColumn column in _dataSet.Tables[tableName].Columns)
+                {
+                    int at = selectCommand.IndexOf(column.ColumnName, StringComparison.OrdinalIgnoreCase);
+                    if (at >= 0) column.ColumnName = selectCommand.Substring(at, column.ColumnName.Length);
+                }
 
             }
             
@@ -892,7 +896,7 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
                     BEGINDATE,
                     EXPIREDATE from tblVELLABEXOrgStatus";
 
-            String tableName = "tblVELLABEXOrgStatus";
+            String tableName = "TBLPPSORGSTATUS";
             return GetDataSource(selectCommand, tableName);
         }
 
@@ -1078,7 +1082,7 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
             {
                 DateTime dat = (DateTime)row.Cells["ExpireDate"].Value;
                 if (dat == BaseDTO.DateTime_NullValue || dat == DateTime.MinValue )
-                    row.Cells["ExpireDate"].Value = "";
+                    row.Cells["ExpireDate"].Value = DBNull.Value;
             }
 
             #endregion

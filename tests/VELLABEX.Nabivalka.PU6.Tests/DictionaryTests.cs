@@ -1,0 +1,123 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Configuration;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using VELLABEX.Nabivalka.Common.CustomPrintModule.PrintBlocks;
+using VELLABEX.Nabivalka.Common.Printing.DataGridViewPrint.DotNet2.Tools;
+using VELLABEX.Nabivalka.Common.VELLABEXDictionary;
+using VELLABEX.Nabivalka.PU6.DAL.Client;
+using Xunit;
+
+namespace VELLABEX.Nabivalka.PU6.Tests
+{
+  /// <summary>
+  /// The dictionary viewer on the reference rows of pu6_install.sql, opened as the menu opens it
+  /// (Show runs its Load), and the grid printing it uses. Printing needs an installed printer
+  /// under Mono.
+  /// </summary>
+  public class DictionaryTests : IDisposable
+  {
+    private readonly List<Exception> errors = new List<Exception>();
+    private fDictionary form;
+
+    public DictionaryTests()
+    {
+      BaseDB.CloseConnection();
+      TestDatabase.Create();
+      Application.ThreadException += OnThreadException;
+    }
+
+    public void Dispose()
+    {
+      Application.ThreadException -= OnThreadException;
+      form?.Dispose();
+    }
+
+    // Mono hands an exception thrown in Load to Application.ThreadException instead of Show's caller.
+    private void OnThreadException(object sender, ThreadExceptionEventArgs e)
+    {
+      errors.Add(e.Exception);
+    }
+
+    private DataGridView Open(string dictionaryName)
+    {
+      form = new fDictionary(dictionaryName, ConfigurationManager.ConnectionStrings["DatabaseConnectionString"].ConnectionString);
+      form.Show();
+      Application.DoEvents();
+      Assert.Empty(errors);
+      return Find<DataGridView>("dgvDictionary");
+    }
+
+    private T Find<T>(string name) where T : Control
+    {
+      return (T)form.Controls.Find(name, true).Single();
+    }
+
+    private static string[] Column(DataGridView grid, string name)
+    {
+      return grid.Rows.Cast<DataGridViewRow>().Select(row => Convert.ToString(row.Cells[name].Value)).ToArray();
+    }
+
+    [Theory]
+    [InlineData("mnItmVellabexProf", 5)]
+    [InlineData("mnItmSpecialMarks", 5)]
+    [InlineData("mnItmOrgStatus", 3)]
+    [InlineData("mnItmActivityTypes", 6)]
+    [InlineData("mnItmOkrb", 5)]
+    [InlineData("mnItmProfDet", 4)]
+    [InlineData("mnItmOrgSubType", 3)]
+    [InlineData("mnItmStatusHistory", 2)]
+    [InlineData("mnItmOKRBOfficialDoc2017", 4)]
+    public void EachDictionaryOpensOnTheShippedRows(string dictionaryName, int rows)
+    {
+      Assert.Equal(rows, Open(dictionaryName).Rows.Count);
+    }
+
+    [Fact]
+    public void OrgStatusOpensOnThePayersKindAndFiltersAndSorts()
+    {
+      DataGridView grid = Open("mnItmOrgStatus");
+      ComboBox filter = Find<ComboBox>("cbFilter");
+
+      // The payer's actual status (tblPayerStatusHist from 2010) is 111, a commercial organisation.
+      Assert.Equal("Коммерческая организация", filter.Text);
+      Assert.Equal(new[] { "111", "121", "112" }, Column(grid, "PPSORGCODE"));
+
+      filter.SelectedIndex = filter.Items.Cast<object>().Select(item => item.ToString()).ToList().IndexOf("Некоммерческая организация");
+      Assert.Equal(new[] { "211" }, Column(grid, "PPSORGCODE"));
+
+      filter.SelectedIndex = 0;
+      grid.Sort(grid.Columns["PPSORGCODE"], ListSortDirection.Descending);
+      Assert.Equal(new[] { "211", "121", "112", "111" }, Column(grid, "PPSORGCODE"));
+    }
+
+    [Fact]
+    public void GridOfMoreRowsThanAPageHoldsPrintsOnSeveralPages()
+    {
+      var grid = new DataGridView { AllowUserToAddRows = false };
+      grid.Columns.Add("code", "Код");
+      grid.Columns.Add("name", "Наименование");
+      for (int i = 1; i <= 200; i++)
+        grid.Rows.Add(i.ToString(), "Профессия " + i);
+
+      Assert.Equal(10, PrintedPages(grid, 20));
+      Assert.InRange(PrintedPages(grid, 0), 2, 10);
+    }
+
+    private static int PrintedPages(DataGridView grid, int rowsPerPage)
+    {
+      var controller = new PreviewPrintController();
+      var document = new PrintDocument { PrintController = controller };
+      PrintingDataGridViewProvider.Create(document, grid, true, true, true,
+        new TitleEndPrintBlock("Справочник", Color.DarkBlue), null, new HeaderPrintBlock { Text = "Продолжение" },
+        new FooterPrintBlock(), rowsPerPage, 0);
+      document.Print();
+      return controller.GetPreviewPageInfo().Length;
+    }
+  }
+}
