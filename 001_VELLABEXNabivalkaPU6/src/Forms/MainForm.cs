@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using VELLABEX.Domain.PU6.BLL.ValidationRule;
 using VELLABEX.Domain.PU6.DTO;
 using VELLABEX.Nabivalka.Common.VELLABEXDictionary;
+using VELLABEX.Nabivalka.PU6.Controls;
 using VELLABEX.Nabivalka.PU6.DAL.Client;
 using VELLABEX.Nabivalka.PU6.FormationPU6;
 using VELLABEX.Nabivalka.PU6.Utils;
@@ -26,7 +27,7 @@ namespace VELLABEX.Nabivalka.PU6.Forms
         private readonly Dictionary<PU6ValidStatus, Image> statusImages = new Dictionary<PU6ValidStatus, Image>();
 
         /// <summary>
-        /// Форма, показанная справа; -1 - ни одной.
+        /// Форма, показанная под таблицей; -1 - ни одной.
         /// </summary>
         private long shownPU6Id = -1;
 
@@ -114,7 +115,7 @@ namespace VELLABEX.Nabivalka.PU6.Forms
             PU6ViewModel pu6 = operativeViewModel.CurrentPU6Form;
 
             MVVMHelper.RemoveAllInnerDatabindings(panelCurrentForm);
-            MVVMHelper.RemoveAllInnerDatabindings(pu6ChargeControl);
+            ReplaceChargeControl();
             if (pu6 == null)
             {
                 return;
@@ -129,6 +130,25 @@ namespace VELLABEX.Nabivalka.PU6.Forms
             tbCurrentTariff.DataBindings.Add("Text", pu6, "Tariff", true, DataSourceUpdateMode.Never);
             tbCurrentPhone.DataBindings.Add("Text", pu6, "Phone", true, DataSourceUpdateMode.Never);
             pu6ChargeControl.Bind(pu6);
+        }
+
+        /// <summary>
+        /// Под Mono снятые привязки продолжают записывать значение поля в прежнюю модель, поэтому для каждой формы
+        /// создаётся новый элемент начислений: показанная сумма не должна попасть в пустую модель "формы не выбрано".
+        /// </summary>
+        private void ReplaceChargeControl()
+        {
+            var chargeControl = new PU6ChargeControl
+            {
+                Dock = DockStyle.Fill,
+                Name = pu6ChargeControl.Name,
+                TabIndex = pu6ChargeControl.TabIndex
+            };
+            grbCurrentForm.Controls.Remove(pu6ChargeControl);
+            pu6ChargeControl.Dispose();
+            grbCurrentForm.Controls.Add(chargeControl);
+            chargeControl.BringToFront();
+            pu6ChargeControl = chargeControl;
         }
 
         private void operativeViewModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
@@ -261,12 +281,14 @@ namespace VELLABEX.Nabivalka.PU6.Forms
 
         private void SelectRow(long pu6Id)
         {
+            // Форма с тем же номером могла измениться, поэтому читается заново.
+            shownPU6Id = -1;
             int index = operativeViewModel.GetIndexRow(pu6Id);
             if (index >= 0 && index < dgvPU6Forms.Rows.Count)
             {
                 dgvPU6Forms.CurrentCell = dgvPU6Forms.Rows[index].Cells[pu6TypeColumn.Index];
             }
-            ShowCurrentRow(true);
+            ShowCurrentRow(false);
         }
 
         private void dgvPU6Forms_ColumnWidthChanged(object sender, DataGridViewColumnEventArgs e)
@@ -427,9 +449,7 @@ namespace VELLABEX.Nabivalka.PU6.Forms
                 {
                     form.ShowDialog(this);
                 }
-                operativeViewModel.Update();
-                BindLastQuarterInfoViewModel();
-                ShowCurrentRow(false);
+                UpdateData();
             }
         }
         #endregion
