@@ -181,6 +181,14 @@ namespace VELLABEX.Nabivalka.PU6.Forms
         #region Фильтр
         private void dtpFilterFillDate_ValueChanged(object sender, EventArgs e)
         {
+            ReadFilterFillDate();
+        }
+
+        /// <summary>
+        /// Дата без флажка - фильтр по дате выключен.
+        /// </summary>
+        private void ReadFilterFillDate()
+        {
             operativeViewModel.FilterFillDate = dtpFilterFillDate.Checked ? dtpFilterFillDate.Value.Date : DateTime.MinValue;
         }
 
@@ -199,6 +207,8 @@ namespace VELLABEX.Nabivalka.PU6.Forms
 
         private void btnFilter_Click(object sender, EventArgs e)
         {
+            // Mono не сообщает о смене флажка даты, поэтому она читается перед отбором.
+            ReadFilterFillDate();
             operativeViewModel.IsCheckAll = false;
             operativeViewModel.Filter();
         }
