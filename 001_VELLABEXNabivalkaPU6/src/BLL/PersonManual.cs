@@ -84,7 +84,7 @@ namespace VELLABEX.Nabivalka.PU6.BLL
             // Получить все данные из файла
             try
             {
-                allLines = File.ReadAllLines(fullFileName, Encoding.Default);
+                allLines = File.ReadAllLines(fullFileName, Encoding.GetEncoding(1251));
             }
             catch (Exception eror)
             {

@@ -226,6 +226,7 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
                 else
                 {
                     AddError("EnsuranceNum", "Неверный формат страхового номера.");
+                    saveEnabled = false;
                 }
             }
             else
@@ -309,8 +310,9 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
         /// <returns>true, если отчество заполнено корректно</returns>
         private bool IsCorrectMiddleName()
         {
-            // An empty middle name is allowed, while an empty last or first name fails.
-            return String.IsNullOrEmpty(middleNameCyrillic) || IsCorrectName(middleNameCyrillic);
+            // An empty middle name is allowed, while an empty last or first name fails; a middle name
+            // that cannot be converted fails too.
+            return String.IsNullOrEmpty(MiddleName) || middleNameCyrillic != null && IsCorrectName(middleNameCyrillic);
         }
 
         /// <summary>

@@ -1,8 +1,0 @@
-using System.Windows.Forms;
-
-namespace VELLABEX.Nabivalka.PU6.Forms
-{
-    public class PersonsForm : Form
-    {
-    }
-}
