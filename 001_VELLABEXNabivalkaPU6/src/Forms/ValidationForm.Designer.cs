@@ -138,7 +138,7 @@ namespace VELLABEX.Nabivalka.PU6.Forms
             this.tbErrors.ReadOnly = true;
             this.tbErrors.ScrollBars = System.Windows.Forms.ScrollBars.Both;
             this.tbErrors.Size = new System.Drawing.Size(560, 256);
-            this.tbErrors.TabIndex = 9;
+            this.tbErrors.TabIndex = 12;
             this.tbErrors.WordWrap = false;
             // 
             // btnStart
@@ -147,7 +147,7 @@ namespace VELLABEX.Nabivalka.PU6.Forms
             this.btnStart.Location = new System.Drawing.Point(260, 390);
             this.btnStart.Name = "btnStart";
             this.btnStart.Size = new System.Drawing.Size(100, 23);
-            this.btnStart.TabIndex = 10;
+            this.btnStart.TabIndex = 9;
             this.btnStart.Text = "Начать";
             this.btnStart.UseVisualStyleBackColor = true;
             this.btnStart.Click += new System.EventHandler(this.btnStart_Click);
@@ -158,7 +158,7 @@ namespace VELLABEX.Nabivalka.PU6.Forms
             this.btnPrint.Location = new System.Drawing.Point(366, 390);
             this.btnPrint.Name = "btnPrint";
             this.btnPrint.Size = new System.Drawing.Size(100, 23);
-            this.btnPrint.TabIndex = 11;
+            this.btnPrint.TabIndex = 10;
             this.btnPrint.Text = "Печать";
             this.btnPrint.UseVisualStyleBackColor = true;
             this.btnPrint.Click += new System.EventHandler(this.btnPrint_Click);
@@ -169,7 +169,7 @@ namespace VELLABEX.Nabivalka.PU6.Forms
             this.btnCancel.Location = new System.Drawing.Point(472, 390);
             this.btnCancel.Name = "btnCancel";
             this.btnCancel.Size = new System.Drawing.Size(100, 23);
-            this.btnCancel.TabIndex = 12;
+            this.btnCancel.TabIndex = 11;
             this.btnCancel.Text = "Отмена";
             this.btnCancel.UseVisualStyleBackColor = true;
             this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
