@@ -175,7 +175,7 @@ namespace VELLABEX.Nabivalka.PU6.DAL.DictionaryRefresher
                                     // The INSERT statement is built from the target's SELECT, so
                                     // it uses the target table's column list.
                                     targetAdapter.InsertCommand = builder.GetInsertCommand();
-                                    sourceAdapter.FillLoadOption = LoadOption.PreserveChanges;
+                                    sourceAdapter.FillLoadOption = LoadOption.Upsert;
                                     sourceAdapter.Fill(dataset);
                                     targetAdapter.Update(dataset);
                                 }
@@ -263,7 +263,7 @@ namespace VELLABEX.Nabivalka.PU6.DAL.DictionaryRefresher
                                 using (var dataset = new DataSet())
                                 {
                                     targetAdapter.InsertCommand = builder.GetInsertCommand();
-                                    sourceAdapter.FillLoadOption = LoadOption.PreserveChanges;
+                                    sourceAdapter.FillLoadOption = LoadOption.Upsert;
                                     sourceAdapter.Fill(dataset);
                                     targetAdapter.Update(dataset);
                                 }
