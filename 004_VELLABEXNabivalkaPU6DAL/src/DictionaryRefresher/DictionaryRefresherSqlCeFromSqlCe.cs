@@ -279,7 +279,7 @@ namespace VELLABEX.Nabivalka.PU6.DAL.DictionaryRefresher
             SQLiteConnection targetConnection, 
             SQLiteTransaction targetTransaction)
         {
-            const string QUERY = "SELECT column_name FROM INFORMATION_SCHEMA.COLUMNS WHERE Upper(TABLE_NAME) = 'TBLPU6PACK'";
+            const string QUERY = "SELECT name FROM pragma_table_info('tblPU6Pack')";
             var oldColumns = new List<string>();
             var newColumns = new List<string>();
 
