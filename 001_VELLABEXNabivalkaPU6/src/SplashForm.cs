@@ -8,6 +8,7 @@ namespace VELLABEX.Nabivalka.PU6
   {
     private string _splashScreenText;
     private UpdateProgressForm _splashForm;
+    private readonly ManualResetEvent _formShown = new ManualResetEvent(false);
 
     /// <summary>
     /// A second call while the form is open only stores the text; the visible form keeps its
@@ -30,11 +31,14 @@ namespace VELLABEX.Nabivalka.PU6
     private void ShowForm()
     {
       _splashForm = new UpdateProgressForm(_splashScreenText);
+      _splashForm.Shown += delegate { _formShown.Set(); };
       Application.Run(_splashForm);
     }
 
     public void CloseForm()
     {
+      // A short operation can end before the splash thread has shown the form.
+      _formShown.WaitOne();
       // Invoke runs the close on the splash thread, which owns the form.
       _splashForm.Invoke(new CloseDelegate(CloseFormInternal));
     }

@@ -91,14 +91,22 @@ namespace VELLABEX.Nabivalka.PU6.Forms
             MessageBox.Show(owner, string.Format("Загружено перечней: {0} из {1}.", countLoadedReports, countReportsInSource),
                 "Загрузка перечня", MessageBoxButtons.OK, MessageBoxIcon.Information);
 
-            string payerName = new PayerDB().GetPayer().ShortName;
-            foreach (Report report in new ReportDB().GetReports())
+            try
             {
-                if (MessageBox.Show(owner, string.Format("Распечатать перечень № {0}?", report.ReportId),
-                        "Загрузка перечня", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+                string payerName = new PayerDB().GetPayer().ShortName;
+                foreach (Report report in new ReportDB().GetReports())
                 {
-                    Printer.Print(GetPrintableRows(report.ReportId), report.ReportId, report.ImportDate, payerName);
+                    if (MessageBox.Show(owner, string.Format("Распечатать перечень № {0}?", report.ReportId),
+                            "Загрузка перечня", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+                    {
+                        Printer.Print(GetPrintableRows(report.ReportId), report.ReportId, report.ImportDate, payerName);
+                    }
                 }
+            }
+            catch (Exception ex)
+            {
+                Program.Log.Error(ex.Message, ex);
+                MessageBox.Show(owner, ex.Message, "Печать перечня", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             return true;
         }
