@@ -4,6 +4,7 @@ using System.Data.SQLite;
 using System.IO;
 using System.Linq;
 using Ionic.Zip;
+using VELLABEX.Domain.Base;
 using VELLABEX.Domain.PU6.DTO;
 using VELLABEX.Domain.Protobuf;
 using VELLABEX.Domain.Protobuf.ProtoModel;
@@ -148,7 +149,7 @@ namespace VELLABEX.Nabivalka.PU6.Tests
       Assert.Equal(DateTime.Today, report.ImportDate);
       VELLABEXRowDTO row = new VELLABEXRowDB().LoadReportRows(7).Single();
       Assert.Equal(6.0m, row.Tariff);
-      Assert.True(row.ComplexDoctorCode == int.MinValue);
+      Assert.Equal(BaseDTO.Int_NullValue, row.ComplexDoctorCode);
     }
 
     [Fact]
