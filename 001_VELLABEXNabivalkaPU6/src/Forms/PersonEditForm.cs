@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using VELLABEX.Domain.PU6.DTO;
 using VELLABEX.Nabivalka.PU6.DAL.Client;
 using VELLABEX.Nabivalka.PU6.DAL.Exceptions;
+using VELLABEX.Nabivalka.PU6.Utils;
 using VELLABEX.Nabivalka.PU6.ViewModel;
 
 namespace VELLABEX.Nabivalka.PU6.Forms
@@ -41,7 +42,7 @@ namespace VELLABEX.Nabivalka.PU6.Forms
 
         private void viewModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            BindingReader.ReadBinding(this, e.PropertyName);
+            MVVMHelper.ReadBindings(this, viewModel, e.PropertyName);
             errorProvider.SetError(tbEnsuranceNumber, viewModel["EnsuranceNum"] ?? string.Empty);
             errorProvider.SetError(tbLastName, viewModel["LastName"] ?? string.Empty);
             errorProvider.SetError(tbFirstName, viewModel["FirstName"] ?? string.Empty);

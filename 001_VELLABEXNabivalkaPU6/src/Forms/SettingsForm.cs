@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
+using VELLABEX.Nabivalka.PU6.Utils;
 using VELLABEX.Nabivalka.PU6.ViewModel;
 
 namespace VELLABEX.Nabivalka.PU6.Forms
@@ -51,7 +52,7 @@ namespace VELLABEX.Nabivalka.PU6.Forms
 
         private void viewModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            BindingReader.ReadBinding(this, e.PropertyName);
+            MVVMHelper.ReadBindings(this, viewModel, e.PropertyName);
             UpdateErrors();
         }
 
