@@ -39,7 +39,11 @@ namespace VELLABEX.Nabivalka.PU6
 
       wrapper.Start(tempFileName + ".html", tempFileName + ".pdf");
 
-      Process.Start(tempFileName + ".pdf");
+      // Under Mono on Linux starting the document itself fails ("Access denied"), so xdg-open opens it.
+      if (Environment.OSVersion.Platform == PlatformID.Unix)
+        Process.Start("xdg-open", "\"" + tempFileName + ".pdf\"");
+      else
+        Process.Start(tempFileName + ".pdf");
     }
 
     public string GenerateFileName(string extension)
