@@ -271,5 +271,14 @@ namespace VELLABEX.Nabivalka.PU6.Tests
       Assert.Equal("ведущий", new ProfessionDetailDB().GetProfessionDetail(2, 2).ProfessionDetailName);
       Assert.Null(new ProfessionDetailDB().GetProfessionDetail(2, 1));
     }
+
+    [Fact]
+    public void ReportRowsAreReadWithTheirProfessionDetailLookedUpMeanwhile()
+    {
+      List<VELLABEXRowDTO> rows = new VELLABEXRowDB().LoadReportRows(1);
+
+      Assert.Equal(6, rows.Count);
+      Assert.Equal(1, rows.Single(row => row.ProfessionDetailId == 2).ProfessionDetailCode);
+    }
   }
 }

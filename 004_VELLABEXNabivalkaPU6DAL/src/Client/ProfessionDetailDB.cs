@@ -23,13 +23,13 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
         #region Private methods
 
         /// <summary>
-        /// Reads all rows and closes the connection with the reader; null columns become the DTO's
-        /// int or string null markers.
+        /// Reads all rows on the shared connection, which stays open for a reader that calls this while it
+        /// reads (VELLABEXRowDB); null columns become the DTO's int or string null markers.
         /// </summary>
         private static List<ProfessionDetailDTO> GetProfessionDetails(SQLiteCommand command)
         {
             List<ProfessionDetailDTO> list = new List<ProfessionDetailDTO>();
-            using (SQLiteDataReader dataReader = command.ExecuteReader(CommandBehavior.CloseConnection))
+            using (SQLiteDataReader dataReader = command.ExecuteReader())
             {
                 while (dataReader.Read())
                 {
