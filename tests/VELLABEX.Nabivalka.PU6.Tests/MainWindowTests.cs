@@ -120,6 +120,12 @@ namespace VELLABEX.Nabivalka.PU6.Tests
 
       viewModel.SetActivePU6Form(forms[0].PU6Id);
       Assert.Null(viewModel.CurrentErrorTextPU6Form);
+
+      // Checked again without messages, the form is valid and its old errors are gone.
+      viewModel.SetErrorMessages(new List<RuleMessage>(), new List<long> { forms[1].PU6Id });
+      Assert.Equal(PU6ValidStatus.VALID, status(forms[1]));
+      viewModel.SetActivePU6Form(forms[1].PU6Id);
+      Assert.Null(viewModel.CurrentErrorTextPU6Form);
     }
   }
 }

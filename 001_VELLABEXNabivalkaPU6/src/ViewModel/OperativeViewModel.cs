@@ -1014,8 +1014,9 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
             {
                 // Order matters: every form checked at launch is first marked VALID, and the loop
                 // below then turns the ones with messages into INVALID. A form that failed before
-                // and passes now ends VALID.
+                // and passes now ends VALID, without its old messages.
                 SetPU6ValidStatus(pu6Id, PU6ValidStatus.VALID);
+                dictErrorsPU6.Remove(pu6Id);
             }
 
             //Очищаем списки ошибок форм ПУ-6, по которым получены сообщения проверок.
@@ -1024,8 +1025,7 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
                 Int32 id = (Int32)errorPU6Id;
 
                 // A form's list is emptied once, before its messages are added, so a second run
-                // does not append to the old list. Forms with no new messages keep their stored
-                // list.
+                // does not append to the old list.
                 if (!dictErrorsPU6.ContainsKey(id))
                 {
                     dictErrorsPU6.Add(id, new List<RuleMessage>());
