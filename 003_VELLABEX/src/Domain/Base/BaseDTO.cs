@@ -10,7 +10,6 @@ namespace VELLABEX.Domain.Base
     {
         public const int Int_NullValue = int.MinValue;
         public const long Long_NullValue = long.MinValue;
-        public const short Short_NullValue = short.MinValue;
         public const decimal Decimal_NullValue = decimal.MinValue;
         public const string String_NullValue = null;
         public static readonly DateTime DateTime_NullValue = new DateTime(1900, 1, 1);
@@ -28,11 +27,6 @@ namespace VELLABEX.Domain.Base
         public static bool IsNullValue(long value)
         {
             return value == Long_NullValue;
-        }
-
-        public static bool IsNullValue(short value)
-        {
-            return value == Short_NullValue;
         }
 
         public static bool IsNullValue(decimal value)
@@ -59,11 +53,6 @@ namespace VELLABEX.Domain.Base
         public static long GetNullValue(long value)
         {
             return Long_NullValue;
-        }
-
-        public static short GetNullValue(short value)
-        {
-            return Short_NullValue;
         }
 
         public static decimal GetNullValue(decimal value)
