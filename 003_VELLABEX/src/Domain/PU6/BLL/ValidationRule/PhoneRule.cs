@@ -12,7 +12,7 @@ namespace VELLABEX.Domain.PU6.BLL.ValidationRule
 
         public override void Check(PU6DTO pu6, PU6ValidationContext context, List<RuleMessage> messages)
         {
-            if (RuleUtils.IsEmpty(pu6.Phone) || !PhoneNumberValidator.Check(pu6.Phone))
+            if (!PhoneNumberValidator.Check(pu6.Phone))
             {
                 messages.Add(new RuleMessage(pu6, PhoneInvalidError));
             }
