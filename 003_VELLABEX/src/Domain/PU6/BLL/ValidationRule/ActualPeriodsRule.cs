@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using System.Text;
+using System.Linq;
 using VELLABEX.Domain.Base;
 using VELLABEX.Domain.PU6.DTO;
 
@@ -49,28 +49,11 @@ namespace VELLABEX.Domain.PU6.BLL.ValidationRule
                     continue;
                 }
 
-                // В сообщение выводятся актуальные периоды, пересекающиеся с отчетным периодом.
-                var text = new StringBuilder(RuleUtils.GetPeriodPrefix(i));
-                text.Append(ActivityPeriodWithReportRowError).Append(" ").Append(ActivityPeriodActualPeriodInfo);
-                bool isFirst = true;
-                foreach (Period actual in actualPeriods)
-                {
-                    if (actual.IsCross(reportPeriod))
-                    {
-                        if (!isFirst)
-                        {
-                            text.Append(",");
-                        }
-                        text.Append(actual);
-                        isFirst = false;
-                    }
-                }
-                if (isFirst)
-                {
-                    text.Remove(text.Length - 1, 1);
-                }
-                text.Append(".");
-                messages.Add(new RuleMessage(pu6, text.ToString()));
+                // В сообщение выводятся актуальные периоды, пересекающиеся с отчетным периодом;
+                // без них двоеточие не ставится.
+                string actualText = ActivityPeriodActualPeriodInfo + string.Join(",", actualPeriods.Where(actual => actual.IsCross(reportPeriod)));
+                messages.Add(new RuleMessage(pu6, RuleUtils.GetPeriodPrefix(i)
+                    + ActivityPeriodWithReportRowError + " " + actualText.TrimEnd(':') + "."));
             }
         }
 
