@@ -31,7 +31,7 @@ namespace VELLABEX.Nabivalka.PU6.DAL
 		/// <summary>
 		/// Строка действует в периоде отчета (так же, как при выборе кодов видов деятельности)
 		/// </summary>
-		private const string _actualPeriodCondition =
+		internal const string ActualPeriodCondition =
 				@" and (p.rowType <> 'DELETE') and
 CASE WHEN date(r.startDate) > date(p.beginDate) THEN date(r.startDate) ELSE date(p.beginDate) END <= ifnull(date(p.cancelDate, '-1 day'), date(p.endDate)) and
 (
@@ -51,7 +51,7 @@ CASE WHEN date(r.startDate) > date(p.beginDate) THEN date(r.startDate) ELSE date
 		/// <param name="endDate">Дата окончания периода создаваемого ПУ-6</param>
 		public List<PU6ProfessionModel> GetActualProfession(DateTime startDate, DateTime endDate)
 		{
-			using (SQLiteCommand cmd = new SQLiteCommand(_selectProfessionCommandText + _actualPeriodCondition + _orderBy, GetConnection()))
+			using (SQLiteCommand cmd = new SQLiteCommand(_selectProfessionCommandText + ActualPeriodCondition + _orderBy, GetConnection()))
 			{
 				cmd.Parameters.Add(CreateInputParameter("@StartDate", DbType.DateTime, startDate));
 				cmd.Parameters.Add(CreateInputParameter("@EndDate", DbType.DateTime, endDate));

@@ -25,18 +25,6 @@ namespace VELLABEX.Nabivalka.PU6.DAL
 (ifnull(p.professionId, -1) = ifnull(@ProfessionId, -1)) and (ifnull(p.subCode, -1) = ifnull(@SubCode, -1)) and
 (ifnull(p.professionDetailId, -1) = ifnull(@ProfessionDetailId, -1)) and (ifnull(p.complexDoctorCode, -1) = ifnull(@ComplexDoctorCode, -1)) ";
 
-		/// <summary>
-		/// Строка действует в периоде отчета (так же, как при выборе кодов видов деятельности)
-		/// </summary>
-		private const string _actualPeriodCondition =
-				@" and (p.rowType <> 'DELETE') and
-CASE WHEN date(r.startDate) > date(p.beginDate) THEN date(r.startDate) ELSE date(p.beginDate) END <= ifnull(date(p.cancelDate, '-1 day'), date(p.endDate)) and
-(
-(CASE WHEN date(r.startDate) > date(p.beginDate) THEN date(r.startDate) ELSE date(p.beginDate) END >= @StartDate and CASE WHEN date(r.startDate) > date(p.beginDate) THEN date(r.startDate) ELSE date(p.beginDate) END <= @EndDate ) or
-(ifnull(date(p.cancelDate, '-1 day'), date(p.endDate)) >= @StartDate and ifnull(date(p.cancelDate, '-1 day'), date(p.endDate)) <= @EndDate) or
-(CASE WHEN date(r.startDate) > date(p.beginDate) THEN date(r.startDate) ELSE date(p.beginDate) END < @StartDate and ifnull(date(p.cancelDate, '-1 day'), date(p.endDate)) > @EndDate)
-) ";
-
 		private const string _orderBy = " order by p.specialMark, p.specialMark2 ";
 
 		#endregion
@@ -49,7 +37,7 @@ CASE WHEN date(r.startDate) > date(p.beginDate) THEN date(r.startDate) ELSE date
 		/// <param name="pu6ProfessionModel">Модель профессии для ПУ-6</param>
 		public List<PU6SpecialMarkModel> GetActualSpecialMark(DateTime startDate, DateTime endDate, PU6ProfessionModel pu6ProfessionModel)
 		{
-			using (SQLiteCommand cmd = new SQLiteCommand(_selectSpecialMarkCommandText + _actualPeriodCondition + _orderBy, GetConnection()))
+			using (SQLiteCommand cmd = new SQLiteCommand(_selectSpecialMarkCommandText + PU6ProfessionDB.ActualPeriodCondition + _orderBy, GetConnection()))
 			{
 				cmd.Parameters.Add(CreateInputParameter("@StartDate", DbType.DateTime, startDate));
 				cmd.Parameters.Add(CreateInputParameter("@EndDate", DbType.DateTime, endDate));
