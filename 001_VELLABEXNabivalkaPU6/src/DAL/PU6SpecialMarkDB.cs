@@ -77,28 +77,18 @@ namespace VELLABEX.Nabivalka.PU6.DAL
 
 		private static List<PU6SpecialMarkModel> GetSpecialMarks(SQLiteCommand cmd)
 		{
-			var codes = new List<string[]>();
+			var specialMarkDB = new SpecialMarkDB();
+			var result = new List<PU6SpecialMarkModel>();
 			using (SQLiteDataReader reader = cmd.ExecuteReader())
 			{
 				while (reader.Read())
 				{
-					codes.Add(new[]
+					result.Add(new PU6SpecialMarkModel
 						{
-							reader.IsDBNull(0) ? null : reader.GetString(0),
-							reader.IsDBNull(1) ? null : reader.GetString(1)
+							SpecialMark1 = GetSpecialMark(specialMarkDB, reader.IsDBNull(0) ? null : reader.GetString(0)),
+							SpecialMark2 = GetSpecialMark(specialMarkDB, reader.IsDBNull(1) ? null : reader.GetString(1))
 						});
 				}
-			}
-
-			var specialMarkDB = new SpecialMarkDB();
-			var result = new List<PU6SpecialMarkModel>();
-			foreach (string[] pair in codes)
-			{
-				result.Add(new PU6SpecialMarkModel
-					{
-						SpecialMark1 = GetSpecialMark(specialMarkDB, pair[0]),
-						SpecialMark2 = GetSpecialMark(specialMarkDB, pair[1])
-					});
 			}
 			return result;
 		}
