@@ -32,10 +32,7 @@ namespace VELLABEX.Nabivalka.PU6.Controls
 
         private static void EditingControl_KeyPress(object sender, KeyPressEventArgs e)
         {
-            var textBox = (TextBox)sender;
-            e.Handled = !DigitTextBox.IsAllowedChar(e.KeyChar, textBox.Text, textBox.SelectionStart, textBox.SelectionLength);
-            if (!e.Handled && (e.KeyChar == '.' || e.KeyChar == ','))
-                e.KeyChar = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator[0];
+            DigitTextBox.FilterKeyPress((TextBox)sender, e);
         }
     }
 }

@@ -62,7 +62,15 @@ namespace VELLABEX.Nabivalka.PU6.Controls
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
             base.OnKeyPress(e);
-            e.Handled = !IsAllowedChar(e.KeyChar, Text, SelectionStart, SelectionLength);
+            FilterKeyPress(this, e);
+        }
+
+        /// <summary>
+        /// Пропускает в поле только допустимые символы (и для ячеек DigitColumn)
+        /// </summary>
+        internal static void FilterKeyPress(TextBox textBox, KeyPressEventArgs e)
+        {
+            e.Handled = !IsAllowedChar(e.KeyChar, textBox.Text, textBox.SelectionStart, textBox.SelectionLength);
             // Both separators are typed as the culture's own, so "12.5" and "12,5" give the same value.
             if (!e.Handled && (e.KeyChar == '.' || e.KeyChar == ','))
                 e.KeyChar = DecimalSeparator[0];
@@ -76,7 +84,7 @@ namespace VELLABEX.Nabivalka.PU6.Controls
         /// <summary>
         /// Цифры, управляющие клавиши и один разделитель не ближе двух цифр от конца
         /// </summary>
-        internal static bool IsAllowedChar(char c, string text, int selectionStart, int selectionLength)
+        private static bool IsAllowedChar(char c, string text, int selectionStart, int selectionLength)
         {
             if (char.IsControl(c) || char.IsDigit(c))
                 return true;
