@@ -96,6 +96,7 @@ namespace VELLABEX.Nabivalka.PU6.FormationPU6
                 {
                     isUpdatingCombo = false;
                 }
+                UpdateToolTips();
             };
 
             Action fillItems = () =>
@@ -114,7 +115,6 @@ namespace VELLABEX.Nabivalka.PU6.FormationPU6
                     isUpdatingCombo = false;
                 }
                 updateSelection();
-                UpdateToolTips();
             };
 
             ListChangedEventHandler listChanged = (sender, e) => fillItems();
@@ -128,7 +128,6 @@ namespace VELLABEX.Nabivalka.PU6.FormationPU6
                 property.SetValue(viewModel, itemValue(dataSource[comboBox.SelectedIndex]), null);
                 // The model may refuse or change the choice, so the combo shows what it kept.
                 updateSelection();
-                UpdateToolTips();
             };
 
             comboBox.DataBindings.Add("Enabled", viewModel, accessPropertyName, true, DataSourceUpdateMode.Never);
@@ -140,10 +139,7 @@ namespace VELLABEX.Nabivalka.PU6.FormationPU6
         {
             Action updateSelection;
             if (comboSelectionUpdaters.TryGetValue(e.PropertyName, out updateSelection))
-            {
                 updateSelection();
-                UpdateToolTips();
-            }
 
             switch (e.PropertyName)
             {
