@@ -95,21 +95,19 @@ namespace VELLABEX.Nabivalka.PU6.FormationPU6
 
         private void btnNext_Click(object sender, EventArgs e)
         {
-            EndEdit(mainPanel);
+            // A grid cell being edited gives its value to the view model before the step check.
+            ForEachGrid(mainPanel, grid => grid.EndEdit());
             RaiseStepEvent(NextStep);
         }
 
-        /// <summary>
-        /// Ends the edit of any grid cell so its value reaches the view model before the step check.
-        /// </summary>
-        private static void EndEdit(Control parent)
+        private static void ForEachGrid(Control parent, Action<DataGridView> action)
         {
             foreach (Control control in parent.Controls)
             {
                 var grid = control as DataGridView;
                 if (grid != null)
-                    grid.EndEdit();
-                EndEdit(control);
+                    action(grid);
+                ForEachGrid(control, action);
             }
         }
 
@@ -151,20 +149,9 @@ namespace VELLABEX.Nabivalka.PU6.FormationPU6
             // The view model outlives the step, so a closed step stops following it.
             if (viewModel != null)
                 viewModel.PropertyChanged -= viewModel_PropertyChanged;
-            ClearBindings(mainPanel);
+            MVVMHelper.RemoveAllInnerDatabindings(mainPanel);
+            ForEachGrid(mainPanel, grid => grid.DataSource = null);
             base.OnFormClosed(e);
-        }
-
-        private static void ClearBindings(Control parent)
-        {
-            foreach (Control control in parent.Controls)
-            {
-                control.DataBindings.Clear();
-                var grid = control as DataGridView;
-                if (grid != null)
-                    grid.DataSource = null;
-                ClearBindings(control);
-            }
         }
 
         protected override void OnFormClosing(FormClosingEventArgs e)
