@@ -8,7 +8,6 @@ using VELLABEX.Nabivalka.PU6.DAL.Client;
 using VELLABEX.Nabivalka.PU6.DAL.Exceptions;
 using VELLABEX.Nabivalka.PU6.Printing;
 using VELLABEX.Nabivalka.PU6.Utils;
-using VELLABEX.Nabivalka.PU6.ViewModel;
 
 namespace VELLABEX.Nabivalka.PU6.Forms
 {
@@ -40,7 +39,6 @@ namespace VELLABEX.Nabivalka.PU6.Forms
                 BaseDB.CloseConnection();
                 ZipBuddy.ExtractZipToTempFolder(fileName);
                 new SqLiteDataWriter().WriteDataToSqlite();
-                PU6ViewModel.SetYears(new VELLABEXRowDB().GetActualYears());
             }
             catch (Exception ex)
             {
@@ -73,7 +71,6 @@ namespace VELLABEX.Nabivalka.PU6.Forms
                 {
                     copier.CopyReports(out countReportsInSource, out countLoadedReports);
                 }
-                PU6ViewModel.SetYears(new VELLABEXRowDB().GetActualYears());
             }
             catch (DifferentPayersException)
             {
