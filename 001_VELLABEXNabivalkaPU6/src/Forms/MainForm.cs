@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Configuration;
 using System.Drawing;
-using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using VELLABEX.Domain.PU6.BLL.ValidationRule;
 using VELLABEX.Domain.PU6.DTO;
@@ -36,9 +35,9 @@ namespace VELLABEX.Nabivalka.PU6.Forms
             InitializeComponent();
             Text = "ПУ-6, версия " + PU6Version.Instance.DisplayVersion;
 
-            statusImages.Add(PU6ValidStatus.VALID, CreateStatusImage(PU6ValidStatus.VALID));
-            statusImages.Add(PU6ValidStatus.INVALID, CreateStatusImage(PU6ValidStatus.INVALID));
-            statusImages.Add(PU6ValidStatus.NOTCHECKED, CreateStatusImage(PU6ValidStatus.NOTCHECKED));
+            statusImages.Add(PU6ValidStatus.VALID, StatusImages.Create(PU6ValidStatus.VALID));
+            statusImages.Add(PU6ValidStatus.INVALID, StatusImages.Create(PU6ValidStatus.INVALID));
+            statusImages.Add(PU6ValidStatus.NOTCHECKED, StatusImages.Create(PU6ValidStatus.NOTCHECKED));
 
             BindOperativeViewModel();
             BindLastQuarterInfoViewModel();
@@ -321,34 +320,6 @@ namespace VELLABEX.Nabivalka.PU6.Forms
             chbCheckAll.Location = new Point(dgvPU6Forms.Left + header.X + (header.Width - chbCheckAll.Width) / 2,
                 dgvPU6Forms.Top + header.Y + (header.Height - chbCheckAll.Height) / 2);
             chbCheckAll.BringToFront();
-        }
-
-        private static Image CreateStatusImage(PU6ValidStatus status)
-        {
-            var bitmap = new Bitmap(16, 16);
-            using (Graphics graphics = Graphics.FromImage(bitmap))
-            using (var pen = new Pen(Color.White, 2))
-            {
-                graphics.SmoothingMode = SmoothingMode.AntiAlias;
-                switch (status)
-                {
-                    case PU6ValidStatus.VALID:
-                        graphics.FillEllipse(Brushes.ForestGreen, 1, 1, 14, 14);
-                        graphics.DrawLines(pen, new[] { new Point(4, 8), new Point(7, 11), new Point(12, 5) });
-                        break;
-                    case PU6ValidStatus.INVALID:
-                        graphics.FillEllipse(Brushes.Firebrick, 1, 1, 14, 14);
-                        graphics.DrawLine(pen, 5, 5, 11, 11);
-                        graphics.DrawLine(pen, 11, 5, 5, 11);
-                        break;
-                    default:
-                        pen.Color = Color.Gray;
-                        pen.Width = 1.5f;
-                        graphics.DrawEllipse(pen, 2, 2, 12, 12);
-                        break;
-                }
-            }
-            return bitmap;
         }
         #endregion
 

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
-using System.Drawing;
 using System.Windows.Forms;
+using VELLABEX.Domain.PU6.DTO;
 using VELLABEX.Nabivalka.PU6.ViewModel;
 
 namespace VELLABEX.Nabivalka.PU6.Forms
@@ -22,7 +22,7 @@ namespace VELLABEX.Nabivalka.PU6.Forms
         {
             InitializeComponent();
             this.viewModel = viewModel;
-            viewModel.SetStatusPackImages(CreateStatusImage(Color.Green), CreateStatusImage(Color.Red));
+            viewModel.SetStatusPackImages(StatusImages.Create(PU6ValidStatus.VALID), StatusImages.Create(PU6ValidStatus.INVALID));
             Text = viewModel.TitleName;
             lblTotal.Text = viewModel.Total.ToString();
             ShowCounters();
@@ -70,18 +70,6 @@ namespace VELLABEX.Nabivalka.PU6.Forms
             lblDone.Text = viewModel.Done.ToString();
             lblErrors.Text = viewModel.Errors.ToString();
             progressBar.Value = viewModel.Progress;
-        }
-
-        private static Image CreateStatusImage(Color color)
-        {
-            var image = new Bitmap(24, 24);
-            using (var graphics = Graphics.FromImage(image))
-            using (var brush = new SolidBrush(color))
-            {
-                graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
-                graphics.FillEllipse(brush, 2, 2, 20, 20);
-            }
-            return image;
         }
 
         private void btnStart_Click(object sender, EventArgs e)
