@@ -149,7 +149,10 @@ namespace VELLABEX.Nabivalka.PU6.Forms
             PackDTO pack = GetCurrentPack();
             if (pack != null)
             {
-                new ValidationForm(new ValidationViewModel(pack)).ShowDialog(this);
+                using (var form = new ValidationForm(new ValidationViewModel(pack)))
+                {
+                    form.ShowDialog(this);
+                }
             }
         }
 
