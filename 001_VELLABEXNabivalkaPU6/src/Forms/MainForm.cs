@@ -58,9 +58,9 @@ namespace VELLABEX.Nabivalka.PU6.Forms
             tbFilterEnsuranceNumber.DataBindings.Add("Text", operativeViewModel, "FilterEnsuranceNumber", true, DataSourceUpdateMode.OnPropertyChanged);
             tbFilterActivityTypeCode.DataBindings.Add("Text", operativeViewModel, "FilterActivityTypeCode", true, DataSourceUpdateMode.OnPropertyChanged);
             tbFilterTariff.DataBindings.Add("Text", operativeViewModel, "FilterTariff", true, DataSourceUpdateMode.OnPropertyChanged);
-            BindComboBox(cbFilterQuarter, operativeViewModel.QuarterDataSource, "Quarter", operativeViewModel, "FilterQuarter");
-            BindComboBox(cbFilterYear, operativeViewModel.YearDataSource, "Year", operativeViewModel, "FilterYear");
-            BindComboBox(cbFilterPU6Type, operativeViewModel.PU6TypeDataSource, "PU6Type", operativeViewModel, "FilterPU6Type");
+            ComboBoxBinding.Bind(cbFilterQuarter, operativeViewModel.QuarterDataSource, "Quarter", operativeViewModel, "FilterQuarter");
+            ComboBoxBinding.Bind(cbFilterYear, operativeViewModel.YearDataSource, "Year", operativeViewModel, "FilterYear");
+            ComboBoxBinding.Bind(cbFilterPU6Type, operativeViewModel.PU6TypeDataSource, "PU6Type", operativeViewModel, "FilterPU6Type");
             dtpFilterFillDate.ValueChanged += dtpFilterFillDate_ValueChanged;
 
             btnEdit.DataBindings.Add("Enabled", operativeViewModel, "EditEnabled", true, DataSourceUpdateMode.Never);
@@ -77,15 +77,6 @@ namespace VELLABEX.Nabivalka.PU6.Forms
             operativeViewModel.PropertyChanged += operativeViewModel_PropertyChanged;
         }
 
-        private static void BindComboBox(ComboBox comboBox, object dataSource, string valueMember, object viewModel, string propertyName)
-        {
-            comboBox.FormattingEnabled = true;
-            comboBox.Format += (sender, e) => e.Value = e.ListItem.ToString();
-            comboBox.DataSource = dataSource;
-            comboBox.ValueMember = valueMember;
-            comboBox.DataBindings.Add("SelectedValue", viewModel, propertyName, true, DataSourceUpdateMode.OnPropertyChanged);
-        }
-
         private void BindLastQuarterInfoViewModel()
         {
             if (lastQuarterInfoViewModel != null)
@@ -95,9 +86,9 @@ namespace VELLABEX.Nabivalka.PU6.Forms
             MVVMHelper.RemoveAllInnerDatabindings(grbLastQuarter);
 
             lastQuarterInfoViewModel = new LastQuarterInfoViewModel();
-            BindComboBox(cbLastQuarterYear, lastQuarterInfoViewModel.YearDataSource, "Year", lastQuarterInfoViewModel, "FilterYear");
-            BindComboBox(cbLastQuarterQuarter, lastQuarterInfoViewModel.QuarterDataSource, "Quarter", lastQuarterInfoViewModel, "FilterQuarter");
-            BindComboBox(cbLastQuarterTariff, lastQuarterInfoViewModel.TariffDataSource, "Tariff", lastQuarterInfoViewModel, "FilterTariff");
+            ComboBoxBinding.Bind(cbLastQuarterYear, lastQuarterInfoViewModel.YearDataSource, "Year", lastQuarterInfoViewModel, "FilterYear");
+            ComboBoxBinding.Bind(cbLastQuarterQuarter, lastQuarterInfoViewModel.QuarterDataSource, "Quarter", lastQuarterInfoViewModel, "FilterQuarter");
+            ComboBoxBinding.Bind(cbLastQuarterTariff, lastQuarterInfoViewModel.TariffDataSource, "Tariff", lastQuarterInfoViewModel, "FilterTariff");
             lblLastQuarterFormsCount.DataBindings.Add("Text", lastQuarterInfoViewModel, "FormsCount", true, DataSourceUpdateMode.Never);
             lblLastQuarterPaymentSum.DataBindings.Add("Text", lastQuarterInfoViewModel, "PaymentSum", true, DataSourceUpdateMode.Never);
             lblLastQuarterContributionSum.DataBindings.Add("Text", lastQuarterInfoViewModel, "ContributionSum", true, DataSourceUpdateMode.Never);

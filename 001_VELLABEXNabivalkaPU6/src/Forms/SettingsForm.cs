@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using VELLABEX.Nabivalka.PU6.Utils;
@@ -24,30 +23,12 @@ namespace VELLABEX.Nabivalka.PU6.Forms
             tbPhone.DataBindings.Add("Text", viewModel, "Phone", true, DataSourceUpdateMode.OnPropertyChanged);
             btnSave.DataBindings.Add("Enabled", viewModel, "SaveEnabled", true, DataSourceUpdateMode.Never);
 
-            BindComboBox(cbYear, viewModel.YearDataSource, item => item.Year == viewModel.Year, item => viewModel.Year = item.Year);
-            BindComboBox(cbQuarter, viewModel.QuarterDataSource, item => item.Quarter == viewModel.Quarter, item => viewModel.Quarter = item.Quarter);
-            BindComboBox(cbPU6Type, viewModel.PU6TypeDataSource, item => item.PU6Type == viewModel.PU6Type, item => viewModel.PU6Type = item.PU6Type);
+            ComboBoxBinding.Bind(cbYear, viewModel.YearDataSource, "Year", viewModel, "Year");
+            ComboBoxBinding.Bind(cbQuarter, viewModel.QuarterDataSource, "Quarter", viewModel, "Quarter");
+            ComboBoxBinding.Bind(cbPU6Type, viewModel.PU6TypeDataSource, "PU6Type", viewModel, "PU6Type");
 
             viewModel.PropertyChanged += viewModel_PropertyChanged;
             UpdateErrors();
-        }
-
-        /// <summary>
-        /// Списки модели не меняются, пока открыта форма: они заполняются один раз, а выбор записывается в модель.
-        /// </summary>
-        private static void BindComboBox<T>(ComboBox comboBox, IList<T> items, Func<T, bool> isSelected, Action<T> select)
-        {
-            foreach (T item in items)
-            {
-                comboBox.Items.Add(item);
-                if (isSelected(item))
-                    comboBox.SelectedIndex = comboBox.Items.Count - 1;
-            }
-            comboBox.SelectedIndexChanged += (sender, e) =>
-            {
-                if (comboBox.SelectedIndex >= 0)
-                    select(items[comboBox.SelectedIndex]);
-            };
         }
 
         private void viewModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
