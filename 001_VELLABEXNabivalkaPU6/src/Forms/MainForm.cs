@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Configuration;
 using System.Drawing;
-using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using VELLABEX.Domain.PU6.BLL.ValidationRule;
 using VELLABEX.Domain.PU6.DTO;
@@ -36,9 +35,9 @@ namespace VELLABEX.Nabivalka.PU6.Forms
             InitializeComponent();
             Text = "ПУ-6, версия " + PU6Version.Instance.DisplayVersion;
 
-            statusImages.Add(PU6ValidStatus.VALID, CreateStatusImage(PU6ValidStatus.VALID));
-            statusImages.Add(PU6ValidStatus.INVALID, CreateStatusImage(PU6ValidStatus.INVALID));
-            statusImages.Add(PU6ValidStatus.NOTCHECKED, CreateStatusImage(PU6ValidStatus.NOTCHECKED));
+            statusImages.Add(PU6ValidStatus.VALID, StatusImages.Create(PU6ValidStatus.VALID));
+            statusImages.Add(PU6ValidStatus.INVALID, StatusImages.Create(PU6ValidStatus.INVALID));
+            statusImages.Add(PU6ValidStatus.NOTCHECKED, StatusImages.Create(PU6ValidStatus.NOTCHECKED));
 
             BindOperativeViewModel();
             BindLastQuarterInfoViewModel();
@@ -59,9 +58,9 @@ namespace VELLABEX.Nabivalka.PU6.Forms
             tbFilterEnsuranceNumber.DataBindings.Add("Text", operativeViewModel, "FilterEnsuranceNumber", true, DataSourceUpdateMode.OnPropertyChanged);
             tbFilterActivityTypeCode.DataBindings.Add("Text", operativeViewModel, "FilterActivityTypeCode", true, DataSourceUpdateMode.OnPropertyChanged);
             tbFilterTariff.DataBindings.Add("Text", operativeViewModel, "FilterTariff", true, DataSourceUpdateMode.OnPropertyChanged);
-            BindComboBox(cbFilterQuarter, operativeViewModel.QuarterDataSource, "Quarter", operativeViewModel, "FilterQuarter");
-            BindComboBox(cbFilterYear, operativeViewModel.YearDataSource, "Year", operativeViewModel, "FilterYear");
-            BindComboBox(cbFilterPU6Type, operativeViewModel.PU6TypeDataSource, "PU6Type", operativeViewModel, "FilterPU6Type");
+            ComboBoxBinding.Bind(cbFilterQuarter, operativeViewModel.QuarterDataSource, "Quarter", operativeViewModel, "FilterQuarter");
+            ComboBoxBinding.Bind(cbFilterYear, operativeViewModel.YearDataSource, "Year", operativeViewModel, "FilterYear");
+            ComboBoxBinding.Bind(cbFilterPU6Type, operativeViewModel.PU6TypeDataSource, "PU6Type", operativeViewModel, "FilterPU6Type");
             dtpFilterFillDate.ValueChanged += dtpFilterFillDate_ValueChanged;
 
             btnEdit.DataBindings.Add("Enabled", operativeViewModel, "EditEnabled", true, DataSourceUpdateMode.Never);
@@ -78,15 +77,6 @@ namespace VELLABEX.Nabivalka.PU6.Forms
             operativeViewModel.PropertyChanged += operativeViewModel_PropertyChanged;
         }
 
-        private static void BindComboBox(ComboBox comboBox, object dataSource, string valueMember, object viewModel, string propertyName)
-        {
-            comboBox.FormattingEnabled = true;
-            comboBox.Format += (sender, e) => e.Value = e.ListItem.ToString();
-            comboBox.DataSource = dataSource;
-            comboBox.ValueMember = valueMember;
-            comboBox.DataBindings.Add("SelectedValue", viewModel, propertyName, true, DataSourceUpdateMode.OnPropertyChanged);
-        }
-
         private void BindLastQuarterInfoViewModel()
         {
             if (lastQuarterInfoViewModel != null)
@@ -96,9 +86,9 @@ namespace VELLABEX.Nabivalka.PU6.Forms
             MVVMHelper.RemoveAllInnerDatabindings(grbLastQuarter);
 
             lastQuarterInfoViewModel = new LastQuarterInfoViewModel();
-            BindComboBox(cbLastQuarterYear, lastQuarterInfoViewModel.YearDataSource, "Year", lastQuarterInfoViewModel, "FilterYear");
-            BindComboBox(cbLastQuarterQuarter, lastQuarterInfoViewModel.QuarterDataSource, "Quarter", lastQuarterInfoViewModel, "FilterQuarter");
-            BindComboBox(cbLastQuarterTariff, lastQuarterInfoViewModel.TariffDataSource, "Tariff", lastQuarterInfoViewModel, "FilterTariff");
+            ComboBoxBinding.Bind(cbLastQuarterYear, lastQuarterInfoViewModel.YearDataSource, "Year", lastQuarterInfoViewModel, "FilterYear");
+            ComboBoxBinding.Bind(cbLastQuarterQuarter, lastQuarterInfoViewModel.QuarterDataSource, "Quarter", lastQuarterInfoViewModel, "FilterQuarter");
+            ComboBoxBinding.Bind(cbLastQuarterTariff, lastQuarterInfoViewModel.TariffDataSource, "Tariff", lastQuarterInfoViewModel, "FilterTariff");
             lblLastQuarterFormsCount.DataBindings.Add("Text", lastQuarterInfoViewModel, "FormsCount", true, DataSourceUpdateMode.Never);
             lblLastQuarterPaymentSum.DataBindings.Add("Text", lastQuarterInfoViewModel, "PaymentSum", true, DataSourceUpdateMode.Never);
             lblLastQuarterContributionSum.DataBindings.Add("Text", lastQuarterInfoViewModel, "ContributionSum", true, DataSourceUpdateMode.Never);
@@ -321,34 +311,6 @@ namespace VELLABEX.Nabivalka.PU6.Forms
             chbCheckAll.Location = new Point(dgvPU6Forms.Left + header.X + (header.Width - chbCheckAll.Width) / 2,
                 dgvPU6Forms.Top + header.Y + (header.Height - chbCheckAll.Height) / 2);
             chbCheckAll.BringToFront();
-        }
-
-        private static Image CreateStatusImage(PU6ValidStatus status)
-        {
-            var bitmap = new Bitmap(16, 16);
-            using (Graphics graphics = Graphics.FromImage(bitmap))
-            using (var pen = new Pen(Color.White, 2))
-            {
-                graphics.SmoothingMode = SmoothingMode.AntiAlias;
-                switch (status)
-                {
-                    case PU6ValidStatus.VALID:
-                        graphics.FillEllipse(Brushes.ForestGreen, 1, 1, 14, 14);
-                        graphics.DrawLines(pen, new[] { new Point(4, 8), new Point(7, 11), new Point(12, 5) });
-                        break;
-                    case PU6ValidStatus.INVALID:
-                        graphics.FillEllipse(Brushes.Firebrick, 1, 1, 14, 14);
-                        graphics.DrawLine(pen, 5, 5, 11, 11);
-                        graphics.DrawLine(pen, 11, 5, 5, 11);
-                        break;
-                    default:
-                        pen.Color = Color.Gray;
-                        pen.Width = 1.5f;
-                        graphics.DrawEllipse(pen, 2, 2, 12, 12);
-                        break;
-                }
-            }
-            return bitmap;
         }
         #endregion
 
