@@ -2,7 +2,8 @@
 --
 -- Код обращается к одним и тем же данным под двумя написаниями: PPS и VELLABEX.
 -- * Справочники пишутся обновлением под именами TBLPPS* (колонки ppsX), читаются под именами
---   tblVELLABEX*: это представления, которые показывают каждую колонку ppsX ещё и как vellabexX.
+--   tblVELLABEX*: это представления, которые показывают колонки ppsX, читаемые кодом как vellabexX,
+--   ещё и под этим именем.
 -- * Перечень, ответы на него и формы ПУ-6 пишутся и читаются под обоими написаниями колонок:
 --   таблица держит обе колонки (ppsX и vellabexX), триггер после вставки заполняет пустую из
 --   парной. Имена TBLPPS* для них - представления "SELECT *" с триггером на удаление (их очищает
@@ -461,8 +462,7 @@ CREATE TABLE tblPayerStatusHist (
 CREATE VIEW tblVELLABEXActivityTypeCode AS
     SELECT *,
         ppsActivityTypeCodeId        AS vellabexActivityTypeCodeId,
-        ppsActivityTypeCodeShortName AS vellabexActivityTypeCodeShortName,
-        ppsActivityTypeCodeFullName  AS vellabexActivityTypeCodeFullName
+        ppsActivityTypeCodeShortName AS vellabexActivityTypeCodeShortName
     FROM tblPPSActivityTypeCode;
 
 CREATE VIEW tblVELLABEXActivityTypeCode_Tariff AS
@@ -492,16 +492,9 @@ CREATE VIEW tblVELLABEXSpecialMark AS SELECT * FROM tblPPSSpecialMark;
 
 CREATE VIEW tblVELLABEXOrgStatus AS
     SELECT *,
-        ppsOrgStatusId           AS vellabexOrgStatusId,
-        ppsOrgCode               AS vellabexOrgCode,
-        ppsOrgKindNum            AS vellabexOrgKindNum,
-        ppsOrgKindName           AS vellabexOrgKindName,
-        ppsOrgDepartmentKindNum  AS vellabexOrgDepartmentKindNum,
-        ppsOrgDepartmentKindName AS vellabexOrgDepartmentKindName,
-        ppsOrgSubKindNum         AS vellabexOrgSubKindNum,
-        ppsOrgSubKindName        AS vellabexOrgSubKindName,
-        ppsOrgTypeNum            AS vellabexOrgTypeNum,
-        ppsOrgTypeName           AS vellabexOrgTypeName
+        ppsOrgStatusId AS vellabexOrgStatusId,
+        ppsOrgCode     AS vellabexOrgCode,
+        ppsOrgKindName AS vellabexOrgKindName
     FROM tblPPSOrgStatus;
 
 -- Справочные данные
