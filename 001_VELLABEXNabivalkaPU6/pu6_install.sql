@@ -549,9 +549,7 @@ INSERT INTO tblProfessionDetail (professionDetailId, professionDetailCode, profe
     (4, 3, 2, 'главный', 'Должность служащего');
 
 INSERT INTO tblComplexDoctor (complexDoctorCode, doctorPost, departmentName) VALUES
-    (1, 'Врач-анестезиолог-реаниматолог', 'Отделение анестезиологии и реанимации'),
-    (2, 'Врач-хирург', 'Хирургическое отделение'),
-    (3, 'Врач-рентгенолог', 'Рентгеновское отделение');
+    (1, 'Врач-анестезиолог-реаниматолог', 'Отделение анестезиологии и реанимации');
 
 INSERT INTO tblPPSSpecialMark (specialMarkId, specialMarkCode, docNum, sectionNum, sectionName, subsectionNum, subsectionName,
         paragraphNum, paragraphName, subparagraphNum, subparagraphName, positionNum, positionName,
