@@ -23,8 +23,6 @@ namespace VELLABEX.Nabivalka.PU6.Tests
 
     public DalTests()
     {
-      // The DAL keeps one open connection; it must not outlive the file the previous test used.
-      BaseDB.CloseConnection();
       TestDatabase.Create();
     }
 

@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using VELLABEX.Nabivalka.Common.CustomPrintModule.PrintBlocks;
 using VELLABEX.Nabivalka.Common.Printing.DataGridViewPrint.DotNet2.Tools;
 using VELLABEX.Nabivalka.Common.VELLABEXDictionary;
-using VELLABEX.Nabivalka.PU6.DAL.Client;
 using Xunit;
 
 namespace VELLABEX.Nabivalka.PU6.Tests
@@ -27,7 +26,6 @@ namespace VELLABEX.Nabivalka.PU6.Tests
 
     public DictionaryTests()
     {
-      BaseDB.CloseConnection();
       TestDatabase.Create();
       Application.ThreadException += OnThreadException;
     }

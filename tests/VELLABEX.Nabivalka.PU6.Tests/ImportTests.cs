@@ -27,7 +27,6 @@ namespace VELLABEX.Nabivalka.PU6.Tests
 
     public ImportTests()
     {
-      BaseDB.CloseConnection();
       TestDatabase.Create();
     }
 
@@ -35,26 +34,6 @@ namespace VELLABEX.Nabivalka.PU6.Tests
     {
       BaseDB.CloseConnection();
       SQLiteConnection.ClearAllPools();
-    }
-
-    private static void Execute(string file, string sql)
-    {
-      using (var connection = new SQLiteConnection("Data Source=" + file))
-      {
-        connection.Open();
-        using (var command = new SQLiteCommand(sql, connection))
-          command.ExecuteNonQuery();
-      }
-    }
-
-    private static object Scalar(string file, string sql)
-    {
-      using (var connection = new SQLiteConnection("Data Source=" + file))
-      {
-        connection.Open();
-        using (var command = new SQLiteCommand(sql, connection))
-          return command.ExecuteScalar();
-      }
     }
 
     #region Data package
@@ -176,7 +155,7 @@ namespace VELLABEX.Nabivalka.PU6.Tests
     {
       BaseDB.CloseConnection();
       File.Copy("pu6.sqlite3", "report.sqlite3", true);
-      Execute("report.sqlite3",
+      TestDatabase.Execute("report.sqlite3",
         "CREATE TABLE tblReportParam (nabiralkaVersion TEXT, dictionariesVersion INTEGER); INSERT INTO tblReportParam VALUES ('4.0', 3);" +
         "DELETE FROM tblVELLABEXReportRow; DELETE FROM tblVELLABEXReply; DELETE FROM tblVELLABEXReport; DELETE FROM tblVELLABEXReportAddition;" +
         "UPDATE tblPayer SET payerId = " + payerId + ";" +
@@ -236,7 +215,7 @@ namespace VELLABEX.Nabivalka.PU6.Tests
     {
       BaseDB.CloseConnection();
       // A 2.5 database: the pack table has no ASUR columns yet, sums are before the redenomination.
-      Execute("pu6.sqlite3",
+      TestDatabase.Execute("pu6.sqlite3",
         "UPDATE tblPU6Param SET softwareVersion = '2.5';" +
         "ALTER TABLE tblPU6Pack DROP COLUMN payedYear; ALTER TABLE tblPU6Pack DROP COLUMN asurPaidMonth1;" +
         "ALTER TABLE tblPU6Pack DROP COLUMN asurPaidMonth2; ALTER TABLE tblPU6Pack DROP COLUMN asurPaidMonth3;" +
@@ -249,7 +228,7 @@ namespace VELLABEX.Nabivalka.PU6.Tests
         "(1, 1, 2015, 10, 15005000, 900300, 6.0), (2, 1, 2015, 11, 15005000, 900300, 6.0), (3, 1, 2015, 12, 15005000, 900300, 6.0);" +
         "DELETE FROM tblAverageSalary; INSERT INTO tblAverageSalary (year, month, value) VALUES (2015, 12, 7130000);" +
         "DELETE FROM tblVELLABEXReportRow WHERE ppsReportRowId = 6;");
-      Execute("pu6_install.sqlite3", File.ReadAllText("pu6_install.sql"));
+      TestDatabase.Execute("pu6_install.sqlite3", File.ReadAllText("pu6_install.sql"));
 
       DatabaseChecking.UpgradeToNewVersion();
 
@@ -275,7 +254,7 @@ namespace VELLABEX.Nabivalka.PU6.Tests
       DatabaseChecking.UpgradeToNewVersion();
 
       Assert.False(File.Exists("pu6_install.sqlite3"));
-      Assert.Equal("4.0", Scalar("pu6.sqlite3", "select softwareVersion from tblPU6Param"));
+      Assert.Equal("4.0", BaseDB.ExecuteScalar("select softwareVersion from tblPU6Param"));
     }
 
     #endregion

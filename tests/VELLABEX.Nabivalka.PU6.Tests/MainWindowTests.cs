@@ -23,7 +23,6 @@ namespace VELLABEX.Nabivalka.PU6.Tests
 
     public MainWindowTests()
     {
-      BaseDB.CloseConnection();
       TestDatabase.Create();
       forms = new[] { "КОВАЛЁВ", "ПЕТРОВ", "СИДОРОВ" }.Select(lastName => pu6DB.Save(new PU6DTO
       {

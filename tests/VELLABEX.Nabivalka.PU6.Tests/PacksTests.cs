@@ -25,7 +25,6 @@ namespace VELLABEX.Nabivalka.PU6.Tests
 
     public PacksTests()
     {
-      BaseDB.CloseConnection();
       TestDatabase.Create();
       new PackDB().SavePacks(new[] { 1, 2, 6 }.Select(num => new PackDTO
       {

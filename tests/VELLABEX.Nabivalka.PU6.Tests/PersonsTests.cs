@@ -23,7 +23,6 @@ namespace VELLABEX.Nabivalka.PU6.Tests
 
     public PersonsTests()
     {
-      BaseDB.CloseConnection();
       TestDatabase.Create();
     }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Data.SQLite;
 using System.IO;
+using VELLABEX.Nabivalka.PU6.DAL.Client;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -16,12 +17,19 @@ namespace VELLABEX.Nabivalka.PU6.Tests
     public static void Create()
     {
       Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+      // The DAL keeps one open connection; it must not outlive the file the previous test used.
+      BaseDB.CloseConnection();
       SQLiteConnection.ClearAllPools();
       File.Delete("pu6.sqlite3");
-      using (var connection = new SQLiteConnection("Data Source=pu6.sqlite3"))
+      Execute("pu6.sqlite3", File.ReadAllText("pu6_install.sql"));
+    }
+
+    public static void Execute(string file, string sql)
+    {
+      using (var connection = new SQLiteConnection("Data Source=" + file))
       {
         connection.Open();
-        using (var command = new SQLiteCommand(File.ReadAllText("pu6_install.sql"), connection))
+        using (var command = new SQLiteCommand(sql, connection))
           command.ExecuteNonQuery();
       }
     }

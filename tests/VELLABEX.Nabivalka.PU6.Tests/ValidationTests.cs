@@ -567,7 +567,6 @@ namespace VELLABEX.Nabivalka.PU6.Tests
     [Fact]
     public void ViewModelChecksFormsOfDatabase()
     {
-      BaseDB.CloseConnection();
       TestDatabase.Create();
       var pu6DB = new PU6DB();
       long validId = pu6DB.Save(SeededRowForm("3150885A001PB1", new DateTime(2025, 3, 31))).PU6Id;

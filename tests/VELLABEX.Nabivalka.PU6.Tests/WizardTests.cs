@@ -20,7 +20,6 @@ namespace VELLABEX.Nabivalka.PU6.Tests
 
     public WizardTests()
     {
-      BaseDB.CloseConnection();
       TestDatabase.Create();
     }
 
