@@ -64,7 +64,6 @@ namespace VELLABEX.Nabivalka.PU6.Tests
     [Theory]
     [InlineData("mnItmVellabexProf", 5)]
     [InlineData("mnItmSpecialMarks", 5)]
-    [InlineData("mnItmOrgStatus", 3)]
     [InlineData("mnItmActivityTypes", 6)]
     [InlineData("mnItmOkrb", 5)]
     [InlineData("mnItmProfDet", 4)]

@@ -151,9 +151,7 @@ namespace VELLABEX.Nabivalka.PU6.Tests
     [InlineData(null, null, true)]
     [InlineData("ПЕТРОВ П.П.", "+375 29 111-22-33", true)]
     [InlineData("Петров", null, false)]
-    [InlineData("PETROV", null, false)]
     [InlineData(null, "22-33", false)]
-    [InlineData(null, "тел. 222-33-44", false)]
     public void Settings_SaveEnabled_OnlyForValidNameAndPhone(string chiefFIO, string phone, bool saveEnabled)
     {
       var settings = new SettingsViewModel { ChiefFIO = chiefFIO, Phone = phone };

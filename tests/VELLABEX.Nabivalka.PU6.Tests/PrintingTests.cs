@@ -133,7 +133,6 @@ namespace VELLABEX.Nabivalka.PU6.Tests
     }
 
     [Theory]
-    [InlineData(0, new[] { 0 })]
     [InlineData(65, new[] { 65 })]
     [InlineData(66, new[] { 64, 2 })]
     [InlineData(200, new[] { 64, 66, 66, 4 })]

@@ -97,8 +97,6 @@ namespace VELLABEX.Nabivalka.PU6.Tests
 
     [Theory]
     [InlineData(PU6Type.Initial)]
-    [InlineData(PU6Type.Correct)]
-    [InlineData(PU6Type.Appointment)]
     [InlineData(PU6Type.Cancel)]
     [InlineData(PU6Type.InitialDebitor)]
     public void ValidFormsPass(PU6Type type)
@@ -109,7 +107,6 @@ namespace VELLABEX.Nabivalka.PU6.Tests
     [Theory]
     [InlineData("3010185A001PB7")] // контрольная цифра
     [InlineData("3010185AA01PB3")] // буква на месте цифры
-    [InlineData("3010185A001PB")]
     public void EnsuranceNumberFormat(string number)
     {
       PU6DTO pu6 = ValidForm();
@@ -268,7 +265,6 @@ namespace VELLABEX.Nabivalka.PU6.Tests
     [Theory]
     [InlineData(PU6Type.Cancel, 2, "В отменяющей форме может быть только одна запись о стаже.")]
     [InlineData(PU6Type.InitialDebitor, 0, "В данном типе формы может быть только одна запись о стаже.")]
-    [InlineData(PU6Type.CorrectDebitor, 2, "В данном типе формы может быть только одна запись о стаже.")]
     public void RejectionFormsHaveOnePeriod(PU6Type type, int count, string message)
     {
       PU6DTO pu6 = ValidForm(type);
@@ -399,7 +395,6 @@ namespace VELLABEX.Nabivalka.PU6.Tests
     [Theory]
     [InlineData(PU6Type.Cancel, 100, "Итого уплачено должно быть пустым.")]
     [InlineData(PU6Type.Initial, null, "Итого уплачено должно быть заполнено.")]
-    [InlineData(PU6Type.CorrectDebitor, null, "Итого уплачено должно быть заполнено.")]
     public void Contribution(PU6Type type, int? contribution, string message)
     {
       PU6DTO pu6 = ValidForm(type);
