@@ -94,6 +94,21 @@ namespace VELLABEX.Nabivalka.PU6.Tests
     }
 
     [Fact]
+    public void TypingALetterOfNoDocumentIntoTheSpecialMarksFilterWithBlankDocumentsKeepsTheItem()
+    {
+      Open("mnItmSpecialMarks");
+      ComboBox filter = Find<ComboBox>("cbFilter");
+      filter.Focus();
+
+      // The search runs over every item, the blank documents among them.
+      SendKeys.SendWait("x");
+      Application.DoEvents();
+
+      Assert.Empty(errors);
+      Assert.Equal("Показать все", filter.Text);
+    }
+
+    [Fact]
     public void GridOfMoreRowsThanAPageHoldsPrintsOnSeveralPages()
     {
       var grid = new DataGridView { AllowUserToAddRows = false };

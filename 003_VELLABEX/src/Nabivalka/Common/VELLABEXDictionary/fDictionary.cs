@@ -1186,7 +1186,8 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
 
         /// <summary>
         /// A combo item. Name is shown through ToString, and Index holds the tail of a filter
-        /// expression appended after a column name, not a position.
+        /// expression appended after a column name, not a position. An item without a name shows
+        /// an empty text: Mono's combo search fails on a null one.
         /// </summary>
         private class FilterStruct
         {
@@ -1194,7 +1195,7 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
             public string Name { get; set; }
             public override string ToString()
             {
-                return this.Name;
+                return this.Name ?? string.Empty;
             }
         }
     }
