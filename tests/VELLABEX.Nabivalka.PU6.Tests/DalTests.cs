@@ -10,7 +10,7 @@ using Xunit;
 namespace VELLABEX.Nabivalka.PU6.Tests
 {
   /// <summary>
-  /// The SQLite data access of the jobs, on a fresh database made from pu6_install.sql. Forms are
+  /// The SQLite data access of the jobs, on a fresh database made from pu6_install.sql and sample_payer.sql. Forms are
   /// built the way PU6ViewModel.GetDTO builds them (profession 101 of tblVELLABEXProfession, the
   /// person КОВАЛЁВ of the seeded journal).
   /// </summary>

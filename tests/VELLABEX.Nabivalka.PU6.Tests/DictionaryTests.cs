@@ -15,9 +15,9 @@ using Xunit;
 namespace VELLABEX.Nabivalka.PU6.Tests
 {
   /// <summary>
-  /// The dictionary viewer on the reference rows of pu6_install.sql, opened as the menu opens it
-  /// (Show runs its Load), and the grid printing it uses. Printing needs an installed printer
-  /// under Mono.
+  /// The dictionary viewer on the reference rows of pu6_install.sql (the payer's status history of
+  /// sample_payer.sql), opened as the menu opens it (Show runs its Load), and the grid printing it
+  /// uses. Printing needs an installed printer under Mono.
   /// </summary>
   public class DictionaryTests : IDisposable
   {
@@ -91,6 +91,28 @@ namespace VELLABEX.Nabivalka.PU6.Tests
       filter.SelectedIndex = 0;
       grid.Sort(grid.Columns["PPSORGCODE"], ListSortDirection.Descending);
       Assert.Equal(new[] { "211", "121", "112", "111" }, Column(grid, "PPSORGCODE"));
+    }
+
+    [Fact]
+    public void OrgStatusOpensOnAllKindsWithoutAPayer()
+    {
+      TestDatabase.Execute("pu6.sqlite3", "DELETE FROM tblPayerStatusHist; DELETE FROM tblPayer;");
+
+      DataGridView grid = Open("mnItmOrgStatus");
+
+      Assert.Equal(-1, Find<ComboBox>("cbFilter").SelectedIndex);
+      Assert.Equal(4, grid.Rows.Count);
+    }
+
+    [Fact]
+    public void ProfessionsNotByUseAreTheRowsWithoutTheMark()
+    {
+      DataGridView grid = Open("mnItmVellabexProf");
+      ComboBox filter = Find<ComboBox>("cbFilter");
+
+      filter.SelectedIndex = filter.Items.Cast<object>().Select(item => item.ToString()).ToList().IndexOf("Нет");
+
+      Assert.Equal(new[] { "19756", "11621", "24038", "20463" }, Column(grid, "OKRBCODE"));
     }
 
     [Fact]

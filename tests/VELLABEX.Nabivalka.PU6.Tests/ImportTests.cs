@@ -249,12 +249,16 @@ namespace VELLABEX.Nabivalka.PU6.Tests
     public void FirstStartTakesTheInstallFile()
     {
       BaseDB.CloseConnection();
-      File.Move("pu6.sqlite3", "pu6_install.sqlite3");
+      SQLiteConnection.ClearAllPools();
+      File.Delete("pu6.sqlite3");
+      TestDatabase.Execute("pu6_install.sqlite3", File.ReadAllText("pu6_install.sql"));
 
       DatabaseChecking.UpgradeToNewVersion();
 
       Assert.False(File.Exists("pu6_install.sqlite3"));
       Assert.Equal("4.0", BaseDB.ExecuteScalar("select softwareVersion from tblPU6Param"));
+      // A new user has no payer until the data package is imported.
+      Assert.False(new PayerDB().PayerExists());
     }
 
     #endregion

@@ -17,7 +17,7 @@ namespace VELLABEX.Nabivalka.PU6.Tests
   /// <summary>
   /// Packs: FormationPack's split and numbering against the packs already saved (numbers 1, 2 and
   /// 6), and the pack file PU6PackUnloader writes. The payer and the payment data are the seeded
-  /// rows of pu6_install.sql.
+  /// rows of sample_payer.sql.
   /// </summary>
   public class PacksTests
   {

@@ -9,8 +9,8 @@ using Xunit;
 namespace VELLABEX.Nabivalka.PU6.Tests
 {
   /// <summary>
-  /// A fresh pu6.sqlite3 from the shipped schema (pu6_install.sql) in the test folder, which the
-  /// connection string of the test config points at.
+  /// A fresh pu6.sqlite3 from the shipped schema (pu6_install.sql) and the tests' sample payer
+  /// (sample_payer.sql) in the test folder, which the connection string of the test config points at.
   /// </summary>
   public static class TestDatabase
   {
@@ -22,6 +22,7 @@ namespace VELLABEX.Nabivalka.PU6.Tests
       SQLiteConnection.ClearAllPools();
       File.Delete("pu6.sqlite3");
       Execute("pu6.sqlite3", File.ReadAllText("pu6_install.sql"));
+      Execute("pu6.sqlite3", File.ReadAllText("sample_payer.sql"));
     }
 
     public static void Execute(string file, string sql)

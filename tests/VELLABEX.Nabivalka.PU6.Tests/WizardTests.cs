@@ -11,7 +11,7 @@ namespace VELLABEX.Nabivalka.PU6.Tests
 {
   /// <summary>
   /// The add/edit wizard's model: EditPU6ViewModel with AddPU6FormObserver as FormationPU6FormManager
-  /// builds them, on a fresh database made from pu6_install.sql (accepted list of 2025-2029, journal
+  /// builds them, on a fresh database made from pu6_install.sql and sample_payer.sql (accepted list of 2025-2029, journal
   /// person КОВАЛЁВ).
   /// </summary>
   public class WizardTests

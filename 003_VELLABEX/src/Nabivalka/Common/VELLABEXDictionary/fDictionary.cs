@@ -424,18 +424,20 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
 
         /// <summary>
         /// Requires a row whose PPSORGSTATUSID equals the actual status ID. Otherwise Select
-        /// returns no rows and [0] throws IndexOutOfRangeException.
+        /// returns no rows and [0] throws IndexOutOfRangeException. With no payer yet (no status
+        /// history) there is no actual status, and no kind is preselected.
         /// </summary>
         void FillCbFilterOrgStatus()
         {
             int i = 0; //Счетчик
 
-            string filter = string.Format("PPSORGSTATUSID='{0}'", new PayerStatusForDictHelpers(_connStr).ActualStatus().VELLABEXOrgStatusID);
+            PayerStatusForDict actualStatus = new PayerStatusForDictHelpers(_connStr).ActualStatus();
+            string filter = string.Format("PPSORGSTATUSID='{0}'", actualStatus?.VELLABEXOrgStatusID);
 
             // Distinct name and number pairs become the combo items.
             DataTable Kinds = _dataSet.Tables["TBLPPSORGSTATUS"].DefaultView.ToTable(true, new string[] { "PPSORGKINDNAME", "PPSORGKINDNUM" });
 
-            int selectedIndex = Convert.ToInt32(_dataSet.Tables["TBLPPSORGSTATUS"].Select(filter)[0]["PPSORGKINDNUM"]);
+            int selectedIndex = actualStatus == null ? BaseDTO.Int_NullValue : Convert.ToInt32(_dataSet.Tables["TBLPPSORGSTATUS"].Select(filter)[0]["PPSORGKINDNUM"]);
 
             cbFilter.Items.Add(new FilterStruct() { Name = "Показать все", Index = " IS NOT NULL" });
             foreach (DataRow row in Kinds.Rows)
