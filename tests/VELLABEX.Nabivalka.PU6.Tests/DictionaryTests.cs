@@ -116,18 +116,18 @@ namespace VELLABEX.Nabivalka.PU6.Tests
     }
 
     [Fact]
-    public void TypingALetterOfNoDocumentIntoTheSpecialMarksFilterWithBlankDocumentsKeepsTheItem()
+    public void TypingALetterIntoTheSpecialMarksFilterPassesOverTheBlankDocuments()
     {
       Open("mnItmSpecialMarks");
       ComboBox filter = Find<ComboBox>("cbFilter");
-      filter.Focus();
 
-      // The search runs over every item, the blank documents among them.
-      SendKeys.SendWait("x");
+      // A typed letter (WM_CHAR) is searched from the selected item on: the blank documents come first.
+      Message key = Message.Create(filter.Handle, 0x0102, (IntPtr)'С', IntPtr.Zero);
+      filter.WindowTarget.OnMessage(ref key);
       Application.DoEvents();
 
       Assert.Empty(errors);
-      Assert.Equal("Показать все", filter.Text);
+      Assert.StartsWith("Список 1", filter.Text);
     }
 
     [Fact]
