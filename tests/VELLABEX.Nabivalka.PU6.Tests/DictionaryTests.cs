@@ -85,7 +85,7 @@ namespace VELLABEX.Nabivalka.PU6.Tests
       Assert.Equal("Коммерческая организация", filter.Text);
       Assert.Equal(new[] { "111", "121", "112" }, Column(grid, "PPSORGCODE"));
 
-      filter.SelectedIndex = filter.Items.Cast<object>().Select(item => item.ToString()).ToList().IndexOf("Некоммерческая организация");
+      filter.SelectedIndex = filter.FindStringExact("Некоммерческая организация");
       Assert.Equal(new[] { "211" }, Column(grid, "PPSORGCODE"));
 
       filter.SelectedIndex = 0;
@@ -110,7 +110,7 @@ namespace VELLABEX.Nabivalka.PU6.Tests
       DataGridView grid = Open("mnItmVellabexProf");
       ComboBox filter = Find<ComboBox>("cbFilter");
 
-      filter.SelectedIndex = filter.Items.Cast<object>().Select(item => item.ToString()).ToList().IndexOf("Нет");
+      filter.SelectedIndex = filter.FindStringExact("Нет");
 
       Assert.Equal(new[] { "19756", "11621", "24038", "20463" }, Column(grid, "OKRBCODE"));
     }
