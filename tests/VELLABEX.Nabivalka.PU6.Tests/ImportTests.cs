@@ -59,6 +59,15 @@ namespace VELLABEX.Nabivalka.PU6.Tests
     /// </summary>
     private static string MakePackage(params TBLPAYER[] payers)
     {
+      return MakePackage(new List<TBLPU6PERSON>
+      {
+        new TBLPU6PERSON { PersonId = 1, EnsuranceNum = "3150885A001PB1", LName = "КОВАЛЁВ", FName = "ИВАН", MName = "ИВАНОВИЧ" },
+        new TBLPU6PERSON { PersonId = 2, EnsuranceNum = "4230790M014PB4", LName = "ЖУКОВСКАЯ", FName = "ИВАН", MName = "ИВАНОВИЧ" }
+      }, payers);
+    }
+
+    private static string MakePackage(List<TBLPU6PERSON> persons, params TBLPAYER[] payers)
+    {
       Directory.CreateDirectory("package");
       Bin(payers.ToList());
       Bin(new List<TBLAVERAGESALARY> { new TBLAVERAGESALARY { Year = 2025, Month = 1, Value = 2291.70m } });
@@ -79,11 +88,7 @@ namespace VELLABEX.Nabivalka.PU6.Tests
       Bin(new List<TBLPU6ACTIVITYPERIOD> { new TBLPU6ACTIVITYPERIOD { PU6AId = 2, PU6Id = 2, DateFrom = new DateTime(2025, 1, 1), DateTo = new DateTime(2025, 3, 31), ActivityTypeCode = "СПИСОК2", VELLABEXProfessionId = 101, IsOKRB = 0 } }, true);
       Bin(new List<TBLPU6CONTRIBUTION> { new TBLPU6CONTRIBUTION { PU6CId = 1, PU6Id = 1, Year = 2025, Month = 1, PaymentSum = 1500.50m, ContributionSum = 90.03m, Tariff = 6.04f } });
       Bin(new List<TBLPU6CONTRIBUTION> { new TBLPU6CONTRIBUTION { PU6CId = 2, PU6Id = 2, Year = 2025, Month = 1, PaymentSum = 1500.50m, ContributionSum = 90.03m, Tariff = 6.04f } }, true);
-      Bin(new List<TBLPU6PERSON>
-      {
-        new TBLPU6PERSON { PersonId = 1, EnsuranceNum = "3150885A001PB1", LName = "КОВАЛЁВ", FName = "ИВАН", MName = "ИВАНОВИЧ" },
-        new TBLPU6PERSON { PersonId = 2, EnsuranceNum = "4230790M014PB4", LName = "ЖУКОВСКАЯ", FName = "ИВАН", MName = "ИВАНОВИЧ" }
-      });
+      Bin(persons);
 
       File.Delete("package.zip");
       using (var zip = new ZipFile())
@@ -141,6 +146,24 @@ namespace VELLABEX.Nabivalka.PU6.Tests
       Assert.Equal("Ошибка данных в tblPayer", error.Message);
       Assert.Equal(100123, new PayerDB().GetPayer().PayerId);
       Assert.Equal(1, new ReportDB().GetReports().Single().ReportId);
+    }
+
+    [Fact]
+    public void PackageThatFailsAtItsLastTableLeavesTheEarlierImportWhole()
+    {
+      // Enough persons that the changes outgrow SQLite's page cache and reach the file before the failure.
+      List<TBLPU6PERSON> persons = Enumerable.Range(1, 40000)
+        .Select(i => new TBLPU6PERSON { PersonId = i, EnsuranceNum = "3150885A" + i.ToString("d3") + "PB1", LName = "КОВАЛЁВ", FName = "ИВАН", MName = "ИВАНОВИЧ" }).ToList();
+      ZipBuddy.ExtractZipToTempFolder(MakePackage(persons, Payer()));
+      new SqLiteDataWriter().WriteDataToSqlite();
+      // The same person twice at the end of the next package.
+      persons.Add(persons[0]);
+      ZipBuddy.ExtractZipToTempFolder(MakePackage(persons, Payer()));
+
+      Assert.Throws<Exception>(() => new SqLiteDataWriter().WriteDataToSqlite());
+
+      Assert.Equal("ok", BaseDB.ExecuteScalar("pragma integrity_check"));
+      Assert.Equal(40000L, BaseDB.ExecuteScalar("select count(*) from tblPU6Person"));
     }
 
     #endregion

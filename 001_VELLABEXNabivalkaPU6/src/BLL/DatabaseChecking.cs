@@ -92,10 +92,11 @@ namespace VELLABEX.Nabivalka.PU6.BLL
             catch(Exception error)
             {
                 log.Error(error.StackTrace, error);
+                // Если не смогли переименовать БД установки, то текущей БД возвращаем её имя.
+                if (!File.Exists(databaseName) && File.Exists(databaseOldName))
+                    File.Move(databaseOldName, databaseName);
                 // Если не смогли переименовать текущую БД, то не обновляемся.
                 splashForm.CloseForm();
-                // Returning here can leave the files partly renamed, since no earlier move is
-                // undone.
                 return;
             }
 

@@ -23,7 +23,7 @@ namespace VELLABEX.Nabivalka.PU6.Utils {
                 // The journal mode is set before the transaction opens because SQLite does not
                 // allow changing it inside one. The same command object is reused later by
                 // ClearTable.
-                dbCommand.CommandText = "PRAGMA journal_mode = OFF;";
+                dbCommand.CommandText = "PRAGMA journal_mode = DELETE;";
                 dbCommand.ExecuteNonQuery();
             
                 // Every clear, insert and update below runs on this connection while the
@@ -520,11 +520,12 @@ namespace VELLABEX.Nabivalka.PU6.Utils {
             // connection starts writing.
             List<long> reportIdList = new List<long>();
             using(var selectCmd = new SQLiteCommand("select VELLABEXReportId from tblVELLABEXReport", _dbConnection)) {
-                SQLiteDataReader reader = selectCmd.ExecuteReader();
-                while(reader.Read()) {
-                    // The id is read as a decimal and narrowed to long, then passed to the insert
-                    // as Int32. Ids above the Int32 range do not fit that parameter type.
-                    reportIdList.Add((long) reader.GetDecimal(0));
+                using(SQLiteDataReader reader = selectCmd.ExecuteReader()) {
+                    while(reader.Read()) {
+                        // The id is read as a decimal and narrowed to long, then passed to the insert
+                        // as Int32. Ids above the Int32 range do not fit that parameter type.
+                        reportIdList.Add((long) reader.GetDecimal(0));
+                    }
                 }
             }
             foreach(long reportId in reportIdList) {
