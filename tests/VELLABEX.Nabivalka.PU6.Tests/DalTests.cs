@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SQLite;
+using System.IO;
 using System.Linq;
 using VELLABEX.Domain.Base;
 using VELLABEX.Domain.PU6.DTO;
 using VELLABEX.Nabivalka.PU6.DAL.Client;
+using VELLABEX.Nabivalka.PU6.DAL.DictionaryRefresher;
 using VELLABEX.Nabivalka.PU6.DAL.Exceptions;
 using Xunit;
 
@@ -238,6 +241,26 @@ namespace VELLABEX.Nabivalka.PU6.Tests
       var refused = Assert.Throws<DuplicatedEnsuranceNumException>(() => personDB.SavePerson(duplicate));
       Assert.Equal(saved.PersonId, refused.ExistingPerson.PersonId);
       Assert.Equal(4, personDB.GetPersons().Count);
+    }
+
+    [Fact]
+    public void TableCopiedWithItsIdsNumbersANewRowPastThem()
+    {
+      BaseDB.CloseConnection();
+      File.Copy("pu6.sqlite3", "source.sqlite3", true);
+      TestDatabase.Execute("source.sqlite3", "DELETE FROM tblPU6Person WHERE personId = 2; UPDATE tblPU6Person SET personId = 7 WHERE personId = 3;");
+      using (var source = new SQLiteConnection("Data Source=source.sqlite3"))
+      using (var target = new SQLiteConnection("Data Source=pu6.sqlite3"))
+      {
+        source.Open();
+        target.Open();
+        new DictionaryRefresherSqlCeFromSqlCe().UpdateTablesWithAutoIncrementId(new[] { "tblPU6Person" }, source, target);
+      }
+
+      var personDB = new PersonDB();
+      Assert.Equal(new[] { 1L, 7L }, personDB.GetPersons().Select(p => p.PersonId).OrderBy(id => id));
+      Assert.True(personDB.SavePerson(new PersonDTO { EnsuranceNumber = "3010185A001PB3", LastName = "ИВАНОВ", FirstName = "ИВАН" }));
+      Assert.Equal(8L, personDB.GetPersonByEnsuranceNumber("3010185A001PB3").PersonId);
     }
 
     [Fact]

@@ -285,19 +285,23 @@ namespace VELLABEX.Nabivalka.PU6.DAL.DictionaryRefresher
 
             using (var cmd = new SQLiteCommand(QUERY, sourceConnection))
             {
-                var reader = cmd.ExecuteReader();
-                while (reader.Read())
+                using (var reader = cmd.ExecuteReader())
                 {
-                    oldColumns.Add(reader.GetString(0).ToUpper());
+                    while (reader.Read())
+                    {
+                        oldColumns.Add(reader.GetString(0).ToUpper());
+                    }
                 }
             }
 
             using (var cmd = new SQLiteCommand(QUERY, targetConnection))
             {
-                var reader = cmd.ExecuteReader();
-                while (reader.Read())
+                using (var reader = cmd.ExecuteReader())
                 {
-                    newColumns.Add(reader.GetString(0).ToUpper());
+                    while (reader.Read())
+                    {
+                        newColumns.Add(reader.GetString(0).ToUpper());
+                    }
                 }
             }
 
@@ -372,15 +376,8 @@ namespace VELLABEX.Nabivalka.PU6.DAL.DictionaryRefresher
 
         private static void UpdateTableWithAutoIncrementId(string tableName, SQLiteConnection sourceConnection, SQLiteConnection targetConnection, SQLiteTransaction targetTransaction, out string autoIncrementColumnName)
         {
-            string scalarQuery = String.Format("SET IDENTITY_INSERT {0} ON", tableName);
-            using (SQLiteCommand cmd = new SQLiteCommand(scalarQuery, targetConnection, targetTransaction))
-            {
-                cmd.ExecuteNonQuery();
-            }
-            using (SQLiteCommand cmd = new SQLiteCommand(scalarQuery, sourceConnection))
-            {
-                cmd.ExecuteNonQuery();
-            }
+            // SQLite takes explicit values for an INTEGER PRIMARY KEY column as they are, so the id
+            // values are inserted below with no switch around them.
 
             //Clear Target Table
             using (SQLiteCommand targetClearCmd = new SQLiteCommand(String.Format("DELETE FROM {0}", tableName), targetConnection, targetTransaction))
@@ -424,16 +421,6 @@ namespace VELLABEX.Nabivalka.PU6.DAL.DictionaryRefresher
                 }
             }
 
-            scalarQuery = String.Format("SET IDENTITY_INSERT {0} OFF", tableName);
-            using (SQLiteCommand cmd = new SQLiteCommand(scalarQuery, sourceConnection))
-            {
-                cmd.ExecuteNonQuery();
-            }
-            using (SQLiteCommand cmd = new SQLiteCommand(scalarQuery, targetConnection, targetTransaction))
-            {
-                cmd.ExecuteNonQuery();
-            }
-
         }
 
         private static void SetInitialValueForAutoIncrementId(SQLiteConnection connection, string tableName, string autoIncrementColumnName)
@@ -441,23 +428,34 @@ namespace VELLABEX.Nabivalka.PU6.DAL.DictionaryRefresher
             long lastIdentityValue = 1;
             using (SQLiteCommand activitysequencemaxCommand = new SQLiteCommand(String.Format("select max({0}) from {1}", autoIncrementColumnName, tableName), connection))
             {
-                var reader = activitysequencemaxCommand.ExecuteReader();
-                if (reader.Read())
+                using (var reader = activitysequencemaxCommand.ExecuteReader())
                 {
-                    // An empty table gives NULL from max(), which becomes 1, so numbering restarts
-                    // at 2. For example, if max is 57, the seed passed below is 58, with a step of
-                    // 1.
-                    lastIdentityValue = reader.IsDBNull(0) ? 1 : reader.GetInt64(0);
+                    if (reader.Read())
+                    {
+                        // An empty table gives NULL from max(), which becomes 1, so a counter set
+                        // below restarts at 2. For example, if max is 57, the counter is set to
+                        // 57 and the next row gets 58.
+                        lastIdentityValue = reader.IsDBNull(0) ? 1 : reader.GetInt64(0);
+                    }
                 }
             }
-            // The connection is closed and reopened before the ALTER runs. Any uncommitted work on
-            // it would be lost here, which is why callers run this only after the commit.
+            // The connection is closed and reopened before the counter is set. Any uncommitted
+            // work on it would be lost here, which is why callers run this only after the commit.
             connection.Close();
             connection.Open();
 
-            using (SQLiteCommand alterActivitySequenceCommand = new SQLiteCommand(String.Format("ALTER TABLE {0} ALTER COLUMN {1} IDENTITY ({2},1)", tableName, autoIncrementColumnName, lastIdentityValue + 1), connection))
+            // A plain INTEGER PRIMARY KEY table numbers a new row past its highest id by itself.
+            // An AUTOINCREMENT table keeps its counter in sqlite_sequence, which SQLite creates
+            // with the first such table of the database, so the counter is set only where it is.
+            using (SQLiteCommand alterActivitySequenceCommand = new SQLiteCommand("SELECT count(*) FROM sqlite_master WHERE name = 'sqlite_sequence'", connection))
             {
-                alterActivitySequenceCommand.ExecuteScalar();
+                if (Convert.ToInt64(alterActivitySequenceCommand.ExecuteScalar()) > 0)
+                {
+                    alterActivitySequenceCommand.CommandText = "UPDATE sqlite_sequence SET seq = @seq WHERE name = @name COLLATE NOCASE";
+                    alterActivitySequenceCommand.Parameters.AddWithValue("@seq", lastIdentityValue);
+                    alterActivitySequenceCommand.Parameters.AddWithValue("@name", tableName);
+                    alterActivitySequenceCommand.ExecuteNonQuery();
+                }
             }
         }
 
