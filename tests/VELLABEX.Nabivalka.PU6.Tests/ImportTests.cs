@@ -245,6 +245,44 @@ namespace VELLABEX.Nabivalka.PU6.Tests
       Assert.Equal(5, new VELLABEXRowDB().GetRowsCount());
     }
 
+    /// <summary>
+    /// A 2.5 database with form 1 of 2015 and the given contribution rows (pu6CId, pu6Id, year, month, paymentSum,
+    /// contributionSum, tariff) is upgraded on start; its contributions are read back.
+    /// </summary>
+    private static List<ContributionDTO> UpgradeContributionsOf25(string contributionRows)
+    {
+      BaseDB.CloseConnection();
+      TestDatabase.Execute("pu6.sqlite3",
+        "UPDATE tblPU6Param SET softwareVersion = '2.5';" +
+        "INSERT INTO tblPU6 (pu6Id, pupId, pu6Type, payerId, ensuranceNum, lName, fName, mName, year, quarter, tariff, paymentSum, contributionSum, contribution) VALUES " +
+        "(1, 1, 'И', 100123, '3150885A001PB1', 'КОВАЛЁВ', 'ДМИТРИЙ', 'СЕРГЕЕВИЧ', 2015, 4, 6.0, 30010000, 1800600, 1800600);" +
+        "INSERT INTO tblPU6Contribution (pu6CId, pu6Id, year, month, paymentSum, contributionSum, tariff) VALUES " + contributionRows);
+      TestDatabase.Execute("pu6_install.sqlite3", File.ReadAllText("pu6_install.sql"));
+
+      DatabaseChecking.UpgradeToNewVersion();
+
+      Assert.Equal("4.0", BaseDB.ExecuteScalar("select softwareVersion from tblPU6Param"));
+      return new ContributionDB().GetContributions(1);
+    }
+
+    [Fact]
+    public void OlderMonthWithoutPaymentKeepsItsEmptySums()
+    {
+      List<ContributionDTO> contributions = UpgradeContributionsOf25("(1, 1, 2015, 10, 15005000, 900300, 6.0), (2, 1, 2015, 11, NULL, NULL, 6.0), (3, 1, 2015, 12, 0, 0, 6.0);");
+
+      Assert.Equal(new[] { 1500.50m, BaseDTO.Decimal_NullValue, 0m }, contributions.Select(c => c.PaymentSum));
+      Assert.Equal(new[] { 90.03m, BaseDTO.Decimal_NullValue, 0m }, contributions.Select(c => c.ContributionSum));
+    }
+
+    [Fact]
+    public void OlderMonthWithoutTariffKeepsItsContribution()
+    {
+      List<ContributionDTO> contributions = UpgradeContributionsOf25("(1, 1, 2015, 10, 15005000, 900300, NULL), (2, 1, 2015, 11, 40000, 2400, NULL);");
+
+      Assert.Equal(new[] { 1500.50m, 4m }, contributions.Select(c => c.PaymentSum));
+      Assert.Equal(new[] { 90.03m, 0.24m }, contributions.Select(c => c.ContributionSum));
+    }
+
     [Fact]
     public void FirstStartTakesTheInstallFile()
     {

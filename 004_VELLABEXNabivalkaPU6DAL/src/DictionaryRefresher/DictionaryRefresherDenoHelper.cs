@@ -131,19 +131,24 @@ namespace VELLABEX.Nabivalka.PU6.DAL.DictionaryRefresher
 				var tariff = contrib.Tariff / 100;
 
 				contrib.PaymentSum = DivideBy10000(contrib.PaymentSum);
-				decimal tempCS = tariff * contrib.PaymentSum;
+				// A NULL payment or tariff gives no contribution to compute.
+				decimal tempCS = contrib.PaymentSum == Decimal.MinValue || contrib.Tariff == Decimal.MinValue ? 0 : tariff * contrib.PaymentSum;
 				// A contribution under 0.01 is raised to 0.01 and the payment is back-computed
-				// from it. With tariff 0.34 the payment becomes round(0.01 / 0.34, 2) = 0.03. A
-				// zero tariff makes this divide by zero and roll back; a NULL payment also lands
-				// here.
+				// from it. With tariff 0.34 the payment becomes round(0.01 / 0.34, 2) = 0.03. With
+				// no positive contribution (a NULL or zero payment or tariff) the stored one is
+				// divided as it is, so NULL and zero stay.
 				if (tempCS >= 0.01m)
 				{
 					contrib.ContributionSum = Math.Round(tempCS, 2, MidpointRounding.AwayFromZero);
 				}
-				else
+				else if (tempCS > 0)
 				{
 					contrib.ContributionSum = 0.01m;
 					contrib.PaymentSum = Math.Round(contrib.ContributionSum / tariff, 2, MidpointRounding.AwayFromZero);
+				}
+				else
+				{
+					contrib.ContributionSum = DivideBy10000(contrib.ContributionSum);
 				}
 
 				this.PersistTblPU6ContributionChangesToDb(conn, tx, contrib);
