@@ -294,6 +294,20 @@ namespace VELLABEX.Nabivalka.PU6.Tests
     }
 
     [Fact]
+    public void RowCancelledInTwoReportsIsLoadedInItsNewestVersion()
+    {
+      BaseDB.ExecuteNonQuery("UPDATE tblVELLABEXReportRow SET cancelDate = '2025-06-30 00:00:00' WHERE ppsReportRowId = 6;" +
+        "INSERT INTO tblVELLABEXReport (ppsReportId, payerId, startDate, ppsReportNum, isClosed) VALUES (2, 100123, '2025-07-01 00:00:00', 2, 0);" +
+        "INSERT INTO tblVELLABEXReportRow (ppsReportRowId, orderNum, okrbCode, activityTypeCode, tariff, ppsProfessionId, ppsReportId, beginDate, endDate, rowType, cancelDate) " +
+        "VALUES (6, 1, 17531, 'ПОЛЕФАКТ', 3.0, 105, 2, '2025-07-01 00:00:00', '2029-12-31 00:00:00', 'UPDATE', '2025-09-30 00:00:00');");
+
+      VELLABEXRowDTO row = new VELLABEXRowDB().LoadRow(6);
+
+      Assert.Equal(2, row.ReportId);
+      Assert.Equal(new DateTime(2025, 9, 30), row.CancelDate);
+    }
+
+    [Fact]
     public void ReportRowsAreReadWithTheirProfessionDetailLookedUpMeanwhile()
     {
       List<VELLABEXRowDTO> rows = new VELLABEXRowDB().LoadReportRows(1);

@@ -36,7 +36,7 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
         public VELLABEXRowDTO LoadRowWithCancelDate(int rowId)
         {
             string commandText = _selectRowCommandText + " where vellabexReportRowId = " + rowId +
-                                 " and cancelDate is not null order by p.vellabexReportID desc, vellabexReportRowID desc";
+                                 " and cancelDate is not null order by p.vellabexReportID desc, vellabexReportRowID desc limit 1";
             return ExecuteLoadRowSQL(commandText);
         }
 
