@@ -13,17 +13,18 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
     public class ComplexDoctorDB : BaseDB
     {
         /// <summary>
-        /// The reader is not disposed here; it stays open until it is garbage collected or the
-        /// command is disposed by the caller.
+        /// The reader is disposed before the list is returned.
         /// </summary>
         private List<string> GetStringList(SQLiteCommand command)
         {
             var list = new List<string>();
-            SQLiteDataReader reader = command.ExecuteReader();
-            while (reader.Read())
+            using (SQLiteDataReader reader = command.ExecuteReader())
             {
-                // ToString turns a NULL column into an empty string rather than skipping the row.
-                list.Add(reader.GetValue(0).ToString());
+                while (reader.Read())
+                {
+                    // ToString turns a NULL column into an empty string rather than skipping the row.
+                    list.Add(reader.GetValue(0).ToString());
+                }
             }
             return list;
         }

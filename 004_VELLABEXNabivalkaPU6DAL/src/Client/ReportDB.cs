@@ -128,12 +128,14 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
 
             using (SQLiteCommand command = new SQLiteCommand("select count(*) from tblVELLABEXReport report inner join tblVELLABEXReply reply on report.VELLABEXReportId = reply.VELLABEXReportId where reply.VELLABEXStatus = 5;", GetConnection()))
             {
-                SQLiteDataReader reader = command.ExecuteReader();
-                if (reader.Read())
+                using (SQLiteDataReader reader = command.ExecuteReader())
                 {
-                    // count(*) is never NULL, so -1 is a defensive value only; 0 means no accepted
-                    // reports.
-                    count = reader.IsDBNull(0) ? -1 : reader.GetInt32(0);
+                    if (reader.Read())
+                    {
+                        // count(*) is never NULL, so -1 is a defensive value only; 0 means no
+                        // accepted reports.
+                        count = reader.IsDBNull(0) ? -1 : reader.GetInt32(0);
+                    }
                 }
             }
 

@@ -238,10 +238,12 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
 
             using (SQLiteCommand command = new SQLiteCommand("select count(*) from tblVELLABEXReport report LEFT JOIN tblVELLABEXReply reply on report.VELLABEXReportId = reply.VELLABEXReportId where reply.VELLABEXStatus = 5 or reply.VELLABEXStatus is null;", reportsConnection))
             {
-                SQLiteDataReader reader = command.ExecuteReader();
-                if (reader.Read())
+                using (SQLiteDataReader reader = command.ExecuteReader())
                 {
-                    count = reader.IsDBNull(0) ? -1 : reader.GetInt32(0);
+                    if (reader.Read())
+                    {
+                        count = reader.IsDBNull(0) ? -1 : reader.GetInt32(0);
+                    }
                 }
             }
 

@@ -23,29 +23,30 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
                 "formDate from tblVELLABEXReply where vellabexReportID = " + reportID,
                 BaseDB.GetConnection()))
             {
-                SQLiteDataReader reader = cmd.ExecuteReader();
-
-                // Если есть данные - читаем
-                if (reader.Read())
+                using (SQLiteDataReader reader = cmd.ExecuteReader())
                 {
-                    result = new VELLABEXReply();
-                    result.ReplyId = (Convert.ToInt32(reader.GetDecimal(0)));
-                    result.ReportId = (Convert.ToInt32(reader.GetDecimal(1)));
-                    // Only NO_APPOINTMENT is kept as read; any other stored status code, including
-                    // unknown ones, becomes WRONG.
-                    result.Status = Convert.ToInt32(reader.GetInt16(2)) == Convert.ToInt32(ReplyStatusEnum.NO_APPOINTMENT)
-                        ? ReplyStatusEnum.NO_APPOINTMENT
-                        : ReplyStatusEnum.WRONG;
-                    // A NULL form date is returned as DateTime.MinValue rather than the BaseDTO
-                    // null value used elsewhere.
-                    result.Date = reader.IsDBNull(4) ? DateTime.MinValue : Convert.ToDateTime(reader.GetValue(4));
+                    // Если есть данные - читаем
+                    if (reader.Read())
+                    {
+                        result = new VELLABEXReply();
+                        result.ReplyId = (Convert.ToInt32(reader.GetDecimal(0)));
+                        result.ReportId = (Convert.ToInt32(reader.GetDecimal(1)));
+                        // Only NO_APPOINTMENT is kept as read; any other stored status code, including
+                        // unknown ones, becomes WRONG.
+                        result.Status = Convert.ToInt32(reader.GetInt16(2)) == Convert.ToInt32(ReplyStatusEnum.NO_APPOINTMENT)
+                            ? ReplyStatusEnum.NO_APPOINTMENT
+                            : ReplyStatusEnum.WRONG;
+                        // A NULL form date is returned as DateTime.MinValue rather than the BaseDTO
+                        // null value used elsewhere.
+                        result.Date = reader.IsDBNull(4) ? DateTime.MinValue : Convert.ToDateTime(reader.GetValue(4));
 
-                    // Загружаем сообщения об ошибках 
-                    LoadMessagesFromDB(result);
+                        // Загружаем сообщения об ошибках 
+                        LoadMessagesFromDB(result);
+                    }
+
+                    // Закрываем cursor
+                    reader.Close();
                 }
-
-                // Закрываем cursor
-                reader.Close();
             }
 
             // Возвращаем полученный ответ
