@@ -13,8 +13,8 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
         #endregion sql commands
 
         /// <summary>
-        /// Static, so the cached value is shared by every VersionDB instance for the life of the
-        /// process.
+        /// Static, so the cached value is shared by every VersionDB instance until
+        /// UpdateSoftwareVersion clears it.
         /// </summary>
         private static string version = string.Empty;
 
@@ -43,6 +43,7 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
                 cmd.Parameters.Add(CreateInputParameter("@SoftwareVersion", DbType.String, (object)(newVersion ?? string.Empty)));
                 cmd.ExecuteNonQuery();
             }
+            version = string.Empty;
         }
 
         static private string GetSoftwareVersionFromDB()
