@@ -772,8 +772,8 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
         /// <returns>Результат</returns>
         public List<PU6DTO> GetPU6FormsWithContributionAndCharges(long packId)
         {
-            // The ids are read in a short transaction of their own; if that fails, the error is
-            // swallowed and the method returns an empty list.
+            // The ids are read in a short transaction of their own; if that fails, it is rolled
+            // back and the error goes to the caller.
             SQLiteConnection connection = BaseDB.GetConnection();
             SQLiteTransaction transaction = connection.BeginTransaction();
             List<long> pu6Ids = new List<long>();
@@ -786,6 +786,7 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
             catch (Exception)
             {
                 transaction.Rollback();
+                throw;
             }
 
             // Each form is then loaded in full through GetPU6Form, which runs its own queries once
