@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SQLite;
+using System.IO;
 using System.Linq;
 using VELLABEX.Domain.Base;
 using VELLABEX.Domain.PU6.DTO;
 using VELLABEX.Nabivalka.PU6.DAL.Client;
+using VELLABEX.Nabivalka.PU6.DAL.DictionaryRefresher;
 using VELLABEX.Nabivalka.PU6.DAL.Exceptions;
 using Xunit;
 
@@ -241,6 +244,26 @@ namespace VELLABEX.Nabivalka.PU6.Tests
     }
 
     [Fact]
+    public void TableCopiedWithItsIdsNumbersANewRowPastThem()
+    {
+      BaseDB.CloseConnection();
+      File.Copy("pu6.sqlite3", "source.sqlite3", true);
+      TestDatabase.Execute("source.sqlite3", "DELETE FROM tblPU6Person WHERE personId = 2; UPDATE tblPU6Person SET personId = 7 WHERE personId = 3;");
+      using (var source = new SQLiteConnection("Data Source=source.sqlite3"))
+      using (var target = new SQLiteConnection("Data Source=pu6.sqlite3"))
+      {
+        source.Open();
+        target.Open();
+        new DictionaryRefresherSqlCeFromSqlCe().UpdateTablesWithAutoIncrementId(new[] { "tblPU6Person" }, source, target);
+      }
+
+      var personDB = new PersonDB();
+      Assert.Equal(new[] { 1L, 7L }, personDB.GetPersons().Select(p => p.PersonId).OrderBy(id => id));
+      Assert.True(personDB.SavePerson(new PersonDTO { EnsuranceNumber = "3010185A001PB3", LastName = "ИВАНОВ", FirstName = "ИВАН" }));
+      Assert.Equal(8L, personDB.GetPersonByEnsuranceNumber("3010185A001PB3").PersonId);
+    }
+
+    [Fact]
     public void SavedPayerIsReadBack()
     {
       var payerDB = new PayerDB();
@@ -268,6 +291,20 @@ namespace VELLABEX.Nabivalka.PU6.Tests
 
       Assert.Equal("ведущий", new ProfessionDetailDB().GetProfessionDetail(2, 2).ProfessionDetailName);
       Assert.Null(new ProfessionDetailDB().GetProfessionDetail(2, 1));
+    }
+
+    [Fact]
+    public void RowCancelledInTwoReportsIsLoadedInItsNewestVersion()
+    {
+      BaseDB.ExecuteNonQuery("UPDATE tblVELLABEXReportRow SET cancelDate = '2025-06-30 00:00:00' WHERE ppsReportRowId = 6;" +
+        "INSERT INTO tblVELLABEXReport (ppsReportId, payerId, startDate, ppsReportNum, isClosed) VALUES (2, 100123, '2025-07-01 00:00:00', 2, 0);" +
+        "INSERT INTO tblVELLABEXReportRow (ppsReportRowId, orderNum, okrbCode, activityTypeCode, tariff, ppsProfessionId, ppsReportId, beginDate, endDate, rowType, cancelDate) " +
+        "VALUES (6, 1, 17531, 'ПОЛЕФАКТ', 3.0, 105, 2, '2025-07-01 00:00:00', '2029-12-31 00:00:00', 'UPDATE', '2025-09-30 00:00:00');");
+
+      VELLABEXRowDTO row = new VELLABEXRowDB().LoadRow(6);
+
+      Assert.Equal(2, row.ReportId);
+      Assert.Equal(new DateTime(2025, 9, 30), row.CancelDate);
     }
 
     [Fact]
