@@ -89,6 +89,49 @@ namespace VELLABEX.Nabivalka.PU6.Tests
     }
 
     [Fact]
+    public void ACodeWithoutExtraIndicatorsAfterADiverAsksForNone()
+    {
+      EditPU6ViewModel viewModel = NewViewModel(2025, 1, PU6Type.Initial);
+      ChooseProfession(viewModel, 11621);
+      ChooseProfession(viewModel, 19756);
+      viewModel.AddActivityPeriod();
+      viewModel.ActivityPeriods[0].DateFrom = new DateTime(2025, 1, 1);
+      viewModel.ActivityPeriods[0].DateTo = new DateTime(2025, 3, 31);
+
+      Assert.True(viewModel.CheckPosibilityGoToChargeStep());
+      Assert.False(viewModel.Extra21Access || viewModel.Extra22Access);
+    }
+
+    [Fact]
+    public void MovingThePeriodStartPastItsEndAndBackIsCheckedOnTheEnd()
+    {
+      var period = new ActivityPeriodViewModel { DateTo = new DateTime(2025, 1, 10) };
+
+      period.DateFrom = new DateTime(2025, 1, 20);
+      Assert.Equal("Начало периода должно быть меньше конца", period["DateTo"]);
+
+      period.DateFrom = new DateTime(2025, 1, 5);
+      Assert.Null(period["DateTo"]);
+    }
+
+    [Fact]
+    public void AMonthWithAPaymentSumButNoContributionSumOpensAgain()
+    {
+      var form = new PU6DTO
+      {
+        PU6Type = PU6Type.Initial, Year = 2025, Quarter = 1, FillDate = new DateTime(2025, 4, 10), EnsuranceNum = EnsuranceNum,
+        VELLABEXProfessionId = 101, ActivityTypeCode = "СПИСОК2"
+      };
+      form.Contributions.Add(new ContributionDTO { Year = 2025, Month = 2, PaymentSum = 1500m });
+
+      var saved = new PU6ViewModel();
+      saved.LoadFromDTO(new PU6DB().GetPU6Form(new PU6DB().Save(form).PU6Id));
+
+      Assert.Equal(1500m, saved.Charges[1].PaymentSum);
+      Assert.Null(saved.Charges[1].ContributionSum);
+    }
+
+    [Fact]
     public void AddedFormIsSavedAndOpensAgainForEditing()
     {
       EditPU6ViewModel viewModel = NewViewModel(2025, 1, PU6Type.Initial);

@@ -1224,7 +1224,7 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
             }
 
             // Adding, deleting or resetting rows also invalidates the total.
-            if (e.ListChangedType == ListChangedType.PropertyDescriptorAdded || e.ListChangedType == ListChangedType.ItemDeleted || e.ListChangedType == ListChangedType.Reset)
+            if (e.ListChangedType == ListChangedType.ItemAdded || e.ListChangedType == ListChangedType.ItemDeleted || e.ListChangedType == ListChangedType.Reset)
             {
                 this.Contribution = default(decimal?);
             }
@@ -1300,6 +1300,12 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
                             }
                     }
                 }
+            }
+            else
+            {
+                // A code absent from the rule table has no extra indicators (see GetExtra2Type).
+                Extra2TypeForm = Extra2Type.None;
+                Extra21Access = Extra22Access = false;
             }
         }
         }

@@ -488,16 +488,16 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
                 
 				ActivityPeriods.Add(period1);
 			}
-			// Month must be 1–12 to index into Charges; rows whose contribution sum holds the null
-			// marker are skipped and keep their defaults.
+			// Month must be 1–12 to index into Charges; rows whose payment sum holds the null
+			// marker are skipped and keep their defaults, as GetDTO stores only months with one.
 			foreach (ContributionDTO contribution in pu6.Contributions)
 			{
-				if (!BaseDTO.IsNullValue(contribution.ContributionSum))
+				if (!BaseDTO.IsNullValue(contribution.PaymentSum))
 				{
 					int month = contribution.Month;
 					Charges[month - 1].PU6CId = contribution.PU6CId;
 					Charges[month - 1].Tariff = contribution.Tariff;
-					Charges[month - 1].ContributionSum = contribution.ContributionSum;
+					Charges[month - 1].ContributionSum = BaseDTO.IsNullValue(contribution.ContributionSum) ? (decimal?) null : contribution.ContributionSum;
 					Charges[month - 1].PaymentSum = contribution.PaymentSum;
 				}
 			}
