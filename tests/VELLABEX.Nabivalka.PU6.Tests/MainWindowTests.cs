@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using VELLABEX.Domain.Base;
 using VELLABEX.Domain.PU6.BLL.ValidationRule;
 using VELLABEX.Domain.PU6.DTO;
 using VELLABEX.Nabivalka.PU6.DAL.Client;
+using VELLABEX.Nabivalka.PU6.Printing;
 using VELLABEX.Nabivalka.PU6.ViewModel;
 using Xunit;
 
@@ -59,6 +61,14 @@ namespace VELLABEX.Nabivalka.PU6.Tests
 
       Assert.Null(viewModel.FilterLastName);
       Assert.Equal(3, viewModel.PU6Forms.Count);
+    }
+
+    [Fact]
+    public void AllShownFormsPrintWithThePayersNumber()
+    {
+      string html = new PU6FormRenderer().Render(viewModel.GetAllPU6DTOs(), true).RenderedText;
+
+      Assert.Equal(3, Regex.Matches(html, "Учетный номер плательщика(&nbsp)+<span>100123</span>").Count);
     }
 
     [Fact]

@@ -732,6 +732,7 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
             {
                 pu6Form = pu6DB.GetPU6Form(pu6Id);
                 pu6Form.Payer = payer;
+                pu6Form.PayerId = payer.PayerId;
                 pu6List.Add(pu6Form);
             }
 
