@@ -106,7 +106,7 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
       }
       set
       {
-        if (FilterQuarter != value)
+        if (FilterYear != value)
         {
           filterYear = value;
           NotifyPropertyChanged("FilterYear");

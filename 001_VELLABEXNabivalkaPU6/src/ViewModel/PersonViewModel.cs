@@ -47,9 +47,7 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
                     }
                     else
                     {
-                        // A null number is replaced with the null value derived from the middle
-                        // name, not from the number itself.
-                        Person.EnsuranceNumber = BaseDTO.GetNullValue(Person.MiddleName);
+                        Person.EnsuranceNumber = BaseDTO.GetNullValue(Person.EnsuranceNumber);
                     }
                     // The Latin copy is rebuilt before CheckData, because validation reads this
                     // field rather than the typed value.
