@@ -103,18 +103,6 @@ namespace VELLABEX.Nabivalka.PU6.Tests
     }
 
     [Fact]
-    public void MovingThePeriodStartPastItsEndAndBackIsCheckedOnTheEnd()
-    {
-      var period = new ActivityPeriodViewModel { DateTo = new DateTime(2025, 1, 10) };
-
-      period.DateFrom = new DateTime(2025, 1, 20);
-      Assert.Equal("Начало периода должно быть меньше конца", period["DateTo"]);
-
-      period.DateFrom = new DateTime(2025, 1, 5);
-      Assert.Null(period["DateTo"]);
-    }
-
-    [Fact]
     public void AMonthWithAPaymentSumButNoContributionSumOpensAgain()
     {
       var form = new PU6DTO

@@ -35,16 +35,6 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
                 if (DateFrom != v)
                 {
                     dateFrom = v;
-                    // The same period check as in DateTo, kept on the end date, so moving the start
-                    // past the end or back again is seen too.
-                    if ((dateTo != null) && (dateFrom != null) && (dateTo < dateFrom))
-                    {
-                        AddError("DateTo", "Начало периода должно быть меньше конца");
-                    }
-                    else
-                    {
-                        RemoveError("DateTo");
-                    }
                     NotifyPropertyChanged("DateFrom");
                 }
 
@@ -66,7 +56,7 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
                     dateTo = v;
                     // The comparison is strict, so equal dates are accepted. If either date is
                     // empty, the error is removed. The check reads the current dateFrom and runs
-                    // when DateTo or DateFrom gets a different value.
+                    // only when DateTo gets a different value.
                     if ((dateTo != null) && (dateFrom != null) && (dateTo < dateFrom))
                     {
                         AddError("DateTo", "Начало периода должно быть меньше конца");
