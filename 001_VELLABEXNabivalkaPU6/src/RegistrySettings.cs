@@ -28,15 +28,18 @@ namespace VELLABEX.Nabivalka.PU6
 
     public static void RestoreUserBrowserPrintSettings()
     {
-      SetBrowserPrintHeaderAndFooterRegistryKeys(_currentBrowserPrintSettings);
+      // Nothing is restored when the user's values could not be read.
+      if (_currentBrowserPrintSettings != null)
+        SetBrowserPrintHeaderAndFooterRegistryKeys(_currentBrowserPrintSettings);
     }
     
     /// <summary>
     /// Returns the values found before writing; if anything throws, the error is only logged and
-    /// default values are returned instead.
+    /// null is returned instead.
     /// </summary>
     private static BrowserPrintSettings SetBrowserPrintHeaderAndFooterRegistryKeys(BrowserPrintSettings printSettings)
     {
+      RegistryKey key = null;
       try
       {
         // Starts from defaults, so a value absent from the registry is restored as the default.
@@ -45,7 +48,7 @@ namespace VELLABEX.Nabivalka.PU6
         string keyName = "Software\\\\Microsoft\\\\Internet Explorer\\\\PageSetup";
 
         //  прописываем в реестр текущего пользователя
-        RegistryKey key = Registry.CurrentUser.OpenSubKey(keyName, true);
+        key = Registry.CurrentUser.OpenSubKey(keyName, true);
         //  не смогли открыть ключ текущего пользователя, то пробуем записать вглобальный
         if (key == null)
           key = Registry.LocalMachine.OpenSubKey(keyName, true);
@@ -59,11 +62,11 @@ namespace VELLABEX.Nabivalka.PU6
           prevSettings.Footer = footer.ToString();
 
         var margin_top = key.GetValue("margin_top");
-        if (margin_top != "0.55")//без этого будет слишком много пробелов сверху
+        if (margin_top != null && margin_top.ToString() != "0.55")//без этого будет слишком много пробелов сверху
           prevSettings.Margin_top = margin_top.ToString();
 
         var margin_bottom = key.GetValue("margin_bottom");
-        if (margin_top != "0.7")//без этого будет слишком много пробелов cнизу
+        if (margin_bottom != null && margin_bottom.ToString() != "0.7")//без этого будет слишком много пробелов cнизу
           prevSettings.Margin_bottom = margin_bottom.ToString();
 
         // All values are written as strings, which is the form they are read back in.
@@ -76,14 +79,18 @@ namespace VELLABEX.Nabivalka.PU6
 
 
         key.SetValue("", 12); //хороший глюк; печатать из реестра почему-то можно начиная только с definédFont = 12point
-        key.Close();
         return prevSettings;
       }
       catch (Exception ex)
       {
         Program.Log.Error(ex);
       }
-      return new BrowserPrintSettings();
+      finally
+      {
+        if (key != null)
+          key.Close();
+      }
+      return null;
     }
   }
 }

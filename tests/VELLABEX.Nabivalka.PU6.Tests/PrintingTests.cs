@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
+using Microsoft.Win32;
 using VELLABEX.Domain.PU6.DTO;
 using VELLABEX.Nabivalka.PU6.Printing;
 using Xunit;
@@ -145,6 +146,29 @@ namespace VELLABEX.Nabivalka.PU6.Tests
       var pages = html.Split(new[] { ContinuationBreak }, StringSplitOptions.None);
       Assert.Equal(rowsPerPage, pages.Select(p => Count(p, "<tr class='border'>") - 1));
       Assert.Equal(1, Count(html, "СПРАВОЧНИК ЗАСТРАХОВАННЫХ ЛИЦ"));
+    }
+
+    [Fact]
+    public void PageSetupWithoutMarginsIsClearedAndRestored()
+    {
+      const string keyName = "Software\\Microsoft\\Internet Explorer\\PageSetup";
+      using (RegistryKey key = Registry.CurrentUser.CreateSubKey(keyName))
+      {
+        key.SetValue("header", "&w&bPage &p of &P");
+        key.DeleteValue("margin_top", false);
+        key.DeleteValue("margin_bottom", false);
+      }
+
+      RegistrySettings.ClearBrowserPrintHeaderAndFooter();
+      using (RegistryKey key = Registry.CurrentUser.OpenSubKey(keyName))
+      {
+        Assert.Equal("", key.GetValue("header"));
+        Assert.Equal("0.55", key.GetValue("margin_top"));
+      }
+
+      RegistrySettings.RestoreUserBrowserPrintSettings();
+      using (RegistryKey key = Registry.CurrentUser.OpenSubKey(keyName))
+        Assert.Equal("&w&bPage &p of &P", key.GetValue("header"));
     }
 
     [Fact]

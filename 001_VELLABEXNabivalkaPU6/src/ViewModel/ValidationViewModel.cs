@@ -197,14 +197,14 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
       {
         VisibleStatusPack = true;
         //Проверка только пачки
-        if (validationWorker.CancellationPending) return;
+        if ((sender as BackgroundWorker).CancellationPending) return;
         // The pack's own fields are checked once, before the forms, so in pack mode pack messages
         // come before form messages.
         validator.CheckOnlyPackWithoutPU6Forms(packDTO);
       }
       foreach (var pu6 in pu6List)
       {
-        if (validationWorker.CancellationPending) return;
+        if ((sender as BackgroundWorker).CancellationPending) return;
         // Each form's type is adjusted before it is checked, so the rules run on the adjusted
         // type.
         pu6.ChangePU6TypeAccordingServer();
