@@ -16,8 +16,6 @@ namespace VELLABEX.Nabivalka.PU6
 
     public void OpenInBrowser(string html)
     {
-      // The name is built from whole seconds, so two calls within the same second get the same
-      // path and the later write replaces the earlier file.
       string tempFileName = GenerateFileName(".html");
       File.WriteAllText(tempFileName, html);
 
@@ -28,7 +26,8 @@ namespace VELLABEX.Nabivalka.PU6
     {
       // under illusion that html contains proper and valid html and not some fragment
 
-      string unixTimeStamp = UnixTimeStamp().ToString();
+      // A unique part beside the seconds keeps two documents of the same second apart.
+      string unixTimeStamp = UnixTimeStamp() + "_" + Guid.NewGuid().ToString("N");
 
       string tempFileName = Path.Combine(Dirs.TmpPath, unixTimeStamp);
       File.WriteAllText(tempFileName + ".html", html);
@@ -49,8 +48,8 @@ namespace VELLABEX.Nabivalka.PU6
     public string GenerateFileName(string extension)
     {
       // The extension is accepted with or without a leading dot, so ".html" and "html" both give
-      // "<seconds>.html".
-      string fileName = UnixTimeStamp() + "." + extension.Replace(".", "");
+      // "<seconds>_<unique>.html".
+      string fileName = UnixTimeStamp() + "_" + Guid.NewGuid().ToString("N") + "." + extension.Replace(".", "");
       return Path.Combine(Dirs.TmpPath, fileName);
     }
 

@@ -50,11 +50,15 @@ namespace VELLABEX.Nabivalka.PU6
 
       splashForm.ShowSplashScreen("Формирование печатной формы");
 
-      new DocOpener(Program.Log).OpenPDF(html, pageOrientation);
-
-
-      // Reached only if conversion and opening did not throw; otherwise the splash stays up.
-      splashForm.CloseForm();
+      try
+      {
+        new DocOpener(Program.Log).OpenPDF(html, pageOrientation);
+      }
+      finally
+      {
+        // The splash is closed also when conversion or opening throws.
+        splashForm.CloseForm();
+      }
     }
   }
 }

@@ -307,6 +307,28 @@ namespace VELLABEX.Nabivalka.PU6.Tests
     }
 
     [Fact]
+    public void LeftoverBackupOfAnOldFileStopsTheUpgradeAtOnceAndKeepsTheData()
+    {
+      BaseDB.CloseConnection();
+      TestDatabase.Execute("pu6_install.sqlite3", File.ReadAllText("pu6_install.sql"));
+      File.Copy("pu6.sqlite3", "pu6_old.sqlite3", true);
+      File.Copy("pu6.sqlite3", "pu6_old.sqlite3.bak", true);
+
+      try
+      {
+        DatabaseChecking.UpgradeToNewVersion();
+
+        Assert.True(File.Exists("pu6_install.sqlite3"));
+      }
+      finally
+      {
+        foreach (string file in new[] { "pu6_install.sqlite3", "pu6_old.sqlite3", "pu6_old.sqlite3.bak" })
+          File.Delete(file);
+      }
+      Assert.Equal(100123, new PayerDB().GetPayer().PayerId);
+    }
+
+    [Fact]
     public void FirstStartTakesTheInstallFile()
     {
       BaseDB.CloseConnection();

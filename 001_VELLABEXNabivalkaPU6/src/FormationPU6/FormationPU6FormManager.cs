@@ -125,6 +125,7 @@ namespace VELLABEX.Nabivalka.PU6.FormationPU6
                 common.Cancel += form_Cancel;
                 common.Bind(viewModel);
                 common.ShowDialog();
+                common.Dispose();
 
                 // A cancel confirmed on the first step skips the charge step.
                 if (isClose)
@@ -139,7 +140,8 @@ namespace VELLABEX.Nabivalka.PU6.FormationPU6
                 charge.BackStep += form_BackStep;
                 charge.Cancel += form_Cancel;
                 charge.Bind(viewModel);
-                charge.ShowDialog();            
+                charge.ShowDialog();
+                charge.Dispose();
             }            
         }
 
