@@ -662,7 +662,7 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
         /// <summary>
         /// Loads each table once per form. _dataSet caches it under tableName, and later calls
         /// return a new BindingSource over the same loaded rows without querying again. Fill opens
-        /// and closes the connection itself. The connection string here comes from the
+        /// and closes the connection itself; connection, adapter and command are disposed after it. The connection string here comes from the
         /// configuration field, not _connStr.
         /// </summary>
         private BindingSource GetDataSource(string selectCommand,
@@ -672,19 +672,20 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
 
             if (_dataSet.Tables[tableName] == null)
             {
-                SQLiteConnection cnConnection = new SQLiteConnection();
-                SQLiteDataAdapter daDataAdapter = new SQLiteDataAdapter();
-                SQLiteCommand cmCommand = new SQLiteCommand();
+                using (SQLiteConnection cnConnection = new SQLiteConnection())
+                using (SQLiteDataAdapter daDataAdapter = new SQLiteDataAdapter())
+                using (SQLiteCommand cmCommand = new SQLiteCommand())
+                {
+                    cnConnection.ConnectionString = connection;
 
-                cnConnection.ConnectionString = connection;
 
+                    cmCommand.CommandText = selectCommand;
+                    cmCommand.Connection = cnConnection;
 
-                cmCommand.CommandText = selectCommand;
-                cmCommand.Connection = cnConnection;
+                    daDataAdapter.SelectCommand = cmCommand;
 
-                daDataAdapter.SelectCommand = cmCommand;
-
-                daDataAdapter.Fill(_dataSet, tableName);
+                    daDataAdapter.Fill(_dataSet, tableName);
+                }
                 // SQLite names the columns as the schema declares them; the grid addresses them as the query writes them
                 foreach (DataColumn column in _dataSet.Tables[tableName].Columns)
                 {
