@@ -61,8 +61,8 @@ namespace VELLABEX.Domain.Protobuf.ProtoModel
 		public DateTime? CreationTime { get; set; }
 
 		/// <summary>
-		/// PayedYear and ASURPaidMonth1 to 3 have the same names as the TBLASURPAID fields, but use
-		/// field numbers 17 to 20 here.
+		/// PayedYear and ASURPaidMonth1 to 3 match the TBLASURPAID fields PayedYear and Month1 to 3,
+		/// but use field numbers 17 to 20 here.
 		/// </summary>
 		[ProtoMember(17)]
 		public decimal? PayedYear { get; set; }
