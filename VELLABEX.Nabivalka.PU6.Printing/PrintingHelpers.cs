@@ -184,39 +184,39 @@ namespace VELLABEX.Nabivalka.PU6.Printing
         {
             var bag = new ViewBag();
 
-            int asd;
+            int firstPageRows;
             // With 3 to 7 periods, the first page holds all but one, which forces a continuation
             // page. For example, 3 periods give 2 rows and then 1. With more than 7 periods, the
             // first page holds 7.
             if (periods.Count > 2 && periods.Count <= 7)
-                asd = periods.Count - 1;
+                firstPageRows = periods.Count - 1;
             else
                 if (periods.Count > 7)
-                    asd = 7;
+                    firstPageRows = 7;
                 else
-                    asd = periods.Count;
-            bag["periods"] = periods.Take(asd);
+                    firstPageRows = periods.Count;
+            bag["periods"] = periods.Take(firstPageRows);
             var textRendered = new Engine().Render(Templates.PU6PeriodsTable, bag);
 
-            for (int i = asd; i < periods.Count; )
+            for (int i = firstPageRows; i < periods.Count; )
             {
                 var pageBag = new ViewBag();
-                int break1;
+                int pageRows;
                 // Если строк в периодах больше 48 ,
                 // тогда на странице выводим 47 строк
                 if (periods.Count - i > 48)
-                    break1 = 47;
+                    pageRows = 47;
                 else
                 if (periods.Count - i <= 42)
                     // Если строк в периодах осталось равно или меньше 42, тогда выводим тоже количество строк.
-                    break1 = periods.Count - i;
+                    pageRows = periods.Count - i;
                 else
                     // Во всех остальных случаях выводим 42 строчки
-                    break1 = 42;
+                    pageRows = 42;
 
                 // Поточно прибавляем 1  ей страницу
                 _pagesCount++;
-                pageBag["periods"] = periods.Skip(i).Take(break1);
+                pageBag["periods"] = periods.Skip(i).Take(pageRows);
                 pageBag["pu6number"] = _pagesCount;
 
                 textRendered += "<div class='pagebreak'>&nbsp</div>";
@@ -224,7 +224,7 @@ namespace VELLABEX.Nabivalka.PU6.Printing
                 // counter.
                 textRendered += new Engine().Render("<div  class='pu6formheader'>Стр. {{pu6number}}</div>" + Templates.PU6PeriodsTable, pageBag);
                 // Увеличиваем начало счётчика до конца выведенных строк
-                i += break1;
+                i += pageRows;
             }
             // The periods header is prepended once, before the first chunk only.
             return Templates.PU6PeriodsHeader + textRendered;
