@@ -64,19 +64,19 @@ namespace VELLABEX.Nabivalka.PU6.Printing
         {
             // The first page takes 64 rows, because the title shares it. A list of up to 65 rows
             // goes entirely on the first page.
-            int asd;
+            int firstPageRows;
             //если строк > 65 то мы пишем 64строки на первую страницу
             if (persons.Count > 65)
-                asd = 64;
+                firstPageRows = 64;
             else
-                asd = persons.Count;
+                firstPageRows = persons.Count;
 
 
 
             var viewBag = new ViewBag();
             // An empty list still renders one table with only the column headings, and the loop
             // below does not run.
-            viewBag["persons"] = persons.Take(asd); 
+            viewBag["persons"] = persons.Take(firstPageRows); 
 
             var renderer = new Engine();
             var res = renderer.Render(template, viewBag);
@@ -84,28 +84,28 @@ namespace VELLABEX.Nabivalka.PU6.Printing
             // Each later page takes up to 66 rows. For example, 200 persons give pages of 64, 66,
             // 66 and 4 rows. The counter advances only at the end of each pass, by the size of the
             // chunk just printed.
-            for (int i = asd; i < persons.Count; )
+            for (int i = firstPageRows; i < persons.Count; )
             {
-                int qwe;
+                int pageRows;
 
                 // если оставшееся кол-во строк > 66 то в конце страницы пишем 66 строки, 
                 if (persons.Count - i > 66)
-                    qwe = 66;
+                    pageRows = 66;
                 else
                     // если оставшееся кол-во строк <= 66 пишем всё
-                    qwe = persons.Count - i;
+                    pageRows = persons.Count - i;
 
-                var result = persons.Skip(i).Take(qwe).ToList();
-                if (result.Count == 0)
+                var pagePersons = persons.Skip(i).Take(pageRows).ToList();
+                if (pagePersons.Count == 0)
                     break;
-                var viewBag2 = new ViewBag();
-                viewBag2["persons"] = result;
+                var pageBag = new ViewBag();
+                pageBag["persons"] = pagePersons;
 
                 // The page break goes before each continuation table, so no break follows the last
                 // page.
                 res += "<div class='pagebreak'>&nbsp</div>";
-                res += renderer.Render(template, viewBag2);
-                i += qwe;
+                res += renderer.Render(template, pageBag);
+                i += pageRows;
             }
             // The header and footer wrap the whole concatenated result exactly once.
             return templateHeader + res + templateFooter;
