@@ -146,7 +146,7 @@ namespace VELLABEX.Nabivalka.PU6.Printing
 
             // A fresh engine and bag are created on each call, so no state is shared between
             // renders.
-            Templater20.Engine Render = new Engine();
+            Templater20.Engine engine = new Engine();
             Templater20.ViewBag viewBag = new ViewBag();
             viewBag["VELLABEXReportId"] = VELLABEXReportId;
             viewBag["StartDate"] = StartDate;
@@ -155,9 +155,7 @@ namespace VELLABEX.Nabivalka.PU6.Printing
             // must already be formatted by the caller.
             viewBag["rows"] = rows;
 
-            string ret = Render.Render(tpl, viewBag);
-
-            return ret;
+            return engine.Render(tpl, viewBag);
         }
 
     }
