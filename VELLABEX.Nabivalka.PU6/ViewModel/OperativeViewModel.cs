@@ -29,7 +29,7 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
         /// (без их загрузки в программу). Для большего количества форм ПУ-6
         /// будут загружены все ПУ-6, попавшие под фильтр, и удалены по очереди.
         /// </summary>
-        private const Int32 LimitCountForAlgoritmDeletingPU6Forms = 5;
+        private const Int32 LimitCountForAlgorithmDeletingPU6Forms = 5;
 
         /// <summary>
         /// Шаблон строки с информацией о количестве ПУ-6 при отображении.
@@ -675,17 +675,17 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
         /// <returns></returns>
         public List<DgvPU6ViewModel> GetCheckedPU6Forms()
         {
-            List<DgvPU6ViewModel> pu6 = new List<DgvPU6ViewModel>();
+            List<DgvPU6ViewModel> checkedForms = new List<DgvPU6ViewModel>();
 
             foreach (DgvPU6ViewModel form in PU6Forms)
             {
                 if (form.IsCheck)
                 {
-                    pu6.Add(form);
+                    checkedForms.Add(form);
                 }
             }
 
-            return pu6;
+            return checkedForms;
         }
 
         /// <summary>
@@ -751,7 +751,7 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
             // one. With 5 or more, rows are deleted in the database only and the grid is rebuilt
             // by Filter. Filter also clears LastModifiedPU6Id and applies the current filter
             // again.
-            if (pu6Ids.Count < LimitCountForAlgoritmDeletingPU6Forms)
+            if (pu6Ids.Count < LimitCountForAlgorithmDeletingPU6Forms)
             {
                 foreach (Int64 pu6Id in pu6Ids)
                 {
