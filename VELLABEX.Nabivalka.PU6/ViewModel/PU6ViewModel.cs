@@ -463,7 +463,7 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
 			
 			foreach (ActivityPeriodDTO period in pu6.ActivityPeriods)
 			{
-				var period1 = new ActivityPeriodViewModel
+				var periodViewModel = new ActivityPeriodViewModel
 				              	{
 				              		PU6AId = period.PU6AId,
 				              		DateTo = period.DateTo,
@@ -478,15 +478,15 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
 				// document-level marks.
 				if (!BaseDTO.IsNullValue(pu6.SpecialMark1)) 
 				{
-					period1.SpecialMark1 = pu6.SpecialMark1;
+					periodViewModel.SpecialMark1 = pu6.SpecialMark1;
 				}
 				if (!BaseDTO.IsNullValue(pu6.SpecialMark2))
 				{
-					period1.SpecialMark2 = pu6.SpecialMark2;
+					periodViewModel.SpecialMark2 = pu6.SpecialMark2;
 				}
 				
                 
-				ActivityPeriods.Add(period1);
+				ActivityPeriods.Add(periodViewModel);
 			}
 			// Month must be 1–12 to index into Charges; rows whose payment sum holds the null
 			// marker are skipped and keep their defaults, as GetDTO stores only months with one.
@@ -588,7 +588,7 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
             {
                 // Each period repeats the document's profession, special marks and ids, so the
                 // periods stay consistent with the header fields.
-                var period1 = new ActivityPeriodDTO(pu6)
+                var periodDTO = new ActivityPeriodDTO(pu6)
                     {
                         PU6AId = period.PU6AId,
                         PU6Id = pu6.PU6Id,
@@ -602,27 +602,27 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
                         Extra2 = period.Extra2 ?? BaseDTO.GetNullValue(period.Extra2),
                     };
 
-                period1.IsOKRB = Profession.Profession.IsOKRBProfession;
+                periodDTO.IsOKRB = Profession.Profession.IsOKRBProfession;
                 if (Profession.Profession.IsOKRBProfession)
                 {
-                    period1.ProfessionId = Profession.Profession.ProfessionID;
+                    periodDTO.ProfessionId = Profession.Profession.ProfessionID;
                 }
                 else
                 {
-                    period1.VELLABEXProfessionId = Profession.Profession.ProfessionID;
+                    periodDTO.VELLABEXProfessionId = Profession.Profession.ProfessionID;
                 }
 
                 if (!BaseDTO.IsNullValue(Profession.Profession.OKRBCode))
-                    period1.ProfessionCodeText = Profession.Profession.OKRBCode.ToString();
-				period1.ProfessionCode = Profession.Profession.OKRBCode;
-				period1.ProfessionSubCode = Profession.Profession.Subcode;
-				period1.ComplexDoctorCode = Profession.Profession.ComplexDoctorCode;
+                    periodDTO.ProfessionCodeText = Profession.Profession.OKRBCode.ToString();
+				periodDTO.ProfessionCode = Profession.Profession.OKRBCode;
+				periodDTO.ProfessionSubCode = Profession.Profession.Subcode;
+				periodDTO.ComplexDoctorCode = Profession.Profession.ComplexDoctorCode;
                 if (Profession.Profession.ProfessionDetail != null)
                 {
-                    period1.ProfessionDetailCode = Profession.Profession.ProfessionDetail.ProfessionDetailCode;
-                    period1.ProfessionDetailId = Profession.Profession.ProfessionDetail.ProfessionDetailID;
+                    periodDTO.ProfessionDetailCode = Profession.Profession.ProfessionDetail.ProfessionDetailCode;
+                    periodDTO.ProfessionDetailId = Profession.Profession.ProfessionDetail.ProfessionDetailID;
                 }
-                pu6.ActivityPeriods.Add(period1);
+                pu6.ActivityPeriods.Add(periodDTO);
             }
 
 			int i = 1;
