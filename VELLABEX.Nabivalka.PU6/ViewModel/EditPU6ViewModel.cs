@@ -443,7 +443,7 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
             // Matches a code-and-tariff pair whose code is either the code itself or a group
             // containing it, and whose tariff equals the old tariff. If the tariff changed, the
             // activity code is dropped too.
-            ActivityTypeCode_Tariff findedActivityType_Tariff = currentActivityType_Tariffs.Find((current) => (current.ActivityTypeCode == lastActivityTypeCode ||
+            ActivityTypeCode_Tariff foundActivityType_Tariff = currentActivityType_Tariffs.Find((current) => (current.ActivityTypeCode == lastActivityTypeCode ||
                 (dictionaryRuleForChooseActivity.ContainsKey(current.ActivityTypeCode) && dictionaryRuleForChooseActivity[current.ActivityTypeCode].Contains(lastActivityTypeCode))) && current.Tariff == lastTariff.Tariff);
 
             UpdateProfessions(currentProfessionModels);
@@ -459,8 +459,8 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
 
             // The code and tariff are cleared whenever any earlier link in the chain was not
             // found.
-            this.ActivityTypeCode = (currentProfession == null || currentSpecialmark == null || findedActivityType_Tariff == null ) ? null : findedActivityType_Tariff.ActivityTypeCode;
-            this.Tariff = (currentProfession == null || currentSpecialmark == null || findedActivityType_Tariff == null) ? null : this.TariffDataSource.First(t => t.Tariff.Tariff == findedActivityType_Tariff.Tariff).Tariff;
+            this.ActivityTypeCode = (currentProfession == null || currentSpecialmark == null || foundActivityType_Tariff == null ) ? null : foundActivityType_Tariff.ActivityTypeCode;
+            this.Tariff = (currentProfession == null || currentSpecialmark == null || foundActivityType_Tariff == null) ? null : this.TariffDataSource.First(t => t.Tariff.Tariff == foundActivityType_Tariff.Tariff).Tariff;
 
             // With no activity code the form cannot hold periods, so the tariff and all activity
             // periods are dropped.
@@ -1543,11 +1543,11 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
                 bool IsMatching = false; //Сопоставимо с актуальными периодами профессии по перечню.
                 if (currentActivityPeriod.DateFrom != null && currentActivityPeriod.DateTo != null)
                 {
-                    Period currentActivityPeriod_ = new Period(currentActivityPeriod.DateFrom == null ? DateTime.MinValue : (DateTime)currentActivityPeriod.DateFrom, currentActivityPeriod.DateTo == null ? DateTime.MinValue : (DateTime)currentActivityPeriod.DateTo);
+                    Period currentPeriod = new Period(currentActivityPeriod.DateFrom == null ? DateTime.MinValue : (DateTime)currentActivityPeriod.DateFrom, currentActivityPeriod.DateTo == null ? DateTime.MinValue : (DateTime)currentActivityPeriod.DateTo);
 
                     foreach (Period period in ActualPeriods)
                     {
-                        if (period.Contains(currentActivityPeriod_))
+                        if (period.Contains(currentPeriod))
                         {
                             IsMatching = true;
                             break;
@@ -1566,9 +1566,9 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
                     {
                         this.AddErrorInActivityPeriodsDictionary(currentActivityPeriod, "", "Данный период не соответствует актуальному периоду профессии по перечню.");
                         StringBuilder Msg = new StringBuilder("Актуальный период профессии по перечню равен:");
-                        foreach (Period quater in crossQuarters)
+                        foreach (Period crossPeriod in crossQuarters)
                         {
-                            Msg.Append(quater.ToString());
+                            Msg.Append(crossPeriod.ToString());
                             Msg.Append(",");
                         }
                         // Removes the trailing separator before the final full stop.
@@ -1648,11 +1648,11 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
                 bool IsMatching = false;
                 if (currentActivityPeriod.DateFrom != null && currentActivityPeriod.DateTo != null)
                 {
-                    Period currentActivityPeriod_ = new Period(currentActivityPeriod.DateFrom == null ? DateTime.MinValue : (DateTime)currentActivityPeriod.DateFrom, currentActivityPeriod.DateTo == null ? DateTime.MinValue : (DateTime)currentActivityPeriod.DateTo);
+                    Period currentPeriod = new Period(currentActivityPeriod.DateFrom == null ? DateTime.MinValue : (DateTime)currentActivityPeriod.DateFrom, currentActivityPeriod.DateTo == null ? DateTime.MinValue : (DateTime)currentActivityPeriod.DateTo);
 
                     foreach (Period period in ActualPeriods)
                     {
-                        if (period.Contains(currentActivityPeriod_))
+                        if (period.Contains(currentPeriod))
                         {
                             IsMatching = true;
                             break;
@@ -1672,9 +1672,9 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
 
                         this.AddErrorInActivityPeriodsDictionary(currentActivityPeriod, "", "Данный период не соответствует актуальному периоду профессии по перечню.");
                         StringBuilder Msg = new StringBuilder("Актуальный период профессии по перечню равен:");
-                        foreach (Period quater in crossQuarters)
+                        foreach (Period crossPeriod in crossQuarters)
                         {
-                            Msg.Append(quater.ToString());
+                            Msg.Append(crossPeriod.ToString());
                             Msg.Append(",");
 
                         }
