@@ -159,8 +159,7 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
                     // anything outside 0..MaxExtra1 becomes null. For example, -1 or 1000 gives
                     // null and 999 is kept. Setting 1000 on an already-null field still raises a
                     // notification, because null != 1000.
-                    int? v = (value == null || value < 0 || value > MaxExtra1) ? null : value;
-                    extra1 = v;
+                    extra1 = (value == null || value < 0 || value > MaxExtra1) ? null : value;
                     NotifyPropertyChanged("Extra1");
                 }
 
@@ -177,8 +176,7 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
                 if (Extra2 != value)
                 {
                     // Same rule with 0..MaxExtra2: 60 or -1 becomes null, 59 is kept.
-                    int? v = (value == null || value < 0 || value > MaxExtra2) ? null : value;
-                    extra2 = v;
+                    extra2 = (value == null || value < 0 || value > MaxExtra2) ? null : value;
                     NotifyPropertyChanged("Extra2");
                 }
 

@@ -1006,9 +1006,7 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
 
         public bool CheckSave()
         {
-            bool isValid = true;
-
-            return isValid;
+            return true;
         }
         /// <summary>
         /// проверка заполнения поля Итоца Уплачено
@@ -1369,8 +1367,7 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
 
             foreach (ActivityPeriodViewModel activityPeriod in ActivityPeriods)
             {
-                bool isVal = AreValidActivityPeriodDates(activityPeriod);
-                valid &= isVal;
+                valid &= AreValidActivityPeriodDates(activityPeriod);
             }
 
             return valid;
@@ -1859,8 +1856,7 @@ namespace VELLABEX.Nabivalka.PU6.ViewModel
             else
             {
                 // A code outside every group is compatible only with itself.
-                var l = new List<string> { activityTypeCode };
-                return l;
+                return new List<string> { activityTypeCode };
             }
         }
 
