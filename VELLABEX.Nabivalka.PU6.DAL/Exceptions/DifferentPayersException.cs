@@ -30,27 +30,26 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Exceptions
 
 
         /// <summary>
-        /// The first argument is stored as OtherPayerId despite its parameter name; both values
-        /// stay zero with the plain constructors.
+        /// Both values stay zero with the plain constructors.
         /// </summary>
-        public DifferentPayersException(int otherPersonId,int otherPayerUNP)
+        public DifferentPayersException(int otherPayerId,int otherPayerUNP)
         {
-            this.OtherPayerId = otherPersonId;
+            this.OtherPayerId = otherPayerId;
             this.OtherPayerUNP = otherPayerUNP;
         }
 
-        public DifferentPayersException(string message, int otherPersonId, int otherPayerUNP)
+        public DifferentPayersException(string message, int otherPayerId, int otherPayerUNP)
             : base(message)
         {
-            this.OtherPayerId = otherPersonId;
+            this.OtherPayerId = otherPayerId;
             this.OtherPayerUNP = otherPayerUNP;
 
         }
 
-        public DifferentPayersException(string message, Exception innerException, int otherPersonId, int otherPayerUNP)
+        public DifferentPayersException(string message, Exception innerException, int otherPayerId, int otherPayerUNP)
             : base(message, innerException)
         {
-            this.OtherPayerId = otherPersonId;
+            this.OtherPayerId = otherPayerId;
             this.OtherPayerUNP = otherPayerUNP;
 
         }
