@@ -44,7 +44,7 @@ namespace VELLABEX.Nabivalka.PU6.DAL.DictionaryRefresher
 		private void FixDenoTotals(SQLiteConnection conn, SQLiteTransaction tx)
 		{
 			List<DenoPU6Contrib> contribs = this.LoadPU6ContribsFromDB(conn, tx);
-			var PU6IdContribs = contribs.GroupBy(с => с.PU6Id);
+			var PU6IdContribs = contribs.GroupBy(c => c.PU6Id);
 			// Only forms that have at least one contribution are updated; forms without
 			// contributions keep their divided values.
 			const string updFormTotalsSqlPattern = "Update tblPU6 set PaymentSum={0}, ContributionSum={1} where pu6Id={2}";
@@ -60,7 +60,7 @@ namespace VELLABEX.Nabivalka.PU6.DAL.DictionaryRefresher
 					? pu6contribs.Where(elt => elt.PaymentSum != Decimal.MinValue).Sum(elt => elt.PaymentSum)
 					: Decimal.MinValue;
 
-				var constributionSum = pu6contribs.Any(elt => elt.ContributionSum != Decimal.MinValue) 
+				var contributionSum = pu6contribs.Any(elt => elt.ContributionSum != Decimal.MinValue) 
 					? pu6contribs.Where(elt => elt.ContributionSum != Decimal.MinValue).Sum(elt => elt.ContributionSum)
 					:Decimal.MinValue;
 
@@ -69,7 +69,7 @@ namespace VELLABEX.Nabivalka.PU6.DAL.DictionaryRefresher
 				// separator is always a dot.
 				using (SQLiteCommand updPU6FormTotalCommand = new SQLiteCommand(string.Format(updFormTotalsSqlPattern, 
                     paymentSum == Decimal.MinValue ? "NULL" : paymentSum.ToString(CultureInfo.InvariantCulture),
-                    constributionSum == Decimal.MinValue ? "NULL" : constributionSum.ToString(CultureInfo.InvariantCulture),
+                    contributionSum == Decimal.MinValue ? "NULL" : contributionSum.ToString(CultureInfo.InvariantCulture),
                     PU6Id), 
                     conn, tx))
 				{
@@ -114,12 +114,12 @@ namespace VELLABEX.Nabivalka.PU6.DAL.DictionaryRefresher
 
 		private void DenominateAvgSalaries(SQLiteConnection conn, SQLiteTransaction tx)
 		{
-			foreach (var avgSalar in this.LoadAverageSalaryFromDB(conn, tx))
+			foreach (var avgSalary in this.LoadAverageSalaryFromDB(conn, tx))
 			{
 				// Only non-NULL results are written, so NULL values stay untouched.
-				avgSalar.Value = this.DivideBy10000(avgSalar.Value);
-				if (avgSalar.Value != Decimal.MinValue)
-					this.PersistTblAvgSalaryChangesToDb(conn, tx, avgSalar);
+				avgSalary.Value = this.DivideBy10000(avgSalary.Value);
+				if (avgSalary.Value != Decimal.MinValue)
+					this.PersistTblAvgSalaryChangesToDb(conn, tx, avgSalary);
 			}
 		}
 		
@@ -266,10 +266,10 @@ namespace VELLABEX.Nabivalka.PU6.DAL.DictionaryRefresher
 
 		private List<DenoAvgSalary> LoadAverageSalaryFromDB(SQLiteConnection conn, SQLiteTransaction tx)
 		{
-			const string LOAD_PU6PACKS_SQL = "Select Year, Month, Value from tblAverageSalary";
+			const string LOAD_AVGSALARIES_SQL = "Select Year, Month, Value from tblAverageSalary";
 
 			List<DenoAvgSalary> retVal = new List<DenoAvgSalary>();
-			using (var selectCommand = new SQLiteCommand(LOAD_PU6PACKS_SQL, conn, tx))
+			using (var selectCommand = new SQLiteCommand(LOAD_AVGSALARIES_SQL, conn, tx))
 			{
 				selectCommand.CommandType = CommandType.Text;
 				using (SQLiteDataReader reader = selectCommand.ExecuteReader())
@@ -292,9 +292,9 @@ namespace VELLABEX.Nabivalka.PU6.DAL.DictionaryRefresher
 
 		private void PersistTblPU6ContributionChangesToDb(SQLiteConnection conn, SQLiteTransaction tx, DenoPU6Contrib contr)
 		{
-			const string UPDATE_SQL_PATERN = "Update TBLPU6Contribution set PaymentSum={0}, ContributionSum={1} where PU6CID={2}";
+			const string UPDATE_SQL_PATTERN = "Update TBLPU6Contribution set PaymentSum={0}, ContributionSum={1} where PU6CID={2}";
 			using (SQLiteCommand updateCommand = new SQLiteCommand(
-				string.Format(UPDATE_SQL_PATERN, 
+				string.Format(UPDATE_SQL_PATTERN, 
 				contr.PaymentSum == Decimal.MinValue ? "NULL" : contr.PaymentSum.ToString(CultureInfo.InvariantCulture),
 				contr.ContributionSum == Decimal.MinValue ? "NULL" : contr.ContributionSum.ToString(CultureInfo.InvariantCulture),
 				contr.Id
@@ -307,10 +307,10 @@ namespace VELLABEX.Nabivalka.PU6.DAL.DictionaryRefresher
 
 		private void PersistTblPU6ChangesToDb(SQLiteConnection conn, SQLiteTransaction tx, DenoPU6 pu6)
 		{
-			const string UPDATE_SQL_PATERN =
+			const string UPDATE_SQL_PATTERN =
 				"Update tblPU6 set PaymentSum={0}, ContributionSum={1}, Contribution={2} where pu6Id={3}";
 			using (SQLiteCommand updateCommand = new SQLiteCommand(
-				string.Format(UPDATE_SQL_PATERN, 
+				string.Format(UPDATE_SQL_PATTERN, 
 				pu6.PaymentSum == Decimal.MinValue ? "NULL" : pu6.PaymentSum.ToString(CultureInfo.InvariantCulture),
 				pu6.ContributionSum == Decimal.MinValue ? "NULL" : pu6.ContributionSum.ToString(CultureInfo.InvariantCulture),
 				pu6.Contribution == Decimal.MinValue ? "NULL" : pu6.Contribution.ToString(CultureInfo.InvariantCulture),
@@ -323,10 +323,10 @@ namespace VELLABEX.Nabivalka.PU6.DAL.DictionaryRefresher
 
 		private void PersistTblPU6PackChangesToDb(SQLiteConnection conn, SQLiteTransaction tx, DenoPU6Pack pack)
 		{
-			const string UPDATE_SQL_PATERN =
+			const string UPDATE_SQL_PATTERN =
 				"Update tblPU6Pack set PaymentSum={0}, ContributionSum={1}, Contribution={2} where pu6PackId={3}";
 			using (SQLiteCommand updateCommand = new SQLiteCommand(
-				string.Format(UPDATE_SQL_PATERN,
+				string.Format(UPDATE_SQL_PATTERN,
 				pack.PaymentSum == Decimal.MinValue ? "NULL" : pack.PaymentSum.ToString(CultureInfo.InvariantCulture),
 				pack.ContributionSum == Decimal.MinValue ? "NULL" : pack.ContributionSum.ToString(CultureInfo.InvariantCulture),
 				pack.Contribution == Decimal.MinValue ? "NULL" : pack.Contribution.ToString(CultureInfo.InvariantCulture),
@@ -340,10 +340,10 @@ namespace VELLABEX.Nabivalka.PU6.DAL.DictionaryRefresher
 
 		private void PersistTblAvgSalaryChangesToDb(SQLiteConnection conn, SQLiteTransaction tx, DenoAvgSalary avgSalary)
 		{
-			const string UPDATE_SQL_PATERN =
+			const string UPDATE_SQL_PATTERN =
 				"Update tblAverageSalary set Value={0} where Year={1} and Month={2}";
 			using (SQLiteCommand updateCommand = new SQLiteCommand(
-				string.Format(UPDATE_SQL_PATERN,
+				string.Format(UPDATE_SQL_PATTERN,
 				avgSalary.Value == Decimal.MinValue ? "NULL" : avgSalary.Value.ToString(CultureInfo.InvariantCulture),
 				avgSalary.Year, avgSalary.Month), conn, tx)
 				)
