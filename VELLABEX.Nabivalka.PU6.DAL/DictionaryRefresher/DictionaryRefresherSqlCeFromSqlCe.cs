@@ -426,9 +426,9 @@ namespace VELLABEX.Nabivalka.PU6.DAL.DictionaryRefresher
         private static void SetInitialValueForAutoIncrementId(SQLiteConnection connection, string tableName, string autoIncrementColumnName)
         {
             long lastIdentityValue = 1;
-            using (SQLiteCommand activitysequencemaxCommand = new SQLiteCommand(String.Format("select max({0}) from {1}", autoIncrementColumnName, tableName), connection))
+            using (SQLiteCommand maxIdCommand = new SQLiteCommand(String.Format("select max({0}) from {1}", autoIncrementColumnName, tableName), connection))
             {
-                using (var reader = activitysequencemaxCommand.ExecuteReader())
+                using (var reader = maxIdCommand.ExecuteReader())
                 {
                     if (reader.Read())
                     {
@@ -447,14 +447,14 @@ namespace VELLABEX.Nabivalka.PU6.DAL.DictionaryRefresher
             // A plain INTEGER PRIMARY KEY table numbers a new row past its highest id by itself.
             // An AUTOINCREMENT table keeps its counter in sqlite_sequence, which SQLite creates
             // with the first such table of the database, so the counter is set only where it is.
-            using (SQLiteCommand alterActivitySequenceCommand = new SQLiteCommand("SELECT count(*) FROM sqlite_master WHERE name = 'sqlite_sequence'", connection))
+            using (SQLiteCommand sequenceCommand = new SQLiteCommand("SELECT count(*) FROM sqlite_master WHERE name = 'sqlite_sequence'", connection))
             {
-                if (Convert.ToInt64(alterActivitySequenceCommand.ExecuteScalar()) > 0)
+                if (Convert.ToInt64(sequenceCommand.ExecuteScalar()) > 0)
                 {
-                    alterActivitySequenceCommand.CommandText = "UPDATE sqlite_sequence SET seq = @seq WHERE name = @name COLLATE NOCASE";
-                    alterActivitySequenceCommand.Parameters.AddWithValue("@seq", lastIdentityValue);
-                    alterActivitySequenceCommand.Parameters.AddWithValue("@name", tableName);
-                    alterActivitySequenceCommand.ExecuteNonQuery();
+                    sequenceCommand.CommandText = "UPDATE sqlite_sequence SET seq = @seq WHERE name = @name COLLATE NOCASE";
+                    sequenceCommand.Parameters.AddWithValue("@seq", lastIdentityValue);
+                    sequenceCommand.Parameters.AddWithValue("@name", tableName);
+                    sequenceCommand.ExecuteNonQuery();
                 }
             }
         }
