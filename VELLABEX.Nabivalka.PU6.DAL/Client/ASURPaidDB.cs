@@ -45,16 +45,16 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
         /// Maps every row of the reader into an ASURPaid; the command must select the columns named
         /// below, or GetOrdinal throws.
         /// </summary>
-        private static List<ASURPaid> GetASURPaidRecords(SQLiteCommand commnad)
+        private static List<ASURPaid> GetASURPaidRecords(SQLiteCommand command)
         {
             var result = new List<ASURPaid>();
             // SingleResult reads only the first result set, so a batch of several statements
             // yields rows from the first one only.
-            using (var reader = commnad.ExecuteReader(CommandBehavior.SingleResult))
+            using (var reader = command.ExecuteReader(CommandBehavior.SingleResult))
             {
                 while (reader.Read())
                 {
-                    var o = new ASURPaid
+                    var record = new ASURPaid
                                 {
                                     Id = FetchReturnedValue<int>(reader.GetValue(reader.GetOrdinal("ID"))),
                                     Year = FetchReturnedValue<string>(reader.GetValue(reader.GetOrdinal("Year"))),
@@ -65,7 +65,7 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
                                     Month3 = FetchReturnedValue<decimal>(reader.GetValue(reader.GetOrdinal("Month3"))),
                                     EditDate = FetchReturnedValue<DateTime>(reader.GetValue(reader.GetOrdinal("EditDate")))
                                 };
-                    result.Add(o);
+                    result.Add(record);
                 }
             }
             return result;

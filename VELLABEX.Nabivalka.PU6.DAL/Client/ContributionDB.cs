@@ -27,7 +27,7 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
             PAYMENTSUM = @PAYMENTSUM, CONTRIBUTIONSUM = @CONTRIBUTIONSUM, TARIFF = @TARIFF 
             where PU6CID = @PU6CID;";
         public static string deleteCommand = @"delete from tblPU6Contribution where PU6CID = @PU6CId;";
-        public static string isExitsContribution = @"select count(*) from tblPU6Contribution where PU6CId = @PU6CId";
+        public static string isExistContribution = @"select count(*) from tblPU6Contribution where PU6CId = @PU6CId";
         public static string getMaxPU6CIdCommand = @"select max(PU6CId) from tblPU6Contribution;";
         public static string deleteContributionsByPU6Id = @"delete from tblPU6Contribution where PU6Id = @PU6Id;";
 

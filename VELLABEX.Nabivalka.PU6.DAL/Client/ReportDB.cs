@@ -32,11 +32,11 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
             }
         }
 
-        private static List<Report> GetReports(SQLiteCommand commnad)
+        private static List<Report> GetReports(SQLiteCommand command)
         {
             List<Report> result = new List<Report>();
 
-            using (SQLiteDataReader reader = commnad.ExecuteReader(CommandBehavior.SingleResult))
+            using (SQLiteDataReader reader = command.ExecuteReader(CommandBehavior.SingleResult))
             {
                 while (reader.Read())
                 {
