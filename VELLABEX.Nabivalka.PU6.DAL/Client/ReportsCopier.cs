@@ -278,13 +278,13 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
         }
         private int GetReportsPayerUNP()
         {
-            int payerId;
-            using (SQLiteCommand payerIdCmd = new SQLiteCommand(SelectPayerUNP, reportsConnection))
+            int payerUNP;
+            using (SQLiteCommand payerUNPCmd = new SQLiteCommand(SelectPayerUNP, reportsConnection))
             {
-                payerId = Convert.ToInt32(payerIdCmd.ExecuteScalar());
+                payerUNP = Convert.ToInt32(payerUNPCmd.ExecuteScalar());
             }
 
-            return payerId;
+            return payerUNP;
         }
 
         /// <summary>
