@@ -170,10 +170,10 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
             {
                 cmd.Parameters.Add(CreateInputParameter("@Year", DbType.Int32, Convert.ToInt32(asurPaid.Year)));
                 cmd.Parameters.Add(CreateInputParameter("@Quarter", DbType.Int32, Convert.ToInt32(asurPaid.Quarter)));
-                cmd.Parameters.Add(CreateInputParameter("@PayedYear", DbType.Decimal, Convert.ToDecimal(asurPaid.PayedYear)));
-                cmd.Parameters.Add(CreateInputParameter("@Month1", DbType.Decimal, Convert.ToDecimal(asurPaid.Month1)));
-                cmd.Parameters.Add(CreateInputParameter("@Month2", DbType.Decimal, Convert.ToDecimal(asurPaid.Month2)));
-                cmd.Parameters.Add(CreateInputParameter("@Month3", DbType.Decimal, Convert.ToDecimal(asurPaid.Month3)));
+                cmd.Parameters.Add(CreateInputParameter("@PayedYear", DbType.Decimal, asurPaid.PayedYear));
+                cmd.Parameters.Add(CreateInputParameter("@Month1", DbType.Decimal, asurPaid.Month1));
+                cmd.Parameters.Add(CreateInputParameter("@Month2", DbType.Decimal, asurPaid.Month2));
+                cmd.Parameters.Add(CreateInputParameter("@Month3", DbType.Decimal, asurPaid.Month3));
                 // An EditDate that counts as the null value is stored as SQL NULL, not as that
                 // sentinel date.
                 cmd.Parameters.Add(BaseDTO.IsNullValue(asurPaid.EditDate)
@@ -195,10 +195,10 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
                 cmd.Parameters.Add(CreateInputParameter("@Id", DbType.Int32, asurPaid.Id));
                 cmd.Parameters.Add(CreateInputParameter("@Year", DbType.Int32, asurPaid.Year));
                 cmd.Parameters.Add(CreateInputParameter("@Quarter", DbType.Int32, asurPaid.Quarter));
-                cmd.Parameters.Add(CreateInputParameter("@PayedYear", DbType.Decimal, Convert.ToDecimal(asurPaid.PayedYear)));
-                cmd.Parameters.Add(CreateInputParameter("@Month1", DbType.Decimal, Convert.ToDecimal(asurPaid.Month1)));
-                cmd.Parameters.Add(CreateInputParameter("@Month2", DbType.Decimal, Convert.ToDecimal(asurPaid.Month2)));
-                cmd.Parameters.Add(CreateInputParameter("@Month3", DbType.Decimal, Convert.ToDecimal(asurPaid.Month3)));
+                cmd.Parameters.Add(CreateInputParameter("@PayedYear", DbType.Decimal, asurPaid.PayedYear));
+                cmd.Parameters.Add(CreateInputParameter("@Month1", DbType.Decimal, asurPaid.Month1));
+                cmd.Parameters.Add(CreateInputParameter("@Month2", DbType.Decimal, asurPaid.Month2));
+                cmd.Parameters.Add(CreateInputParameter("@Month3", DbType.Decimal, asurPaid.Month3));
                 cmd.Parameters.Add(CreateInputParameter("@EditDate", DbType.DateTime, DateTime.Now));
                 result = cmd.ExecuteNonQuery();
             }

@@ -66,7 +66,7 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
 
             using (SQLiteCommand cmd = new SQLiteCommand(_selectCmd, GetConnection()))
             {
-                cmd.Parameters.Add(CreateInputParameter("@SpecialMarkCode", DbType.String, (object)specialMarkCode));
+                cmd.Parameters.Add(CreateInputParameter("@SpecialMarkCode", DbType.String, specialMarkCode));
 
                 using (SQLiteDataReader reader = cmd.ExecuteReader())
                 {

@@ -242,7 +242,7 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
             result.Reason = reader.IsDBNull(2) ? BaseDTO.String_NullValue : reader.GetString(2);
 
             // идентификатор должности по ОКРБ
-            result.ProfessionCode = reader.IsDBNull(3) ? BaseDTO.Int_NullValue : Convert.ToInt32(reader.GetInt32(3));
+            result.ProfessionCode = reader.IsDBNull(3) ? BaseDTO.Int_NullValue : reader.GetInt32(3);
 
             // Наименование структурного подразделения
             result.DepartmentName = reader.IsDBNull(4) ? BaseDTO.String_NullValue : reader.GetString(4);

@@ -40,7 +40,7 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
             using (SQLiteCommand cmd = new SQLiteCommand(UpdateCmd, GetConnection()))
             {
                 // A null version is stored as an empty string rather than as NULL.
-                cmd.Parameters.Add(CreateInputParameter("@SoftwareVersion", DbType.String, (object)(newVersion ?? string.Empty)));
+                cmd.Parameters.Add(CreateInputParameter("@SoftwareVersion", DbType.String, newVersion ?? string.Empty));
                 cmd.ExecuteNonQuery();
             }
             version = string.Empty;
