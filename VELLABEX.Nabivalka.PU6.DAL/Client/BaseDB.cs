@@ -119,8 +119,7 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
         {
             // DbType is set after construction so it overrides the type the constructor infers
             // from the value.
-            var sqlParameter = new SQLiteParameter(paramName, value) { DbType = dbType };
-            return sqlParameter;
+            return new SQLiteParameter(paramName, value) { DbType = dbType };
         }
 
         /// <summary>

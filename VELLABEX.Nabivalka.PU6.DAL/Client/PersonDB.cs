@@ -251,8 +251,7 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
                 command.Parameters.Add(BaseDTO.IsNullValue(person.MiddleName) ? CreateInputParameter("@mName", DbType.String, DBNull.Value)
                                                                               : CreateInputParameter("@mName", DbType.String, person.MiddleName));
                 // Выполнение команды
-                int result = command.ExecuteNonQuery();
-                return result;
+                return command.ExecuteNonQuery();
             }
         }
 
@@ -269,8 +268,7 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
                 command.Parameters.Add(CreateInputParameter("@personId", DbType.Int64, person.PersonId));
 
                 // Выполнение команды
-                int result = command.ExecuteNonQuery();
-                return result;
+                return command.ExecuteNonQuery();
             }
         }
 
