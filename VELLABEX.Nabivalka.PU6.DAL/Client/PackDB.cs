@@ -89,7 +89,7 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
                 commandTxt.Append(" and (ifnull(p.Year, -1) = ifnull(@Year, -1)) ");
             if (quarter > 0)
                 commandTxt.Append(" and (ifnull(p.Quarter, -1) = ifnull(@Quarter, -1)) ");
-            if (pu6Type > 0)
+            if (pu6Type > PU6Type.Undefined)
                 commandTxt.Append(" and (p.PU6Type = @PU6Type) ");
             if (packNum > 0)
                 commandTxt.Append(" and (ifnull(p.PackNum, -1) = ifnull(@PackNum, -1)) ");
@@ -111,7 +111,7 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
                 cmd.Parameters.Add(CreateInputParameter("@Quarter", DbType.Int32, quarter));
                 // The type is stored as the converter's string, so the parameter is bound as text
                 // rather than as the enum value.
-                if (pu6Type > 0)
+                if (pu6Type > PU6Type.Undefined)
                     cmd.Parameters.Add(CreateInputParameter("@PU6Type", DbType.String, PU6TypeConverter.ToStr(pu6Type)));
                 cmd.Parameters.Add(CreateInputParameter("@PackNum", DbType.Int64, packNum));
                 // Text filters are prefix matches: "Ив" becomes "Ив%" and matches every last name
