@@ -219,8 +219,8 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
 
                     while (reader.Read())
                     {
-                        long pu6Id = reader.GetInt64(0);
-                        list.Add(pu6Id);
+                        long packId = reader.GetInt64(0);
+                        list.Add(packId);
                     }
 
                     return list;
