@@ -45,16 +45,16 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
         /// Maps every row of the reader into an ASURPaid; the command must select the columns named
         /// below, or GetOrdinal throws.
         /// </summary>
-        private static List<ASURPaid> GetASURPaidRecords(SQLiteCommand commnad)
+        private static List<ASURPaid> GetASURPaidRecords(SQLiteCommand command)
         {
             var result = new List<ASURPaid>();
             // SingleResult reads only the first result set, so a batch of several statements
             // yields rows from the first one only.
-            using (var reader = commnad.ExecuteReader(CommandBehavior.SingleResult))
+            using (var reader = command.ExecuteReader(CommandBehavior.SingleResult))
             {
                 while (reader.Read())
                 {
-                    var o = new ASURPaid
+                    var record = new ASURPaid
                                 {
                                     Id = FetchReturnedValue<int>(reader.GetValue(reader.GetOrdinal("ID"))),
                                     Year = FetchReturnedValue<string>(reader.GetValue(reader.GetOrdinal("Year"))),
@@ -65,7 +65,7 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
                                     Month3 = FetchReturnedValue<decimal>(reader.GetValue(reader.GetOrdinal("Month3"))),
                                     EditDate = FetchReturnedValue<DateTime>(reader.GetValue(reader.GetOrdinal("EditDate")))
                                 };
-                    result.Add(o);
+                    result.Add(record);
                 }
             }
             return result;
@@ -170,10 +170,10 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
             {
                 cmd.Parameters.Add(CreateInputParameter("@Year", DbType.Int32, Convert.ToInt32(asurPaid.Year)));
                 cmd.Parameters.Add(CreateInputParameter("@Quarter", DbType.Int32, Convert.ToInt32(asurPaid.Quarter)));
-                cmd.Parameters.Add(CreateInputParameter("@PayedYear", DbType.Decimal, Convert.ToDecimal(asurPaid.PayedYear)));
-                cmd.Parameters.Add(CreateInputParameter("@Month1", DbType.Decimal, Convert.ToDecimal(asurPaid.Month1)));
-                cmd.Parameters.Add(CreateInputParameter("@Month2", DbType.Decimal, Convert.ToDecimal(asurPaid.Month2)));
-                cmd.Parameters.Add(CreateInputParameter("@Month3", DbType.Decimal, Convert.ToDecimal(asurPaid.Month3)));
+                cmd.Parameters.Add(CreateInputParameter("@PayedYear", DbType.Decimal, asurPaid.PayedYear));
+                cmd.Parameters.Add(CreateInputParameter("@Month1", DbType.Decimal, asurPaid.Month1));
+                cmd.Parameters.Add(CreateInputParameter("@Month2", DbType.Decimal, asurPaid.Month2));
+                cmd.Parameters.Add(CreateInputParameter("@Month3", DbType.Decimal, asurPaid.Month3));
                 // An EditDate that counts as the null value is stored as SQL NULL, not as that
                 // sentinel date.
                 cmd.Parameters.Add(BaseDTO.IsNullValue(asurPaid.EditDate)
@@ -195,10 +195,10 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
                 cmd.Parameters.Add(CreateInputParameter("@Id", DbType.Int32, asurPaid.Id));
                 cmd.Parameters.Add(CreateInputParameter("@Year", DbType.Int32, asurPaid.Year));
                 cmd.Parameters.Add(CreateInputParameter("@Quarter", DbType.Int32, asurPaid.Quarter));
-                cmd.Parameters.Add(CreateInputParameter("@PayedYear", DbType.Decimal, Convert.ToDecimal(asurPaid.PayedYear)));
-                cmd.Parameters.Add(CreateInputParameter("@Month1", DbType.Decimal, Convert.ToDecimal(asurPaid.Month1)));
-                cmd.Parameters.Add(CreateInputParameter("@Month2", DbType.Decimal, Convert.ToDecimal(asurPaid.Month2)));
-                cmd.Parameters.Add(CreateInputParameter("@Month3", DbType.Decimal, Convert.ToDecimal(asurPaid.Month3)));
+                cmd.Parameters.Add(CreateInputParameter("@PayedYear", DbType.Decimal, asurPaid.PayedYear));
+                cmd.Parameters.Add(CreateInputParameter("@Month1", DbType.Decimal, asurPaid.Month1));
+                cmd.Parameters.Add(CreateInputParameter("@Month2", DbType.Decimal, asurPaid.Month2));
+                cmd.Parameters.Add(CreateInputParameter("@Month3", DbType.Decimal, asurPaid.Month3));
                 cmd.Parameters.Add(CreateInputParameter("@EditDate", DbType.DateTime, DateTime.Now));
                 result = cmd.ExecuteNonQuery();
             }
