@@ -67,11 +67,11 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
         {
             try
             {
-                RefreshComboBoxColumn("leader", "ISLEADER");
+                RefreshImageColumn("leader", "ISLEADER");
             } catch { }
             try
             {
-                RefreshComboBoxColumn("ByUse", "ACTIVITYTYPECODE_BYUSE");
+                RefreshImageColumn("ByUse", "ACTIVITYTYPECODE_BYUSE");
             }
             catch { }
         }
@@ -81,7 +81,7 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
         /// </summary>
         /// <param name="newColumnName">Наименование столбца для обновления</param>
         /// <param name="sourceColumnName">Наименование столбца для проверки ячеек для выбора картинки</param>
-        void RefreshComboBoxColumn(string newColumnName, string sourceColumnName)
+        void RefreshImageColumn(string newColumnName, string sourceColumnName)
         {
             Bitmap ok = VELLABEX.Nabivalka.Common.VELLABEXDictionary.Resource.bot_ok;
             Bitmap none = VELLABEX.Nabivalka.Common.VELLABEXDictionary.Resource.bot_none; ;
@@ -107,7 +107,7 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
         /// <param name="headerText">Заргловок столбца</param>
         /// <param name="newColumnName">Наименование столбца</param>
         /// <param name="sourceColumnName">Наименование столбца для проверки ячеек для выбора картинки</param>
-        void AddComboBoxColumn(string headerText, string newColumnName, string sourceColumnName)
+        void AddImageColumn(string headerText, string newColumnName, string sourceColumnName)
         {
             // The image column is unbound and appended after the bound columns. Its cells must be
             // filled by hand now and again after every filter or sort.
@@ -118,7 +118,7 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
                 CellTemplate = new DataGridViewImageCell()
             };
             dgvDictionary.Columns.Add(newImageColumn);
-            RefreshComboBoxColumn(newColumnName, sourceColumnName);
+            RefreshImageColumn(newColumnName, sourceColumnName);
         }
 
         /// <summary>
@@ -178,7 +178,7 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
                         ShowSearching();
                         // Added before the filter combo is filled, because setting SelectedIndex
                         // there raises cbFilter_SelectedIndexChanged, which redraws the images.
-                        AddComboBoxColumn("По применению", "ByUse", "ACTIVITYTYPECODE_BYUSE");
+                        AddImageColumn("По применению", "ByUse", "ACTIVITYTYPECODE_BYUSE");
                         FillCbFilterImgExist();
                         ShowFiltering("По применению");
 
@@ -256,7 +256,7 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
                         _bindingSource = GetOkrbDataSource();
                         dgvDictionary.DataSource = _bindingSource;
                         DgvOkrb();
-                        AddComboBoxColumn("Руководители", "leader", "ISLEADER");
+                        AddImageColumn("Руководители", "leader", "ISLEADER");
                         ShowSearching();
                         FillCbFilterImgExist();
                         ShowFiltering("Руководитель");
