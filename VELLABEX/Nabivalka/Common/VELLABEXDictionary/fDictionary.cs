@@ -1110,7 +1110,7 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
         /// and the grid is widened to 1100; otherwise it prints portrait at 840. Example: columns
         /// totalling 900 pixels print landscape.
         /// </summary>
-        void InstalTableLocalProperties(DataGridView grid)
+        void InstallTableLocalProperties(DataGridView grid)
         {
             int middleSize = 840;
             int bigSize = 1100;
@@ -1167,7 +1167,7 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
             // set later apply to what is previewed.
             printDocument = printPreviewDialog.Document;
             printModule.InstallPrintProperties(printPreviewDialog, printDialog, printDocument);
-            this.InstalTableLocalProperties(printModule.GetDataGridViewForPrintingDictionary(dgvDictionary,
+            this.InstallTableLocalProperties(printModule.GetDataGridViewForPrintingDictionary(dgvDictionary,
                                                                                              _dictionaryName,
                                                                                              printColumns));
         }
@@ -1179,7 +1179,7 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
             printDocument = printPreviewDialog.Document;
             printModule.InstallPrintProperties(printPreviewDialog, printDialog, printDocument);
             // true requests only the selected rows; otherwise this matches mnPrintAllRows_Click.
-            this.InstalTableLocalProperties(printModule.GetDataGridViewForPrintingDictionary(dgvDictionary,
+            this.InstallTableLocalProperties(printModule.GetDataGridViewForPrintingDictionary(dgvDictionary,
                                                                                              _dictionaryName,
                                                                                              printColumns, true));
         }
