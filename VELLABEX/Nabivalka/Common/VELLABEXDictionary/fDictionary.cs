@@ -635,7 +635,7 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
                     // The binding source sort replaces the grid's single-column sort with the
                     // whole priority list. When _bindingSource is null, as for the status history,
                     // only the list is updated.
-                    _bindingSource.Sort = getSortFilter();
+                    _bindingSource.Sort = GetSortExpression();
                 }
             }
             // Sorting rebuilds the grid rows and the unbound image cells lose their values, so
@@ -647,7 +647,7 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
         /// Joins the list as "column ASC" or "column DESC" pairs and cuts the trailing ", ". An
         /// empty list yields "", which clears the sort.
         /// </summary>
-        string getSortFilter()
+        string GetSortExpression()
         {
             StringBuilder sortString = new StringBuilder();
             foreach (var keyValue in _priorityOrderSort)
