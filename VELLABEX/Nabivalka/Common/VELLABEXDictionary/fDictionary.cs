@@ -435,15 +435,15 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
             string filter = string.Format("PPSORGSTATUSID='{0}'", actualStatus?.VELLABEXOrgStatusID);
 
             // Distinct name and number pairs become the combo items.
-            DataTable Kinds = _dataSet.Tables["TBLPPSORGSTATUS"].DefaultView.ToTable(true, new string[] { "PPSORGKINDNAME", "PPSORGKINDNUM" });
+            DataTable kinds = _dataSet.Tables["TBLPPSORGSTATUS"].DefaultView.ToTable(true, new string[] { "PPSORGKINDNAME", "PPSORGKINDNUM" });
 
-            int selectedIndex = actualStatus == null ? BaseDTO.Int_NullValue : Convert.ToInt32(_dataSet.Tables["TBLPPSORGSTATUS"].Select(filter)[0]["PPSORGKINDNUM"]);
+            int actualKindNum = actualStatus == null ? BaseDTO.Int_NullValue : Convert.ToInt32(_dataSet.Tables["TBLPPSORGSTATUS"].Select(filter)[0]["PPSORGKINDNUM"]);
 
             cbFilter.Items.Add(new FilterStruct() { Name = "Показать все", Index = " IS NOT NULL" });
-            foreach (DataRow row in Kinds.Rows)
+            foreach (DataRow row in kinds.Rows)
             {
                 cbFilter.Items.Add(new FilterStruct() { Name = row[0].ToString(), Index = string.Format("='{0}'", row[0]) });
-                if (selectedIndex == Convert.ToInt32(row[1]))
+                if (actualKindNum == Convert.ToInt32(row[1]))
                 {
                     // Offset by one because item 0 is "Показать все". If several names share the
                     // actual kind number, the last one wins.
