@@ -12,7 +12,6 @@ using VELLABEX.Nabivalka.Common.Printing.DataGridViewPrint.DotNet2;
 using VELLABEX.Nabivalka.Common.Printing.DataGridViewPrint.DotNet2.Tools;
 using VELLABEX.Nabivalka.Common.CustomPrintModule;
 using VELLABEX.Nabivalka.Common.CustomPrintModule.PrintBlocks;
-using VELLABEX.Nabivalka.Common.VELLABEXDictionary;
 
 namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
 {
@@ -83,8 +82,8 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
         /// <param name="sourceColumnName">Наименование столбца для проверки ячеек для выбора картинки</param>
         void RefreshImageColumn(string newColumnName, string sourceColumnName)
         {
-            Bitmap ok = VELLABEX.Nabivalka.Common.VELLABEXDictionary.Resource.bot_ok;
-            Bitmap none = VELLABEX.Nabivalka.Common.VELLABEXDictionary.Resource.bot_none; ;
+            Bitmap ok = Resource.bot_ok;
+            Bitmap none = Resource.bot_none;
             foreach (DataGridViewRow row in dgvDictionary.Rows)
             {
                 DataGridViewImageCell cell = (DataGridViewImageCell)row.Cells[newColumnName];
