@@ -982,7 +982,7 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
                 }
                 if (!string.IsNullOrEmpty(row.Cells["RECEXPIREDATE"].Value.ToString()))
                 {
-                    row.Cells["RECEXPIREDATE"].Value = ((DateTime)row.Cells["RECEXPIREDATE"].Value).Date.ToShortDateString().ToString();
+                    row.Cells["RECEXPIREDATE"].Value = ((DateTime)row.Cells["RECEXPIREDATE"].Value).Date.ToShortDateString();
                 }
             }
             dgvDictionary.Refresh();
