@@ -20,11 +20,11 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
         public List<string> GetSpecialMarksResolution()
         {
             var result = new List<string>();
-            string selectISStatus = "SELECT distinct(resolution) FROM tblVELLABEXSpecialMark order by resolution asc";
+            string selectResolutions = "SELECT distinct(resolution) FROM tblVELLABEXSpecialMark order by resolution asc";
             using (SQLiteConnection conn = new SQLiteConnection(_connStr))
             {
                 conn.Open();
-                using (SQLiteCommand command = new SQLiteCommand(selectISStatus, conn))
+                using (SQLiteCommand command = new SQLiteCommand(selectResolutions, conn))
                 {
                     using (var reader = command.ExecuteReader(System.Data.CommandBehavior.SingleResult))
                     {
