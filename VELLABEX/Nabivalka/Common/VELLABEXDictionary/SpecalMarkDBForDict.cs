@@ -63,9 +63,7 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
             var sortedList = new List<string>();
             foreach (var pair in sortedResolutions)
             {
-                var tPair = pair;
-                string resol = list.Find( item => item.IndexOf(tPair.Value) >= 0);
-                sortedList.Add(resol);
+                sortedList.Add(list.Find( item => item.IndexOf(pair.Value) >= 0));
             }
 
             return sortedList;
