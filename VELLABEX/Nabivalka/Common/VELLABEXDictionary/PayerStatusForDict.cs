@@ -43,9 +43,9 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
         /// </summary>
         public PayerStatusForDict ActualStatus()
         {
-            List<PayerStatusForDict> lst = GetStatuses();
+            List<PayerStatusForDict> statuses = GetStatuses();
             DateTime actualDate = DateTime.Now;
-            return lst.Find( item => item.BeginDate <= actualDate && (actualDate <= item.ExpireDate 	||
+            return statuses.Find( item => item.BeginDate <= actualDate && (actualDate <= item.ExpireDate 	||
                                                                       item.ExpireDate == DateTime.MinValue) );	// Если дата истечения пустая, значит статус актуален до настоящего времени
         }
 
