@@ -21,7 +21,7 @@ namespace VELLABEX.Domain.PU6.DAL
         int GetCountUnpackPU6Forms();
         void UpdateFillDate(List<long> pu6Ids, DateTime fillDate);
         bool Remove(long pu6Id);
-        bool IsExistOperativeFormForPerson(string ensuranceNum, string lastName, string firstNameInititial, string middleNameInitial);
+        bool IsExistOperativeFormForPerson(string ensuranceNum, string lastName, string firstNameInitial, string middleNameInitial);
         List<PackDTO> GetPreviewSplinOnPacks();
         decimal GetTariff(PU6DTO pu6DTO);
     }
