@@ -20,11 +20,11 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
         public List<string> GetSpecialMarksResolution()
         {
             var result = new List<string>();
-            string selectISStatus = "SELECT distinct(resolution) FROM tblVELLABEXSpecialMark order by resolution asc";
+            string selectResolutions = "SELECT distinct(resolution) FROM tblVELLABEXSpecialMark order by resolution asc";
             using (SQLiteConnection conn = new SQLiteConnection(_connStr))
             {
                 conn.Open();
-                using (SQLiteCommand command = new SQLiteCommand(selectISStatus, conn))
+                using (SQLiteCommand command = new SQLiteCommand(selectResolutions, conn))
                 {
                     using (var reader = command.ExecuteReader(System.Data.CommandBehavior.SingleResult))
                     {
@@ -63,9 +63,7 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
             var sortedList = new List<string>();
             foreach (var pair in sortedResolutions)
             {
-                var tPair = pair;
-                string resol = list.Find( item => item.IndexOf(tPair.Value) >= 0);
-                sortedList.Add(resol);
+                sortedList.Add(list.Find( item => item.IndexOf(pair.Value) >= 0));
             }
 
             return sortedList;

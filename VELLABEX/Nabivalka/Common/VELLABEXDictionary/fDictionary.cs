@@ -12,7 +12,6 @@ using VELLABEX.Nabivalka.Common.Printing.DataGridViewPrint.DotNet2;
 using VELLABEX.Nabivalka.Common.Printing.DataGridViewPrint.DotNet2.Tools;
 using VELLABEX.Nabivalka.Common.CustomPrintModule;
 using VELLABEX.Nabivalka.Common.CustomPrintModule.PrintBlocks;
-using VELLABEX.Nabivalka.Common.VELLABEXDictionary;
 
 namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
 {
@@ -67,11 +66,11 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
         {
             try
             {
-                RefreshComboBoxColumn("leader", "ISLEADER");
+                RefreshImageColumn("leader", "ISLEADER");
             } catch { }
             try
             {
-                RefreshComboBoxColumn("ByUse", "ACTIVITYTYPECODE_BYUSE");
+                RefreshImageColumn("ByUse", "ACTIVITYTYPECODE_BYUSE");
             }
             catch { }
         }
@@ -81,10 +80,10 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
         /// </summary>
         /// <param name="newColumnName">Наименование столбца для обновления</param>
         /// <param name="sourceColumnName">Наименование столбца для проверки ячеек для выбора картинки</param>
-        void RefreshComboBoxColumn(string newColumnName, string sourceColumnName)
+        void RefreshImageColumn(string newColumnName, string sourceColumnName)
         {
-            Bitmap ok = VELLABEX.Nabivalka.Common.VELLABEXDictionary.Resource.bot_ok;
-            Bitmap none = VELLABEX.Nabivalka.Common.VELLABEXDictionary.Resource.bot_none; ;
+            Bitmap ok = Resource.bot_ok;
+            Bitmap none = Resource.bot_none;
             foreach (DataGridViewRow row in dgvDictionary.Rows)
             {
                 DataGridViewImageCell cell = (DataGridViewImageCell)row.Cells[newColumnName];
@@ -107,7 +106,7 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
         /// <param name="headerText">Заргловок столбца</param>
         /// <param name="newColumnName">Наименование столбца</param>
         /// <param name="sourceColumnName">Наименование столбца для проверки ячеек для выбора картинки</param>
-        void AddComboBoxColumn(string headerText, string newColumnName, string sourceColumnName)
+        void AddImageColumn(string headerText, string newColumnName, string sourceColumnName)
         {
             // The image column is unbound and appended after the bound columns. Its cells must be
             // filled by hand now and again after every filter or sort.
@@ -118,7 +117,7 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
                 CellTemplate = new DataGridViewImageCell()
             };
             dgvDictionary.Columns.Add(newImageColumn);
-            RefreshComboBoxColumn(newColumnName, sourceColumnName);
+            RefreshImageColumn(newColumnName, sourceColumnName);
         }
 
         /// <summary>
@@ -178,7 +177,7 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
                         ShowSearching();
                         // Added before the filter combo is filled, because setting SelectedIndex
                         // there raises cbFilter_SelectedIndexChanged, which redraws the images.
-                        AddComboBoxColumn("По применению", "ByUse", "ACTIVITYTYPECODE_BYUSE");
+                        AddImageColumn("По применению", "ByUse", "ACTIVITYTYPECODE_BYUSE");
                         FillCbFilterImgExist();
                         ShowFiltering("По применению");
 
@@ -256,7 +255,7 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
                         _bindingSource = GetOkrbDataSource();
                         dgvDictionary.DataSource = _bindingSource;
                         DgvOkrb();
-                        AddComboBoxColumn("Руководители", "leader", "ISLEADER");
+                        AddImageColumn("Руководители", "leader", "ISLEADER");
                         ShowSearching();
                         FillCbFilterImgExist();
                         ShowFiltering("Руководитель");
@@ -435,15 +434,15 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
             string filter = string.Format("PPSORGSTATUSID='{0}'", actualStatus?.VELLABEXOrgStatusID);
 
             // Distinct name and number pairs become the combo items.
-            DataTable Kinds = _dataSet.Tables["TBLPPSORGSTATUS"].DefaultView.ToTable(true, new string[] { "PPSORGKINDNAME", "PPSORGKINDNUM" });
+            DataTable kinds = _dataSet.Tables["TBLPPSORGSTATUS"].DefaultView.ToTable(true, new string[] { "PPSORGKINDNAME", "PPSORGKINDNUM" });
 
-            int selectedIndex = actualStatus == null ? BaseDTO.Int_NullValue : Convert.ToInt32(_dataSet.Tables["TBLPPSORGSTATUS"].Select(filter)[0]["PPSORGKINDNUM"]);
+            int actualKindNum = actualStatus == null ? BaseDTO.Int_NullValue : Convert.ToInt32(_dataSet.Tables["TBLPPSORGSTATUS"].Select(filter)[0]["PPSORGKINDNUM"]);
 
             cbFilter.Items.Add(new FilterStruct() { Name = "Показать все", Index = " IS NOT NULL" });
-            foreach (DataRow row in Kinds.Rows)
+            foreach (DataRow row in kinds.Rows)
             {
                 cbFilter.Items.Add(new FilterStruct() { Name = row[0].ToString(), Index = string.Format("='{0}'", row[0]) });
-                if (selectedIndex == Convert.ToInt32(row[1]))
+                if (actualKindNum == Convert.ToInt32(row[1]))
                 {
                     // Offset by one because item 0 is "Показать все". If several names share the
                     // actual kind number, the last one wins.
@@ -635,7 +634,7 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
                     // The binding source sort replaces the grid's single-column sort with the
                     // whole priority list. When _bindingSource is null, as for the status history,
                     // only the list is updated.
-                    _bindingSource.Sort = getSortFilter();
+                    _bindingSource.Sort = GetSortExpression();
                 }
             }
             // Sorting rebuilds the grid rows and the unbound image cells lose their values, so
@@ -647,7 +646,7 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
         /// Joins the list as "column ASC" or "column DESC" pairs and cuts the trailing ", ". An
         /// empty list yields "", which clears the sort.
         /// </summary>
-        string getSortFilter()
+        string GetSortExpression()
         {
             StringBuilder sortString = new StringBuilder();
             foreach (var keyValue in _priorityOrderSort)
@@ -983,7 +982,7 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
                 }
                 if (!string.IsNullOrEmpty(row.Cells["RECEXPIREDATE"].Value.ToString()))
                 {
-                    row.Cells["RECEXPIREDATE"].Value = ((DateTime)row.Cells["RECEXPIREDATE"].Value).Date.ToShortDateString().ToString();
+                    row.Cells["RECEXPIREDATE"].Value = ((DateTime)row.Cells["RECEXPIREDATE"].Value).Date.ToShortDateString();
                 }
             }
             dgvDictionary.Refresh();
@@ -1110,7 +1109,7 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
         /// and the grid is widened to 1100; otherwise it prints portrait at 840. Example: columns
         /// totalling 900 pixels print landscape.
         /// </summary>
-        void InstalTableLocalProperties(DataGridView grid)
+        void InstallTableLocalProperties(DataGridView grid)
         {
             int middleSize = 840;
             int bigSize = 1100;
@@ -1167,7 +1166,7 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
             // set later apply to what is previewed.
             printDocument = printPreviewDialog.Document;
             printModule.InstallPrintProperties(printPreviewDialog, printDialog, printDocument);
-            this.InstalTableLocalProperties(printModule.GetDataGridViewForPrintingDictionary(dgvDictionary,
+            this.InstallTableLocalProperties(printModule.GetDataGridViewForPrintingDictionary(dgvDictionary,
                                                                                              _dictionaryName,
                                                                                              printColumns));
         }
@@ -1179,7 +1178,7 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
             printDocument = printPreviewDialog.Document;
             printModule.InstallPrintProperties(printPreviewDialog, printDialog, printDocument);
             // true requests only the selected rows; otherwise this matches mnPrintAllRows_Click.
-            this.InstalTableLocalProperties(printModule.GetDataGridViewForPrintingDictionary(dgvDictionary,
+            this.InstallTableLocalProperties(printModule.GetDataGridViewForPrintingDictionary(dgvDictionary,
                                                                                              _dictionaryName,
                                                                                              printColumns, true));
         }
