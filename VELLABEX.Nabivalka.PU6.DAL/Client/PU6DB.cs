@@ -935,10 +935,10 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
         /// </summary>
         /// <param name="ensuranceNum">КФ</param>
         /// <param name="lastName">Фамилия</param>
-        /// <param name="firstNameInititial">Имя</param>
+        /// <param name="firstNameInitial">Имя</param>
         /// <param name="middleNameInitial">Отчество</param>
         /// <returns>есть ли такие формы</returns>
-        public bool IsExistOperativeFormForPerson(string ensuranceNum, string lastName, string firstNameInititial, string middleNameInitial)
+        public bool IsExistOperativeFormForPerson(string ensuranceNum, string lastName, string firstNameInitial, string middleNameInitial)
         {
             // Looks only at unpacked forms. The insurance number must match exactly, the surname
             // must match with NULL counted as an empty string, and the first and middle names are
@@ -947,7 +947,7 @@ namespace VELLABEX.Nabivalka.PU6.DAL.Client
             {
                 cmd.Parameters.Add(CreateInputParameter("@EnsuranceNum", DbType.String, (ensuranceNum == null) ? DBNull.Value : (object)ensuranceNum));
                 cmd.Parameters.Add(CreateInputParameter("@LName", DbType.String, (lastName == null) ? DBNull.Value : (object)lastName));
-                cmd.Parameters.Add(CreateInputParameter("@FNameInitial", DbType.String, (firstNameInititial == null) ? DBNull.Value : (object)firstNameInititial));
+                cmd.Parameters.Add(CreateInputParameter("@FNameInitial", DbType.String, (firstNameInitial == null) ? DBNull.Value : (object)firstNameInitial));
                 cmd.Parameters.Add(CreateInputParameter("@MNameInitial", DbType.String, (middleNameInitial == null) ? DBNull.Value : (object)middleNameInitial));
 
                 // ExecuteScalar returns the count(*) value, so any number above zero means a
