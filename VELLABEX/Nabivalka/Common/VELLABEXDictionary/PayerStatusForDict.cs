@@ -46,7 +46,7 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
             List<PayerStatusForDict> statuses = GetStatuses();
             DateTime actualDate = DateTime.Now;
             return statuses.Find( item => item.BeginDate <= actualDate && (actualDate <= item.ExpireDate 	||
-                                                                      item.ExpireDate == DateTime.MinValue) );	// Если дата истечения пустая, значит статус актуален до настоящего времени
+                                                                           item.ExpireDate == DateTime.MinValue) );	// Если дата истечения пустая, значит статус актуален до настоящего времени
         }
 
         /// <summary>

@@ -1167,8 +1167,8 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
             printDocument = printPreviewDialog.Document;
             printModule.InstallPrintProperties(printPreviewDialog, printDialog, printDocument);
             this.InstallTableLocalProperties(printModule.GetDataGridViewForPrintingDictionary(dgvDictionary,
-                                                                                             _dictionaryName,
-                                                                                             printColumns));
+                                                                                              _dictionaryName,
+                                                                                              printColumns));
         }
 
         private void mnPrintSelectedRows_Click(object sender, EventArgs e)
@@ -1179,8 +1179,8 @@ namespace VELLABEX.Nabivalka.Common.VELLABEXDictionary
             printModule.InstallPrintProperties(printPreviewDialog, printDialog, printDocument);
             // true requests only the selected rows; otherwise this matches mnPrintAllRows_Click.
             this.InstallTableLocalProperties(printModule.GetDataGridViewForPrintingDictionary(dgvDictionary,
-                                                                                             _dictionaryName,
-                                                                                             printColumns, true));
+                                                                                              _dictionaryName,
+                                                                                              printColumns, true));
         }
 
 
