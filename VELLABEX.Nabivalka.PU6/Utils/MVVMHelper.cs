@@ -11,9 +11,9 @@ namespace VELLABEX.Nabivalka.PU6.Utils
         /// </summary>
         public static Control FindBindingControl(Control form, string viewModelPropertyName)
         {
-            List<Control> allControlls = new List<Control>();
-            EnumerateControls(form, allControlls);
-            foreach (Control c in allControlls)
+            List<Control> allControls = new List<Control>();
+            EnumerateControls(form, allControls);
+            foreach (Control c in allControls)
             {
                 if (IsExistBindableProperty(c, viewModelPropertyName))
                 {
@@ -25,14 +25,14 @@ namespace VELLABEX.Nabivalka.PU6.Utils
 
         public static void RemoveAllInnerDatabindings(Control control)
         {
-            List<Control> allControlls = new List<Control>();
-            EnumerateControls(control, allControlls);
+            List<Control> allControls = new List<Control>();
+            EnumerateControls(control, allControls);
             // The root control keeps its own bindings; only bindings of its descendants are
             // cleared.
-            allControlls.Remove(control);
-            foreach (Control control1 in allControlls)
+            allControls.Remove(control);
+            foreach (Control descendant in allControls)
             {
-                control1.DataBindings.Clear();
+                descendant.DataBindings.Clear();
             }
         }
 
@@ -58,14 +58,14 @@ namespace VELLABEX.Nabivalka.PU6.Utils
         /// Appends the control itself, then recurses into every child, so the list holds the whole
         /// subtree in pre-order.
         /// </summary>
-        private static void EnumerateControls(Control control, List<Control> allControlls)
+        private static void EnumerateControls(Control control, List<Control> allControls)
         {
-            allControlls.Add(control);
+            allControls.Add(control);
             if (control.HasChildren)
             {
                 foreach (Control childControl in control.Controls)
                 {
-                    EnumerateControls(childControl, allControlls);
+                    EnumerateControls(childControl, allControls);
                 }
             }
         }
