@@ -58,9 +58,9 @@ namespace VELLABEX.Nabivalka.PU6.BLL
                 {
                     File.Move(databaseInstallName, databaseName);
                 }
-                catch (Exception eror)
+                catch (Exception error)
                 {
-                    log.Error("", eror);
+                    log.Error("", error);
                 }
                 return;
             }
@@ -126,13 +126,13 @@ namespace VELLABEX.Nabivalka.PU6.BLL
             DictionaryRefresherSqlCeFromSqlCe dictionaryRefresher = new DictionaryRefresherSqlCeFromSqlCe();
             try
             {
-                using (SQLiteConnection connSourse = new SQLiteConnection(String.Format("Data Source={0}", databaseOldName)))
+                using (SQLiteConnection connSource = new SQLiteConnection(String.Format("Data Source={0}", databaseOldName)))
                 {
                     using (SQLiteConnection connTarget = new SQLiteConnection(String.Format("Data Source={0}", databaseName)))
                     {
-                        connSourse.Open();
+                        connSource.Open();
                         connTarget.Open();
-                        dictionaryRefresher.UpdateTables(tablesList, connSourse, connTarget);
+                        dictionaryRefresher.UpdateTables(tablesList, connSource, connTarget);
                         // Runs on the target after the copy so that it also clears values brought
                         // over from the old file; only forms not yet in a pack are touched.
                         DeleteExtra1(connTarget);
@@ -153,13 +153,13 @@ namespace VELLABEX.Nabivalka.PU6.BLL
             tablesList.Add("TBLPayer");
             try
             {
-                using (SQLiteConnection connSourse = new SQLiteConnection(String.Format("Data Source={0}", databaseOldName)))
+                using (SQLiteConnection connSource = new SQLiteConnection(String.Format("Data Source={0}", databaseOldName)))
                 {
                     using (SQLiteConnection connTarget = new SQLiteConnection(String.Format("Data Source={0}", databaseName)))
                     {
-                        connSourse.Open();
+                        connSource.Open();
                         connTarget.Open();
-                        dictionaryRefresher.UpdateTablesWithOnlySourceColumns(tablesList, connSourse, connTarget);
+                        dictionaryRefresher.UpdateTablesWithOnlySourceColumns(tablesList, connSource, connTarget);
                     }
                 }
             }
@@ -177,13 +177,13 @@ namespace VELLABEX.Nabivalka.PU6.BLL
             // Перенос этих таблиц
             try
             {
-                using (SQLiteConnection connSourse = new SQLiteConnection(String.Format("Data Source={0}", databaseOldName)))
+                using (SQLiteConnection connSource = new SQLiteConnection(String.Format("Data Source={0}", databaseOldName)))
                 {
                     using (SQLiteConnection connTarget = new SQLiteConnection(String.Format("Data Source={0}", databaseName)))
                     {
-                        connSourse.Open();
+                        connSource.Open();
                         connTarget.Open();
-                        dictionaryRefresher.UpdateTables(tablesList, connSourse, connTarget);
+                        dictionaryRefresher.UpdateTables(tablesList, connSource, connTarget);
                     }
                 }
             }
@@ -208,10 +208,10 @@ namespace VELLABEX.Nabivalka.PU6.BLL
                     }
                     log.Info("Деноминирование данных произведено успешно.");
                 }
-                catch (Exception eror)
+                catch (Exception error)
                 {
                     isUpdateDenoTables = false;
-                    log.Error("Деноминирование таблиц. " + eror.StackTrace, eror);
+                    log.Error("Деноминирование таблиц. " + error.StackTrace, error);
                 }
             }
 

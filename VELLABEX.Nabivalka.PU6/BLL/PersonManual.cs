@@ -28,9 +28,9 @@ namespace VELLABEX.Nabivalka.PU6.BLL
             {
                 persons = new PersonDB().GetPersons();
             }
-            catch (Exception eror)
+            catch (Exception error)
             {
-                Program.Log.Error("Ошибка при загрузке списка ЗЛ из БД!", eror);
+                Program.Log.Error("Ошибка при загрузке списка ЗЛ из БД!", error);
                 countUnloadedPersons = -1;
                 return false;
             }
@@ -56,9 +56,9 @@ namespace VELLABEX.Nabivalka.PU6.BLL
                     }
                 }
             }
-            catch (Exception eror)
+            catch (Exception error)
             {
-                Program.Log.Error("Ошибка при выгрузке списка ЗЛ в файл!", eror);
+                Program.Log.Error("Ошибка при выгрузке списка ЗЛ в файл!", error);
                 countUnloadedPersons = -1;
                 return false;
             }
@@ -86,9 +86,9 @@ namespace VELLABEX.Nabivalka.PU6.BLL
             {
                 allLines = File.ReadAllLines(fullFileName, Encoding.GetEncoding(1251));
             }
-            catch (Exception eror)
+            catch (Exception error)
             {
-                Program.Log.Error("Ошибка при чтении списка ЗЛ из файла!", eror);
+                Program.Log.Error("Ошибка при чтении списка ЗЛ из файла!", error);
                 countPersonsInFile = -1;
                 countLoadedPersons = -1;
                 return false;
@@ -154,10 +154,10 @@ namespace VELLABEX.Nabivalka.PU6.BLL
                     }
                 }
             }
-            catch (Exception eror)
+            catch (Exception error)
             {
                 // Records saved before the error stay in the database.
-                Program.Log.Error("Ошибка при сохранении списка ЗЛ из файла в БД!", eror);
+                Program.Log.Error("Ошибка при сохранении списка ЗЛ из файла в БД!", error);
                 countLoadedPersons = -1;
                 return false;
             }
