@@ -86,8 +86,8 @@ namespace VELLABEX.Nabivalka.PU6.BLL
                 // UNP задано целым числом
                 packDTO.UNN = payerDTO.UNP.ToString(CultureInfo.InvariantCulture);
                 packDTO.PayerName = payerDTO.ShortName;
-                packDTO.PackNum = (long)(packDgvDTO.NumberPack ?? 0);
-                packDTO.PU6PackId = (long)(packDgvDTO.NumberPack ?? 0); 
+                packDTO.PackNum = packDgvDTO.NumberPack ?? 0;
+                packDTO.PU6PackId = packDgvDTO.NumberPack ?? 0; 
                 packDTO.Year = packDgvDTO.Year ?? 0;
                 packDTO.PU6Type = packDgvDTO.PU6Type;
                 packDTO.Quarter = packDgvDTO.Quarter ?? 0;
@@ -110,7 +110,7 @@ namespace VELLABEX.Nabivalka.PU6.BLL
                     // Обеспечить предварительный ноль 
                     if (!BaseDTO.IsNullValue(pu6DTO.PaymentSum) && BaseDTO.IsNullValue(paymentSumSumm))
                     {
-                        paymentSumSumm = (decimal)0;
+                        paymentSumSumm = 0;
                     }
                     if (!BaseDTO.IsNullValue(pu6DTO.PaymentSum))
                     {
@@ -119,7 +119,7 @@ namespace VELLABEX.Nabivalka.PU6.BLL
                     // Обеспечить предварительный ноль 
                     if (!BaseDTO.IsNullValue(pu6DTO.ContributionSum) && BaseDTO.IsNullValue(contributionSumSumm))
                     {
-                        contributionSumSumm = (decimal)0;
+                        contributionSumSumm = 0;
                     }
                     if (!BaseDTO.IsNullValue(pu6DTO.ContributionSum))
                     {
@@ -128,7 +128,7 @@ namespace VELLABEX.Nabivalka.PU6.BLL
                     // Обеспечить предварительный ноль 
                     if (!BaseDTO.IsNullValue(pu6DTO.Contribution) && BaseDTO.IsNullValue(contributionSumm))
                     {
-                        contributionSumm = (decimal)0;
+                        contributionSumm = 0;
                     }
                     if (!BaseDTO.IsNullValue(pu6DTO.Contribution))
                     {
