@@ -34,7 +34,7 @@ namespace VELLABEX.Nabivalka.PU6.BLL
             // All numbers are checked before any pack is built, so one bad number stops the whole
             // batch.
             List<long> numPacks = packDB.GetAllPackNums();
-            ASURPaidDB aSURPaidDB = new ASURPaidDB();
+            ASURPaidDB asurPaidDB = new ASURPaidDB();
             foreach (DgvFormationPackViewModel pack in packs)
             {
                 if (!pack.NumberPack.HasValue)
@@ -50,7 +50,7 @@ namespace VELLABEX.Nabivalka.PU6.BLL
                 if (pack.PU6TypeString == "И" || pack.PU6TypeString == "П")
                 {
                     // Проверить, что запись существует
-                    if (aSURPaidDB.GetASURPaidRecordByYearQuarter(Convert.ToInt32(pack.Year), Convert.ToInt32(pack.Quarter)) == null)
+                    if (asurPaidDB.GetASURPaidRecordByYearQuarter(Convert.ToInt32(pack.Year), Convert.ToInt32(pack.Quarter)) == null)
                     {
                         throw new Exception("Для выбранного периода (год, квартал) не указаны данные о перечислениях.");
                     }
@@ -68,7 +68,7 @@ namespace VELLABEX.Nabivalka.PU6.BLL
                 if (packDgvDTO.PU6TypeString == "И" || packDgvDTO.PU6TypeString == "П")
                 {
                     // Данные о перечислениях за период
-                    ASURPaid asurPaid = aSURPaidDB.GetASURPaidRecordByYearQuarter(Convert.ToInt32(packDgvDTO.Year), Convert.ToInt32(packDgvDTO.Quarter));
+                    ASURPaid asurPaid = asurPaidDB.GetASURPaidRecordByYearQuarter(Convert.ToInt32(packDgvDTO.Year), Convert.ToInt32(packDgvDTO.Quarter));
                     packDTO.ASURPaidMonth1 = Convert.ToDecimal(asurPaid.Month1);
                     packDTO.ASURPaidMonth2 = Convert.ToDecimal(asurPaid.Month2);
                     packDTO.ASURPaidMonth3 = Convert.ToDecimal(asurPaid.Month3);
@@ -259,21 +259,21 @@ namespace VELLABEX.Nabivalka.PU6.BLL
         {
             // Sentinels 0 and int.MaxValue bound the gaps, so the search can go below the first
             // number or past the last.
-            List<long> exitPackNums = packDB.GetAllPackNums();
-            exitPackNums.Sort();
-            exitPackNums.Insert(0, 0);
-            exitPackNums.Insert(exitPackNums.Count, int.MaxValue);
+            List<long> existingPackNums = packDB.GetAllPackNums();
+            existingPackNums.Sort();
+            existingPackNums.Insert(0, 0);
+            existingPackNums.Insert(existingPackNums.Count, int.MaxValue);
             bool isFoundPackNum = false;
-            for (int i = 0; i < exitPackNums.Count - 1; i++)
+            for (int i = 0; i < existingPackNums.Count - 1; i++)
             {
-                if (fromPackNum <= exitPackNums[i])
+                if (fromPackNum <= existingPackNums[i])
                 {
-                    fromPackNum = exitPackNums[i] + 1;
+                    fromPackNum = existingPackNums[i] + 1;
                 }
                 // The gap is large enough when its upper bound minus the start is at least the
                 // count. Example: existing 1,2,6, start 1, two packs: the start moves to 3,
                 // 6-3=3>=2, result 3.
-                if (exitPackNums[i + 1] - fromPackNum >= necessaryCountPack)
+                if (existingPackNums[i + 1] - fromPackNum >= necessaryCountPack)
                 {
                     isFoundPackNum = true;
                     break;
