@@ -140,10 +140,8 @@ namespace VELLABEX.Nabivalka.PU6.FormationPU6
                 }
 
                 bool professionIsValid = false;
-                int i = -1;
                 foreach (var pu6ProfessionModel in list)
                 {
-                    i++;
                     if (pu6ProfessionModel.Equals(viewModel.Profession))
                     {
                         professionIsValid = true;
