@@ -93,12 +93,12 @@ namespace VELLABEX.Nabivalka.PU6.Utils
         private int OnComparison(T lhs, T rhs)
         {
             int compareResult = 0;
-            foreach (var propertyDescriptor in _priorityOrderSort)
+            foreach (var orderSort in _priorityOrderSort)
             {
-                _lastSortDirectionComparison = propertyDescriptor.Value;
+                _lastSortDirectionComparison = orderSort.Value;
 
-                object lhsValue = lhs == null ? null : propertyDescriptor.Key.GetValue(lhs);
-                object rhsValue = rhs == null ? null : propertyDescriptor.Key.GetValue(rhs);
+                object lhsValue = lhs == null ? null : orderSort.Key.GetValue(lhs);
+                object rhsValue = rhs == null ? null : orderSort.Key.GetValue(rhs);
 
                 // nulls are equal
                 if (lhsValue == null)
