@@ -27,9 +27,9 @@ namespace VELLABEX.Nabivalka.PU6
       // under illusion that html contains proper and valid html and not some fragment
 
       // A unique part beside the seconds keeps two documents of the same second apart.
-      string unixTimeStamp = UnixTimeStamp() + "_" + Guid.NewGuid().ToString("N");
+      string uniqueName = UnixTimeStamp() + "_" + Guid.NewGuid().ToString("N");
 
-      string tempFileName = Path.Combine(Dirs.TmpPath, unixTimeStamp);
+      string tempFileName = Path.Combine(Dirs.TmpPath, uniqueName);
       File.WriteAllText(tempFileName + ".html", html);
 
       // The HTML must be fully written to disk before conversion, and the PDF must exist before it
