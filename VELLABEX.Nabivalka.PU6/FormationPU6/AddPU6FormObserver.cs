@@ -120,7 +120,7 @@ namespace VELLABEX.Nabivalka.PU6.FormationPU6
             // Nothing is loaded until quarter, year and report type are all set, so the profession
             // list keeps its previous contents. The hints below are rebuilt from whatever that
             // list holds.
-            if (viewModel.Quarter > 0 && viewModel.Year > 0 && viewModel.PU6Type > 0)
+            if (viewModel.Quarter > 0 && viewModel.Year > 0 && viewModel.PU6Type > PU6Type.Undefined)
             {
                 List<PU6ProfessionModel> list;
                 // Cancelling and debt types load a profession list that does not depend on
@@ -170,7 +170,7 @@ namespace VELLABEX.Nabivalka.PU6.FormationPU6
         {
             viewModel.ProfessionCodeDataSource.Clear();
             viewModel.Profession = null;
-            if (viewModel.Quarter > 0 && viewModel.Year > 0 && viewModel.PU6Type > 0)
+            if (viewModel.Quarter > 0 && viewModel.Year > 0 && viewModel.PU6Type > PU6Type.Undefined)
             {
                 List<PU6ProfessionModel> list = null;
                 switch (viewModel.PU6Type)
